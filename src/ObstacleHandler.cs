@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using DigitalRubyShared;
 using GarnoNo;
 
 public class ObstacleHandler : BaseItemHandler

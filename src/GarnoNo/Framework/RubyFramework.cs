@@ -12,8 +12,6 @@ using UnityEngine.Purchasing;
 using GarnoNo.Framework.Analytics;
 using GarnoNo.Framework.GDPR;
 using TMPro;
-using GarnoNo.Framework.Persistence;
-using GarnoNo.Framework.Rateus;
 
 namespace GarnoNo.Framework {
     public class RubyFramework : MonoSingleton<RubyFramework>

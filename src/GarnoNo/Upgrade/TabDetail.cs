@@ -52,7 +52,7 @@ namespace GarnoNo.Upgrade
             // 3 shows 30.
             typeDescText.text = string.Format(upgradeDetails.Setup.Description, upgradeDetails.CurrentLevel * 10);
             var fee = upgradeDetails.GetCurrentPrice();
-            feeText.text = string.Format("{0}", !upgradeDetails.IsCompleted ? RGUtils.AbbrivateNum(upgradeDetails.GetCurrentPrice()) : "-");
+            feeText.text = string.Format("{0}", !upgradeDetails.IsCompleted ? RubyExtensionMethods.AbbrivateNum(upgradeDetails.GetCurrentPrice()) : "-");
             // Shows the next level (CurrentLevel + 1), or MAX once completed, when the price also
             // shows "-".
             levelText.text = string.Format("{0}", !upgradeDetails.IsCompleted ? "Level " + (upgradeDetails.CurrentLevel + 1).ToString() : "MAX");

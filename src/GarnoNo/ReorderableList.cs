@@ -1,0 +1,36 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace GarnoNo
+{
+    /// <summary>
+    /// Serializable list wrapper, subclassed per element type so Unity can serialize it.
+    /// </summary>
+    [Serializable]
+    public class ReorderableList<T> : IEnumerable<T>
+    {
+        public List<T> List = new List<T>();
+
+        public T this[int index]
+        {
+            get { return List[index]; }
+            set { List[index] = value; }
+        }
+
+        public int Count
+        {
+            get { return List.Count; }
+        }
+
+        public IEnumerator<T> GetEnumerator()
+        {
+            return List.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The kind of a level target.
+/// </summary>
+public enum ObjectTargetType
+{
+    Unbreakable,
+    Breakable,
+    Tnt
+}

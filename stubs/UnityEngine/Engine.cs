@@ -1,0 +1,561 @@
+// Stand-in for the Unity player loop: the host drives frames through this class (stub-only API).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// The frame loop and object registry. The host calls Step/Tick; Reset clears everything between tests.
+    /// </summary>
+    public static class Engine
+    {
+        public static event Action<float> FixedStepped;
+        public static event Action Updated;
+        public static event Action Resetting;
+
+        private static readonly List<GameObject> _gameObjects = new List<GameObject>();
+        private static readonly List<Component> _components = new List<Component>();
+        private static readonly List<(Object target, float time)> _pendingDestroys = new List<(Object, float)>();
+        private static readonly List<InvokeEntry> _invokes = new List<InvokeEntry>();
+        private static readonly Dictionary<(Type, string), MethodInfo> _lifecycle = new Dictionary<(Type, string), MethodInfo>();
+        private static readonly FrameSynchronizationContext _context = new FrameSynchronizationContext();
+
+        internal static bool InFrame;
+
+        static Engine()
+        {
+            SynchronizationContext.SetSynchronizationContext(_context);
+        }
+
+        public static SynchronizationContext Context => _context;
+
+        // ==== Host API
+
+        public static void Step(float dt = 1f / 60f)
+        {
+            SynchronizationContext.SetSynchronizationContext(_context);
+            InFrame = true;
+            try
+            {
+                Input.BeginFrame();
+                Time.unscaledDeltaTime = dt;
+                Time.unscaledTime += dt;
+                Time.realtimeSinceStartup += dt;
+                Time.deltaTime = Math.Min(dt, Time.maximumDeltaTime) * Time.timeScale;
+                Time.time += Time.deltaTime;
+                Time.frameCount++;
+
+                RunStarts();
+                RunFixedSteps();
+                Broadcast("Update");
+                RunInvokes();
+                Coroutines.RunFrame();
+                Guard(() => Updated?.Invoke());
+                Broadcast("LateUpdate");
+                Coroutines.RunEndOfFrame();
+                RunDestroys();
+                SceneManager.RunPending();
+            }
+            finally
+            {
+                InFrame = false;
+            }
+            _context.RunPosted();
+        }
+
+        public static void Tick(float seconds)
+        {
+            int frames = Math.Max(1, (int)Math.Ceiling(seconds * 60f - 0.001f));
+            for (int i = 0; i < frames; i++)
+                Step(1f / 60f);
+        }
+
+        public static void Reset()
+        {
+            SynchronizationContext.SetSynchronizationContext(_context);
+            foreach (GameObject go in _gameObjects.ToArray())
+                if (!go.IsDestroyed && go.transform.parent == null) DestroyNow(go);
+            foreach (Component c in _components.ToArray())
+                if (!c.IsDestroyed) DestroyNow(c);
+            _gameObjects.Clear();
+            _components.Clear();
+            _pendingDestroys.Clear();
+            _invokes.Clear();
+            Coroutines.Clear();
+            _context.Clear();
+            Guard(() => Resetting?.Invoke());
+            Time.Clear();
+            Input.Clear();
+            Screen.Clear();
+            SceneManager.Clear();
+            PlayerPrefs.FilePath = null;
+            PlayerPrefs.DeleteAll();
+            Application.Clear();
+            Debug.ErrorCount = 0;
+            Debug.LastError = null;
+        }
+
+        public static GameObject MakePrefab(GameObject go)
+        {
+            go.transform.DetachRaw();
+            foreach (GameObject member in Hierarchy(go))
+                member.IsPrefab = true;
+            return go;
+        }
+
+        // ==== Registry
+
+        internal static void Register(GameObject go)
+        {
+            _gameObjects.Add(go);
+        }
+
+        internal static void Register(Component c)
+        {
+            _components.Add(c);
+        }
+
+        internal static IEnumerable<GameObject> LiveGameObjects()
+        {
+            foreach (GameObject go in _gameObjects.ToArray())
+                if (!go.IsDestroyed && !go.Root.IsPrefab && !go.Building) yield return go;
+        }
+
+        internal static IEnumerable<Object> FindLive(Type type, bool includeInactive)
+        {
+            if (type == typeof(GameObject) || type == typeof(Object))
+            {
+                foreach (GameObject go in LiveGameObjects())
+                    if (includeInactive || go.activeInHierarchy) yield return go;
+                if (type == typeof(GameObject)) yield break;
+            }
+            foreach (Component c in _components.ToArray())
+            {
+                if (c.IsDestroyed || !type.IsInstanceOfType(c)) continue;
+                if (includeInactive ? !c.Owner.Root.IsPrefab : c.Owner.activeInHierarchy) yield return c;
+            }
+        }
+
+        internal static IEnumerable<GameObject> Hierarchy(GameObject root)
+        {
+            yield return root;
+            foreach (Transform child in root.transform.Children.ToArray())
+                foreach (GameObject go in Hierarchy(child.Owner))
+                    yield return go;
+        }
+
+        // ==== Components and activation
+
+        internal static Component AddComponent(GameObject go, Type type, bool sync)
+        {
+            if (go.IsDestroyed)
+            {
+                Debug.LogError("Cannot add a component to a destroyed GameObject.");
+                return null;
+            }
+            if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
+            {
+                Debug.LogError("AddComponent asking for invalid type " + type);
+                return null;
+            }
+            if (typeof(Transform).IsAssignableFrom(type))
+            {
+                if (type.IsInstanceOfType(go.transform)) return go.transform;
+                Transform replacement = (Transform)Activator.CreateInstance(type, true);
+                Transform old = go.transform;
+                replacement.Owner = go;
+                replacement.TakeOver(old);
+                go.ReplaceTransform(replacement);
+                old.IsDestroyed = true;
+                _components.Remove(old);
+                _components.Add(replacement);
+                return replacement;
+            }
+            if (type.IsDefined(typeof(DisallowMultipleComponent), false) && go.GetComponent(type) != null)
+            {
+                Debug.LogWarning("Can't add component '" + type.Name + "' to " + go.name + " because such a component is already added to the game object!");
+                return null;
+            }
+            foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
+                    if (required != null && !required.IsAbstract && go.GetComponent(required) == null)
+                        AddComponent(go, required, sync);
+            }
+            Component component = (Component)Activator.CreateInstance(type, true);
+            component.Owner = go;
+            go.Components.Add(component);
+            _components.Add(component);
+            if (sync) SyncComponent(component);
+            return component;
+        }
+
+        /// <summary>Brings every component under go to the state its activation asks for.</summary>
+        internal static void Sync(GameObject go)
+        {
+            if (go.IsDestroyed) return;
+            if (!go.activeInHierarchy)
+            {
+                foreach (Component c in go.Components.ToArray())
+                    if (c is MonoBehaviour mb) Coroutines.StopAll(mb);
+            }
+            foreach (Component c in go.Components.ToArray())
+                SyncComponent(c);
+            foreach (Transform child in go.transform.Children.ToArray())
+                Sync(child.Owner);
+        }
+
+        internal static void SyncComponent(Component c)
+        {
+            if (c.IsDestroyed) return;
+            if (!c.Awoken && c.Owner.activeInHierarchy)
+            {
+                c.Awoken = true;
+                Call(c, "Awake");
+            }
+            bool wanted = !c.IsDestroyed && c.Awoken && c.Owner.activeInHierarchy && (!(c is Behaviour b) || b.Enabled);
+            if (wanted && !c.EnableSent)
+            {
+                c.EnableSent = true;
+                Call(c, "OnEnable");
+            }
+            else if (!wanted && c.EnableSent)
+            {
+                c.EnableSent = false;
+                Call(c, "OnDisable");
+            }
+        }
+
+        // ==== Destroy
+
+        internal static void ScheduleDestroy(Object target, float delay)
+        {
+            _pendingDestroys.Add((target, Time.time + Math.Max(0f, delay)));
+        }
+
+        private static void RunDestroys()
+        {
+            if (_pendingDestroys.Count == 0) return;
+            List<Object> due = new List<Object>();
+            for (int i = _pendingDestroys.Count - 1; i >= 0; i--)
+            {
+                if (_pendingDestroys[i].time > Time.time) continue;
+                due.Insert(0, _pendingDestroys[i].target);
+                _pendingDestroys.RemoveAt(i);
+            }
+            foreach (Object o in due)
+                if (!o.IsDestroyed) DestroyNow(o);
+        }
+
+        internal static void DestroyNow(Object target)
+        {
+            if (target.IsDestroyed) return;
+            if (target is GameObject go)
+            {
+                List<GameObject> members = new List<GameObject>(Hierarchy(go));
+                foreach (GameObject member in members)
+                    foreach (Component c in member.Components.ToArray())
+                        Disable(c);
+                foreach (GameObject member in members)
+                    foreach (Component c in member.Components.ToArray())
+                        if (c.Awoken && !c.IsDestroyed) Call(c, "OnDestroy");
+                go.transform.DetachRaw();
+                foreach (GameObject member in members)
+                {
+                    foreach (Component c in member.Components)
+                        Forget(c);
+                    member.IsDestroyed = true;
+                    _gameObjects.Remove(member);
+                }
+            }
+            else if (target is Transform t)
+            {
+                if (t.Owner != null && !t.Owner.IsDestroyed)
+                    Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
+            }
+            else if (target is Component c)
+            {
+                Disable(c);
+                if (c.Awoken) Call(c, "OnDestroy");
+                c.Owner?.Components.Remove(c);
+                Forget(c);
+            }
+            else if (target is ScriptableObject so)
+            {
+                CallAny(so, "OnDisable");
+                CallAny(so, "OnDestroy");
+                so.IsDestroyed = true;
+            }
+            else
+            {
+                target.IsDestroyed = true;
+            }
+        }
+
+        private static void Disable(Component c)
+        {
+            if (c is MonoBehaviour mb) Coroutines.StopAll(mb);
+            if (!c.EnableSent) return;
+            c.EnableSent = false;
+            Call(c, "OnDisable");
+        }
+
+        private static void Forget(Component c)
+        {
+            c.IsDestroyed = true;
+            _components.Remove(c);
+            if (c is MonoBehaviour mb)
+            {
+                Coroutines.StopAll(mb);
+                CancelInvokes(mb, null);
+            }
+        }
+
+        // ==== Frame phases
+
+        private static bool Runs(Component c) => !c.IsDestroyed && c.EnableSent && c.Owner.activeInHierarchy;
+
+        private static void RunStarts()
+        {
+            for (int pass = 0; pass < 100; pass++)
+            {
+                bool any = false;
+                foreach (Component c in _components.ToArray())
+                {
+                    if (c.Started || !Runs(c)) continue;
+                    c.Started = true;
+                    any = true;
+                    Call(c, "Start");
+                }
+                if (!any) break;
+            }
+        }
+
+        private static void RunFixedSteps()
+        {
+            float dt = Time.deltaTime;
+            Time.FixedAccumulator += dt;
+            float frameDelta = Time.deltaTime;
+            while (Time.FixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
+            {
+                Time.FixedAccumulator -= Time.fixedDeltaTime;
+                Time.fixedTime += Time.fixedDeltaTime;
+                Time.deltaTime = Time.fixedDeltaTime;
+                Time.inFixedTimeStep = true;
+                try
+                {
+                    Broadcast("FixedUpdate");
+                    float step = Time.fixedDeltaTime;
+                    Guard(() => FixedStepped?.Invoke(step));
+                    Coroutines.RunFixed();
+                }
+                finally
+                {
+                    Time.inFixedTimeStep = false;
+                    Time.deltaTime = frameDelta;
+                }
+            }
+        }
+
+        private static void Broadcast(string method)
+        {
+            foreach (Component c in _components.ToArray())
+                if (c.Started && Runs(c)) Call(c, method);
+        }
+
+        // ==== Invoke
+
+        private sealed class InvokeEntry
+        {
+            public MonoBehaviour Target;
+            public string Method;
+            public float Time;
+            public float Repeat;
+        }
+
+        internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat)
+        {
+            _invokes.Add(new InvokeEntry { Target = target, Method = method, Time = Time.time + Math.Max(0f, delay), Repeat = repeat });
+        }
+
+        internal static void CancelInvokes(MonoBehaviour target, string method)
+        {
+            _invokes.RemoveAll(e => ReferenceEquals(e.Target, target) && (method == null || e.Method == method));
+        }
+
+        internal static bool HasInvoke(MonoBehaviour target, string method)
+        {
+            return _invokes.Exists(e => ReferenceEquals(e.Target, target) && (method == null || e.Method == method));
+        }
+
+        private static void RunInvokes()
+        {
+            foreach (InvokeEntry entry in _invokes.ToArray())
+            {
+                if (!_invokes.Contains(entry) || entry.Time > Time.time) continue;
+                if (entry.Target.IsDestroyed)
+                {
+                    _invokes.Remove(entry);
+                    continue;
+                }
+                if (entry.Repeat > 0f) entry.Time += entry.Repeat;
+                else _invokes.Remove(entry);
+                if (entry.Repeat > 0f && !entry.Target.isActiveAndEnabled) continue;
+                MethodInfo m = FindMethod(entry.Target.GetType(), entry.Method, null);
+                if (m == null)
+                {
+                    Debug.LogError("Trying to Invoke method: " + entry.Target.GetType().Name + "." + entry.Method + " couldn't be called.");
+                    continue;
+                }
+                Invoke(entry.Target, m, null);
+            }
+        }
+
+        // ==== Reflection calls
+
+        /// <summary>Finds a method by name from the most derived type up (private allowed); first match wins.</summary>
+        internal static MethodInfo FindMethod(Type type, string name, object argument)
+        {
+            for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+            {
+                MethodInfo zero = null;
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (m.Name != name || m.IsGenericMethodDefinition) continue;
+                    ParameterInfo[] ps = m.GetParameters();
+                    if (ps.Length == 1 && argument != null && ps[0].ParameterType.IsInstanceOfType(argument)) return m;
+                    if (ps.Length == 0 && zero == null) zero = m;
+                    if (ps.Length == 1 && argument == null && zero == null && !ps[0].ParameterType.IsValueType) zero = m;
+                }
+                if (zero != null) return zero;
+            }
+            return null;
+        }
+
+        private static MethodInfo Lifecycle(Type type, string name)
+        {
+            if (_lifecycle.TryGetValue((type, name), out MethodInfo m)) return m;
+            m = null;
+            for (Type t = type; t != null && t != typeof(object) && m == null; t = t.BaseType)
+            {
+                foreach (MethodInfo candidate in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (candidate.Name == name && candidate.GetParameters().Length == 0 && !candidate.IsGenericMethodDefinition)
+                    {
+                        m = candidate;
+                        break;
+                    }
+                }
+            }
+            _lifecycle[(type, name)] = m;
+            return m;
+        }
+
+        internal static void Call(Component c, string name)
+        {
+            MethodInfo m = Lifecycle(c.GetType(), name);
+            if (m == null) return;
+            object result = Invoke(c, m, null);
+            if (result is IEnumerator routine && c is MonoBehaviour mb && !mb.IsDestroyed)
+                Coroutines.Start(mb, routine, null);
+        }
+
+        internal static void CallAny(Object target, string name)
+        {
+            MethodInfo m = Lifecycle(target.GetType(), name);
+            if (m != null) Invoke(target, m, null);
+        }
+
+        internal static object Invoke(object target, MethodInfo m, object[] args)
+        {
+            try
+            {
+                return m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+                return null;
+            }
+        }
+
+        internal static IEnumerator CallForEnumerator(MonoBehaviour target, string name, object value)
+        {
+            MethodInfo m = FindMethod(target.GetType(), name, value);
+            if (m == null)
+            {
+                Debug.LogError("Coroutine '" + name + "' couldn't be started!");
+                return null;
+            }
+            object[] args = m.GetParameters().Length == 1 ? new[] { value } : null;
+            return Invoke(target, m, args) as IEnumerator;
+        }
+
+        internal static bool SendMessageTo(GameObject go, string name, object value)
+        {
+            bool received = false;
+            foreach (Component c in go.Components.ToArray())
+            {
+                if (c.IsDestroyed || !(c is MonoBehaviour)) continue;
+                MethodInfo m = FindMethod(c.GetType(), name, value);
+                if (m == null) continue;
+                received = true;
+                object[] args = m.GetParameters().Length == 1 ? new[] { value } : null;
+                Invoke(c, m, args);
+            }
+            return received;
+        }
+
+        internal static void Guard(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+        }
+
+        // ==== SynchronizationContext
+
+        private sealed class FrameSynchronizationContext : SynchronizationContext
+        {
+            private readonly Queue<(SendOrPostCallback callback, object state)> _queue = new Queue<(SendOrPostCallback, object)>();
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                lock (_queue) _queue.Enqueue((d, state));
+            }
+
+            public override void Send(SendOrPostCallback d, object state)
+            {
+                d(state);
+            }
+
+            public override SynchronizationContext CreateCopy() => this;
+
+            internal void RunPosted()
+            {
+                int count;
+                lock (_queue) count = _queue.Count;
+                for (int i = 0; i < count; i++)
+                {
+                    (SendOrPostCallback callback, object state) item;
+                    lock (_queue) item = _queue.Dequeue();
+                    Guard(() => item.callback(item.state));
+                }
+            }
+
+            internal void Clear()
+            {
+                lock (_queue) _queue.Clear();
+            }
+        }
+    }
+}

@@ -1,0 +1,307 @@
+// Stand-in for Unity's UnityEngine.GameObject (engine not available here).
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    /// <summary>A named holder of components, in a Transform hierarchy, in a scene.</summary>
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> Components = new List<Component>();
+        internal bool ActiveSelf = true;
+        internal bool IsPrefab;
+        internal bool Building;
+        internal int SceneHandle;
+        private Transform _transform;
+        private int _layer;
+        private string _tag = "Untagged";
+
+        public GameObject() : this("New Game Object")
+        {
+        }
+
+        public GameObject(string name)
+        {
+            ObjectName = name ?? "";
+            SceneHandle = SceneManager.CurrentBuildHandle;
+            _transform = new Transform();
+            _transform.Owner = this;
+            Components.Add(_transform);
+            Engine.Register(this);
+            Engine.Register(_transform);
+        }
+
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            foreach (Type type in components)
+                AddComponent(type);
+        }
+
+        public Transform transform => _transform;
+        public GameObject gameObject => this;
+        public Scene scene => new Scene(Root.SceneHandle);
+        internal GameObject Root => _transform.root.Owner;
+
+        public bool activeSelf => ActiveSelf;
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (IsDestroyed || IsPrefab || Building || !ActiveSelf) return false;
+                Transform parent = _transform.parent;
+                return parent == null || parent.Owner.activeInHierarchy;
+            }
+        }
+
+        public bool isStatic { get; set; }
+
+        public int layer
+        {
+            get { return _layer; }
+            set
+            {
+                if (value < 0 || value > 31)
+                {
+                    Debug.LogError("A game object can only be in one layer. The layer needs to be in the range [0...31]");
+                    return;
+                }
+                _layer = value;
+            }
+        }
+
+        public string tag
+        {
+            get { return _tag; }
+            set
+            {
+                if (!ProjectSettings.IsTag(value))
+                {
+                    Debug.LogError("Tag: " + value + " is not defined.");
+                    return;
+                }
+                _tag = value;
+            }
+        }
+
+        public bool CompareTag(string tag)
+        {
+            if (!ProjectSettings.IsTag(tag)) Debug.LogError("Tag: " + tag + " is not defined.");
+            return _tag == tag;
+        }
+
+        public void SetActive(bool value)
+        {
+            if (IsDestroyed || ActiveSelf == value) return;
+            ActiveSelf = value;
+            Engine.Sync(this);
+        }
+
+        internal void ReplaceTransform(Transform replacement)
+        {
+            Components[Components.IndexOf(_transform)] = replacement;
+            _transform = replacement;
+        }
+
+        // ==== Components
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type componentType)
+        {
+            return Engine.AddComponent(this, componentType, true);
+        }
+
+        public T GetComponent<T>()
+        {
+            object found = GetComponent(typeof(T));
+            return found == null ? default(T) : (T)found;
+        }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in Components)
+                if (!c.IsDestroyed && type.IsInstanceOfType(c)) return c;
+            return null;
+        }
+
+        public Component GetComponent(string type)
+        {
+            foreach (Component c in Components)
+                if (!c.IsDestroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
+            return null;
+        }
+
+        public bool TryGetComponent<T>(out T component)
+        {
+            component = GetComponent<T>();
+            return component != null;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            List<T> results = new List<T>();
+            GetComponents(results);
+            return results.ToArray();
+        }
+
+        public void GetComponents<T>(List<T> results)
+        {
+            results.Clear();
+            foreach (Component c in Components)
+                if (!c.IsDestroyed && c is T t) results.Add(t);
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            List<Component> results = new List<Component>();
+            foreach (Component c in Components)
+                if (!c.IsDestroyed && type.IsInstanceOfType(c)) results.Add(c);
+            return results.ToArray();
+        }
+
+        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            object found = GetComponentInChildren(typeof(T), includeInactive);
+            return found == null ? default(T) : (T)found;
+        }
+
+        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
+
+        public Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            if (includeInactive || activeInHierarchy)
+            {
+                Component own = GetComponent(type);
+                if (own != null) return own;
+            }
+            foreach (Transform child in _transform.Children)
+            {
+                Component found = child.Owner.GetComponentInChildren(type, includeInactive);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            List<T> results = new List<T>();
+            CollectInChildren(results, includeInactive);
+            return results.ToArray();
+        }
+
+        private void CollectInChildren<T>(List<T> results, bool includeInactive)
+        {
+            if (includeInactive || activeInHierarchy)
+            {
+                foreach (Component c in Components)
+                    if (!c.IsDestroyed && c is T t) results.Add(t);
+            }
+            foreach (Transform child in _transform.Children)
+                child.Owner.CollectInChildren(results, includeInactive);
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = _transform; t != null; t = t.parent)
+            {
+                if (!t.Owner.activeInHierarchy) continue;
+                T found = t.Owner.GetComponent<T>();
+                if (found != null) return found;
+            }
+            return default(T);
+        }
+
+        public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
+
+        public T[] GetComponentsInParent<T>(bool includeInactive)
+        {
+            List<T> results = new List<T>();
+            for (Transform t = _transform; t != null; t = t.parent)
+            {
+                if (!includeInactive && !t.Owner.activeInHierarchy) continue;
+                foreach (Component c in t.Owner.Components)
+                    if (!c.IsDestroyed && c is T found) results.Add(found);
+            }
+            return results.ToArray();
+        }
+
+        // ==== Messages
+
+        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            if (!activeInHierarchy) return;
+            bool received = Engine.SendMessageTo(this, methodName, value);
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
+
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        {
+            bool received = false;
+            foreach (GameObject go in Engine.Hierarchy(this))
+                if (go.activeInHierarchy && Engine.SendMessageTo(go, methodName, parameter)) received = true;
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+        }
+
+        // ==== Find
+
+        public static GameObject Find(string name)
+        {
+            if (string.IsNullOrEmpty(name)) return null;
+            bool rootOnly = name.StartsWith("/");
+            string[] parts = name.TrimStart('/').Split('/');
+            foreach (GameObject go in Engine.LiveGameObjects())
+            {
+                if (go.ObjectName != parts[0] || !go.activeInHierarchy) continue;
+                if (rootOnly && go.transform.parent != null) continue;
+                if (parts.Length == 1) return go;
+                Transform found = go.transform.Find(string.Join("/", parts, 1, parts.Length - 1));
+                if (found != null && found.Owner.activeInHierarchy) return found.Owner;
+            }
+            return null;
+        }
+
+        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
+
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            foreach (GameObject go in Engine.LiveGameObjects())
+                if (go._tag == tag && go.activeInHierarchy) return go;
+            return null;
+        }
+
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            List<GameObject> found = new List<GameObject>();
+            foreach (GameObject go in Engine.LiveGameObjects())
+                if (go._tag == tag && go.activeInHierarchy) found.Add(go);
+            return found.ToArray();
+        }
+
+        internal void CopySettingsFrom(GameObject other)
+        {
+            ActiveSelf = other.ActiveSelf;
+            _layer = other._layer;
+            _tag = other._tag;
+            isStatic = other.isStatic;
+        }
+    }
+}

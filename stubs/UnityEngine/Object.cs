@@ -1,0 +1,193 @@
+// Stand-in for Unity's UnityEngine.Object (engine not available here).
+using System;
+using System.Collections.Generic;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// Base of every engine object. Compares equal to null once destroyed, as in Unity.
+    /// </summary>
+    public class Object
+    {
+        private static int _nextId;
+
+        internal readonly int InstanceId = ++_nextId;
+        internal bool IsDestroyed;
+        internal string ObjectName = "";
+
+        public string name
+        {
+            get { return GetObjectName(); }
+            set { SetObjectName(value); }
+        }
+
+        public HideFlags hideFlags { get; set; }
+
+        internal virtual string GetObjectName() => ObjectName;
+
+        internal virtual void SetObjectName(string value)
+        {
+            ObjectName = value ?? "";
+        }
+
+        public int GetInstanceID() => InstanceId;
+
+        // ==== Destroy
+
+        public static void Destroy(Object obj)
+        {
+            Destroy(obj, 0f);
+        }
+
+        public static void Destroy(Object obj, float t)
+        {
+            if (ReferenceEquals(obj, null) || obj.IsDestroyed) return;
+            Engine.ScheduleDestroy(obj, t);
+        }
+
+        public static void DestroyImmediate(Object obj)
+        {
+            DestroyImmediate(obj, false);
+        }
+
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        {
+            if (ReferenceEquals(obj, null) || obj.IsDestroyed) return;
+            Engine.DestroyNow(obj);
+        }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go == null) return;
+            if (go.transform.parent != null)
+            {
+                Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+                return;
+            }
+            go.SceneHandle = SceneManager.DontDestroyOnLoadHandle;
+        }
+
+        // ==== Instantiate
+
+        public static Object Instantiate(Object original)
+        {
+            return Cloner.Instantiate(original, null, false, null, null);
+        }
+
+        public static Object Instantiate(Object original, Transform parent)
+        {
+            return Cloner.Instantiate(original, parent, false, null, null);
+        }
+
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
+        {
+            return Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null);
+        }
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        {
+            return Cloner.Instantiate(original, null, true, position, rotation);
+        }
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
+        {
+            return Cloner.Instantiate(original, parent, true, position, rotation);
+        }
+
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            return (T)Cloner.Instantiate(original, null, false, null, null);
+        }
+
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        {
+            return (T)Cloner.Instantiate(original, parent, false, null, null);
+        }
+
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
+        {
+            return (T)Cloner.Instantiate(original, parent, worldPositionStays, null, null);
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            return (T)Cloner.Instantiate(original, null, true, position, rotation);
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+        {
+            return (T)Cloner.Instantiate(original, parent, true, position, rotation);
+        }
+
+        // ==== Find
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            return (T)FindObjectOfType(typeof(T));
+        }
+
+        public static Object FindObjectOfType(Type type)
+        {
+            foreach (Object o in Engine.FindLive(type, false))
+                return o;
+            return null;
+        }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> found = new List<T>();
+            foreach (Object o in Engine.FindLive(typeof(T), false))
+                found.Add((T)o);
+            return found.ToArray();
+        }
+
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            return new List<Object>(Engine.FindLive(type, false)).ToArray();
+        }
+
+        // ==== Null semantics
+
+        private static bool IsAlive(Object o) => !ReferenceEquals(o, null) && !o.IsDestroyed;
+
+        public static bool operator ==(Object x, Object y)
+        {
+            bool xNull = ReferenceEquals(x, null);
+            bool yNull = ReferenceEquals(y, null);
+            if (xNull && yNull) return true;
+            if (yNull) return !IsAlive(x);
+            if (xNull) return !IsAlive(y);
+            return ReferenceEquals(x, y);
+        }
+
+        public static bool operator !=(Object x, Object y) => !(x == y);
+
+        public static implicit operator bool(Object exists) => IsAlive(exists);
+
+        public override bool Equals(object other)
+        {
+            if (other is Object o) return this == o;
+            return other == null && IsDestroyed;
+        }
+
+        public override int GetHashCode() => InstanceId;
+
+        public override string ToString() => IsDestroyed ? "null" : $"{name} ({GetType().FullName})";
+    }
+
+    [Flags]
+    public enum HideFlags
+    {
+        None = 0,
+        HideInHierarchy = 1,
+        HideInInspector = 2,
+        DontSaveInEditor = 4,
+        NotEditable = 8,
+        DontSaveInBuild = 16,
+        DontUnloadUnusedAsset = 32,
+        DontSave = 52,
+        HideAndDontSave = 61
+    }
+}

@@ -1,0 +1,69 @@
+// Stand-in for Unity's UnityEngine.EventSystems (pointer handler interfaces and event data) (engine not available here).
+namespace UnityEngine.EventSystems
+{
+    /// <summary>Base of the UI components (Graphic, Selectable, ...).</summary>
+    public abstract class UIBehaviour : MonoBehaviour
+    {
+        public virtual bool IsActive()
+        {
+            return isActiveAndEnabled;
+        }
+    }
+
+    /// <summary>The scene's input dispatcher; here only the owner of event data.</summary>
+    public class EventSystem : UIBehaviour
+    {
+    }
+
+    public interface IEventSystemHandler
+    {
+    }
+
+    public interface IPointerDownHandler : IEventSystemHandler
+    {
+        void OnPointerDown(PointerEventData eventData);
+    }
+
+    public interface IPointerUpHandler : IEventSystemHandler
+    {
+        void OnPointerUp(PointerEventData eventData);
+    }
+
+    public interface IPointerClickHandler : IEventSystemHandler
+    {
+        void OnPointerClick(PointerEventData eventData);
+    }
+
+    public abstract class AbstractEventData
+    {
+    }
+
+    public class BaseEventData : AbstractEventData
+    {
+        private readonly EventSystem m_EventSystem;
+
+        public BaseEventData(EventSystem eventSystem)
+        {
+            m_EventSystem = eventSystem;
+        }
+    }
+
+    /// <summary>A touch or mouse event: where it is, where it was pressed, which button.</summary>
+    public class PointerEventData : BaseEventData
+    {
+        public enum InputButton
+        {
+            Left = 0,
+            Right = 1,
+            Middle = 2
+        }
+
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+        {
+        }
+
+        public Vector2 position { get; set; }
+        public Vector2 pressPosition { get; set; }
+        public InputButton button { get; set; }
+    }
+}

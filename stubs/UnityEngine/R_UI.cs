@@ -1,0 +1,332 @@
+// Stand-in for Unity's UnityEngine.UI components: Graphic, Image, RawImage, Selectable, Button, Toggle, Canvas, CanvasGroup (engine not available here).
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    /// <summary>The root of a UI hierarchy; worldCamera is null for a screen overlay.</summary>
+    [RequireComponent(typeof(RectTransform))]
+    public sealed class Canvas : Behaviour
+    {
+        [SerializeField] private Camera m_Camera;
+
+        public Camera worldCamera
+        {
+            get => m_Camera;
+            set => m_Camera = value;
+        }
+
+        /// <summary>The outermost canvas this one is nested in (itself when it is not nested).</summary>
+        public Canvas rootCanvas
+        {
+            get
+            {
+                Canvas[] canvases = GetComponentsInParent<Canvas>();
+                return canvases.Length > 0 ? canvases[canvases.Length - 1] : this;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Fades and locks a UI subtree: alpha multiplies its graphics, interactable false turns off
+    /// every Selectable below it, blocksRaycasts false lets touches through.
+    /// </summary>
+    public sealed class CanvasGroup : Behaviour
+    {
+        [SerializeField] private float m_Alpha = 1f;
+        [SerializeField] private bool m_Interactable = true;
+        [SerializeField] private bool m_BlocksRaycasts = true;
+
+        public float alpha
+        {
+            get => m_Alpha;
+            set => m_Alpha = Mathf.Clamp01(value);
+        }
+
+        public bool interactable
+        {
+            get => m_Interactable;
+            set => m_Interactable = value;
+        }
+
+        public bool blocksRaycasts
+        {
+            get => m_BlocksRaycasts;
+            set => m_BlocksRaycasts = value;
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    /// <summary>
+    /// Something drawn on a canvas in its RectTransform's rect. Its mesh (a quad of the rect in
+    /// color by default) is built anew whenever it is made dirty, and every BaseMeshEffect on the
+    /// object then modifies it, as a canvas rebuild does in Unity.
+    /// </summary>
+    [RequireComponent(typeof(RectTransform))]
+    public abstract class Graphic : UIBehaviour
+    {
+        [SerializeField] private Color m_Color = Color.white;
+        [SerializeField] private bool m_RaycastTarget = true;
+        [SerializeField] private Material m_Material;
+        [System.NonSerialized] private List<UIVertex> _vertices;
+
+        public virtual Color color
+        {
+            get => m_Color;
+            set
+            {
+                if (m_Color != value)
+                {
+                    m_Color = value;
+                    SetVerticesDirty();
+                }
+            }
+        }
+
+        public virtual bool raycastTarget
+        {
+            get => m_RaycastTarget;
+            set => m_RaycastTarget = value;
+        }
+
+        public virtual Material material
+        {
+            get => m_Material;
+            set => m_Material = value;
+        }
+
+        public RectTransform rectTransform => transform as RectTransform;
+
+        /// <summary>The nearest canvas at or above this object.</summary>
+        public Canvas canvas => GetComponentInParent<Canvas>();
+
+        /// <summary>
+        /// Stand-in only: the vertices of the mesh last built (Unity hands them to the
+        /// CanvasRenderer, which is not here).
+        /// </summary>
+        public IReadOnlyList<UIVertex> vertices
+        {
+            get
+            {
+                if (_vertices == null)
+                {
+                    SetVerticesDirty();
+                }
+                return _vertices;
+            }
+        }
+
+        public virtual void SetAllDirty()
+        {
+            SetVerticesDirty();
+        }
+
+        public virtual void SetVerticesDirty()
+        {
+            if (gameObject == null)
+            {
+                return;
+            }
+            VertexHelper helper = new VertexHelper();
+            OnPopulateMesh(helper);
+            foreach (BaseMeshEffect effect in GetComponents<BaseMeshEffect>())
+            {
+                effect.ModifyMesh(helper);
+            }
+            _vertices = helper.ToList();
+        }
+
+        /// <summary>One quad over the rect, in color, corners from the lower left going clockwise.</summary>
+        protected virtual void OnPopulateMesh(VertexHelper vh)
+        {
+            vh.Clear();
+            RectTransform rt = rectTransform;
+            Rect area = rt != null ? rt.rect : new Rect(0f, 0f, 0f, 0f);
+            AddQuad(vh, area, color);
+        }
+
+        protected static void AddQuad(VertexHelper vh, Rect area, Color quadColor)
+        {
+            Vector2[] corners =
+            {
+                new Vector2(area.xMin, area.yMin),
+                new Vector2(area.xMin, area.yMax),
+                new Vector2(area.xMax, area.yMax),
+                new Vector2(area.xMax, area.yMin)
+            };
+            Vector2[] uvs = { new Vector2(0f, 0f), new Vector2(0f, 1f), new Vector2(1f, 1f), new Vector2(1f, 0f) };
+            UIVertex[] quad = new UIVertex[4];
+            for (int i = 0; i < 4; i++)
+            {
+                quad[i] = UIVertex.simpleVert;
+                quad[i].position = corners[i];
+                quad[i].color = quadColor;
+                quad[i].uv0 = uvs[i];
+            }
+            vh.AddUIVertexQuad(quad);
+        }
+    }
+
+    public abstract class MaskableGraphic : Graphic
+    {
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public enum Type
+        {
+            Simple = 0,
+            Sliced = 1,
+            Tiled = 2,
+            Filled = 3
+        }
+
+        [SerializeField] private Sprite m_Sprite;
+        [SerializeField] private Type m_Type = Type.Simple;
+        [SerializeField] private float m_FillAmount = 1f;
+
+        public Sprite sprite
+        {
+            get => m_Sprite;
+            set => m_Sprite = value;
+        }
+
+        public Type type
+        {
+            get => m_Type;
+            set => m_Type = value;
+        }
+
+        /// <summary>How much of a Filled image shows, 0..1.</summary>
+        public float fillAmount
+        {
+            get => m_FillAmount;
+            set => m_FillAmount = Mathf.Clamp01(value);
+        }
+    }
+
+    public class RawImage : MaskableGraphic
+    {
+        [SerializeField] private Texture m_Texture;
+
+        public Texture texture
+        {
+            get => m_Texture;
+            set => m_Texture = value;
+        }
+    }
+
+    /// <summary>
+    /// A control that takes input while interactable and no CanvasGroup above it forbids it.
+    /// targetGraphic is the Graphic it tints, by default the one on its own object.
+    /// </summary>
+    public class Selectable : UIBehaviour
+    {
+        [SerializeField] private bool m_Interactable = true;
+        [SerializeField] private Graphic m_TargetGraphic;
+
+        public bool interactable
+        {
+            get => m_Interactable;
+            set => m_Interactable = value;
+        }
+
+        public Graphic targetGraphic
+        {
+            get => m_TargetGraphic != null ? m_TargetGraphic : GetComponent<Graphic>();
+            set => m_TargetGraphic = value;
+        }
+
+        public Image image
+        {
+            get => targetGraphic as Image;
+            set => m_TargetGraphic = value;
+        }
+
+        public virtual bool IsInteractable()
+        {
+            if (!m_Interactable)
+            {
+                return false;
+            }
+            foreach (CanvasGroup group in GetComponentsInParent<CanvasGroup>())
+            {
+                if (group.enabled && !group.interactable)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+    }
+
+    /// <summary>A click (OnPointerClick with the left button) on an active, interactable button raises onClick.</summary>
+    public class Button : Selectable, IPointerClickHandler
+    {
+        [System.Serializable]
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick
+        {
+            get => m_OnClick ?? (m_OnClick = new ButtonClickedEvent());
+            set => m_OnClick = value;
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable())
+            {
+                return;
+            }
+            onClick.Invoke();
+        }
+    }
+
+    /// <summary>An on/off switch: each change of isOn raises onValueChanged; a click flips it.</summary>
+    public class Toggle : Selectable, IPointerClickHandler
+    {
+        [System.Serializable]
+        public class ToggleEvent : UnityEvent<bool>
+        {
+        }
+
+        [SerializeField] private bool m_IsOn;
+        [SerializeField] private ToggleEvent m_OnValueChanged = new ToggleEvent();
+
+        public ToggleEvent onValueChanged
+        {
+            get => m_OnValueChanged ?? (m_OnValueChanged = new ToggleEvent());
+            set => m_OnValueChanged = value;
+        }
+
+        public bool isOn
+        {
+            get => m_IsOn;
+            set
+            {
+                if (m_IsOn == value)
+                {
+                    return;
+                }
+                m_IsOn = value;
+                onValueChanged.Invoke(value);
+            }
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable())
+            {
+                return;
+            }
+            isOn = !isOn;
+        }
+    }
+}

@@ -1,0 +1,82 @@
+// Stand-in for Unity's UI mesh types: UIVertex, VertexHelper, BaseMeshEffect (engine not available here).
+using System;
+using System.Collections.Generic;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    /// <summary>One vertex of a UI mesh.</summary>
+    public struct UIVertex
+    {
+        public Vector3 position;
+        public Vector3 normal;
+        public Color color;
+        public Vector2 uv0;
+
+        /// <summary>White, facing the viewer (normal -z), at the origin.</summary>
+        public static UIVertex simpleVert => new UIVertex { position = Vector3.zero, normal = new Vector3(0f, 0f, -1f), color = Color.white, uv0 = Vector2.zero };
+    }
+}
+
+namespace UnityEngine.UI
+{
+    /// <summary>The vertex list a Graphic fills and mesh effects modify; fill one with AddVert.</summary>
+    public class VertexHelper : IDisposable
+    {
+        private readonly List<UIVertex> m_Vertices = new List<UIVertex>();
+
+        public VertexHelper()
+        {
+        }
+
+        public int currentVertCount => m_Vertices.Count;
+
+        public void Clear()
+        {
+            m_Vertices.Clear();
+        }
+
+        public void PopulateUIVertex(ref UIVertex vertex, int i)
+        {
+            vertex = m_Vertices[i];
+        }
+
+        public void SetUIVertex(UIVertex vertex, int i)
+        {
+            m_Vertices[i] = vertex;
+        }
+
+        public void AddVert(UIVertex v)
+        {
+            m_Vertices.Add(v);
+        }
+
+        public void AddUIVertexQuad(UIVertex[] verts)
+        {
+            for (int i = 0; i < 4; i++)
+            {
+                AddVert(verts[i]);
+            }
+        }
+
+        internal List<UIVertex> ToList()
+        {
+            return new List<UIVertex>(m_Vertices);
+        }
+
+        public void Dispose()
+        {
+            Clear();
+        }
+    }
+
+    /// <summary>A component that changes the mesh of the Graphic on its object each time it is built.</summary>
+    public abstract class BaseMeshEffect : UIBehaviour
+    {
+        private Graphic m_Graphic;
+
+        protected Graphic graphic => m_Graphic != null ? m_Graphic : (m_Graphic = GetComponent<Graphic>());
+
+        public abstract void ModifyMesh(VertexHelper vh);
+    }
+}

@@ -1,0 +1,65 @@
+// Stand-in for Unity's UnityEngine.Random (engine not available here).
+namespace UnityEngine
+{
+    /// <summary>Random numbers as Unity gives them: int Range excludes max, float Range includes it.</summary>
+    public static class Random
+    {
+        private static System.Random _random = new System.Random();
+
+        public static void InitState(int seed)
+        {
+            _random = new System.Random(seed);
+        }
+
+        public static float value => (float)(_random.Next(0, 16777217) / 16777216.0);
+
+        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (maxInclusive - minInclusive) * value;
+
+        public static int Range(int minInclusive, int maxExclusive)
+        {
+            if (minInclusive == maxExclusive) return minInclusive;
+            if (minInclusive < maxExclusive) return _random.Next(minInclusive, maxExclusive);
+            return maxExclusive + 1 + _random.Next(0, minInclusive - maxExclusive);
+        }
+
+        public static Vector2 insideUnitCircle
+        {
+            get
+            {
+                float angle = value * Mathf.PI * 2f;
+                float radius = Mathf.Sqrt(value);
+                return new Vector2(Mathf.Cos(angle) * radius, Mathf.Sin(angle) * radius);
+            }
+        }
+
+        public static Vector3 insideUnitSphere => onUnitSphere * Mathf.Pow(value, 1f / 3f);
+
+        public static Vector3 onUnitSphere
+        {
+            get
+            {
+                float z = Range(-1f, 1f);
+                float angle = value * Mathf.PI * 2f;
+                float r = Mathf.Sqrt(1f - z * z);
+                return new Vector3(r * Mathf.Cos(angle), r * Mathf.Sin(angle), z);
+            }
+        }
+
+        public static Quaternion rotation => Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f));
+
+        public static Color ColorHSV() => ColorHSV(0f, 1f, 0f, 1f, 0f, 1f, 1f, 1f);
+        public static Color ColorHSV(float hueMin, float hueMax) => ColorHSV(hueMin, hueMax, 0f, 1f, 0f, 1f, 1f, 1f);
+        public static Color ColorHSV(float hueMin, float hueMax, float saturationMin, float saturationMax) => ColorHSV(hueMin, hueMax, saturationMin, saturationMax, 0f, 1f, 1f, 1f);
+        public static Color ColorHSV(float hueMin, float hueMax, float saturationMin, float saturationMax, float valueMin, float valueMax) => ColorHSV(hueMin, hueMax, saturationMin, saturationMax, valueMin, valueMax, 1f, 1f);
+
+        public static Color ColorHSV(float hueMin, float hueMax, float saturationMin, float saturationMax, float valueMin, float valueMax, float alphaMin, float alphaMax)
+        {
+            float h = Mathf.Lerp(hueMin, hueMax, value);
+            float s = Mathf.Lerp(saturationMin, saturationMax, value);
+            float v = Mathf.Lerp(valueMin, valueMax, value);
+            Color color = Color.HSVToRGB(h, s, v, true);
+            color.a = Mathf.Lerp(alphaMin, alphaMax, value);
+            return color;
+        }
+    }
+}

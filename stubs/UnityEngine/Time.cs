@@ -1,0 +1,47 @@
+// Stand-in for Unity's UnityEngine.Time (engine not available here).
+namespace UnityEngine
+{
+    /// <summary>The frame clock; Engine.Step advances it.</summary>
+    public static class Time
+    {
+        private static float _timeScale = 1f;
+        private static float _fixedDeltaTime = 0.02f;
+
+        public static float time { get; internal set; }
+        public static float deltaTime { get; internal set; }
+        public static float unscaledTime { get; internal set; }
+        public static float unscaledDeltaTime { get; internal set; }
+        public static float fixedTime { get; internal set; }
+        public static float realtimeSinceStartup { get; internal set; }
+        public static float timeSinceLevelLoad => time - LevelLoadTime;
+        public static int frameCount { get; internal set; }
+        public static float maximumDeltaTime { get; set; } = 0.3333333f;
+        public static bool inFixedTimeStep { get; internal set; }
+
+        public static float fixedDeltaTime
+        {
+            get { return _fixedDeltaTime; }
+            set { _fixedDeltaTime = value > 0.0001f ? value : 0.0001f; }
+        }
+
+        public static float timeScale
+        {
+            get { return _timeScale; }
+            set { _timeScale = value < 0f ? 0f : value; }
+        }
+
+        internal static float LevelLoadTime;
+        internal static float FixedAccumulator;
+
+        internal static void Clear()
+        {
+            time = deltaTime = unscaledTime = unscaledDeltaTime = fixedTime = realtimeSinceStartup = 0f;
+            LevelLoadTime = FixedAccumulator = 0f;
+            frameCount = 0;
+            _timeScale = 1f;
+            _fixedDeltaTime = 0.02f;
+            maximumDeltaTime = 0.3333333f;
+            inFixedTimeStep = false;
+        }
+    }
+}

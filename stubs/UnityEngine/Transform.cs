@@ -1,0 +1,288 @@
+// Stand-in for Unity's UnityEngine.Transform (engine not available here).
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    /// <summary>Position, rotation and scale of a GameObject, and its place in the hierarchy.</summary>
+    public class Transform : Component, IEnumerable
+    {
+        internal readonly List<Transform> Children = new List<Transform>();
+        internal Vector3 LocalPosition;
+        internal Quaternion LocalRotation = Quaternion.identity;
+        internal Vector3 LocalScale = Vector3.one;
+        private Transform _parent;
+
+        protected internal Transform()
+        {
+        }
+
+        // ==== Local values
+
+        public Vector3 localPosition
+        {
+            get { return LocalPosition; }
+            set { LocalPosition = value; }
+        }
+
+        public Quaternion localRotation
+        {
+            get { return LocalRotation; }
+            set { LocalRotation = value.normalized; }
+        }
+
+        public Vector3 localScale
+        {
+            get { return LocalScale; }
+            set { LocalScale = value; }
+        }
+
+        public Vector3 localEulerAngles
+        {
+            get { return LocalRotation.eulerAngles; }
+            set { LocalRotation = Quaternion.Euler(value); }
+        }
+
+        // ==== World values
+
+        public Vector3 position
+        {
+            get { return _parent == null ? LocalPosition : _parent.TransformPoint(LocalPosition); }
+            set { LocalPosition = _parent == null ? value : _parent.InverseTransformPoint(value); }
+        }
+
+        public Quaternion rotation
+        {
+            get { return _parent == null ? LocalRotation : _parent.rotation * LocalRotation; }
+            set { LocalRotation = (_parent == null ? value : Quaternion.Inverse(_parent.rotation) * value).normalized; }
+        }
+
+        public Vector3 eulerAngles
+        {
+            get { return rotation.eulerAngles; }
+            set { rotation = Quaternion.Euler(value); }
+        }
+
+        public Vector3 lossyScale => _parent == null ? LocalScale : Vector3.Scale(_parent.lossyScale, LocalScale);
+
+        public Vector3 up
+        {
+            get { return rotation * Vector3.up; }
+            set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
+        }
+
+        public Vector3 right
+        {
+            get { return rotation * Vector3.right; }
+            set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
+        }
+
+        public Vector3 forward
+        {
+            get { return rotation * Vector3.forward; }
+            set { rotation = Quaternion.FromToRotation(Vector3.forward, value); }
+        }
+
+        public Vector3 TransformPoint(Vector3 point)
+        {
+            Vector3 local = LocalPosition + LocalRotation * Vector3.Scale(LocalScale, point);
+            return _parent == null ? local : _parent.TransformPoint(local);
+        }
+
+        public Vector3 InverseTransformPoint(Vector3 point)
+        {
+            Vector3 inParent = _parent == null ? point : _parent.InverseTransformPoint(point);
+            Vector3 unrotated = Quaternion.Inverse(LocalRotation) * (inParent - LocalPosition);
+            return new Vector3(Divide(unrotated.x, LocalScale.x), Divide(unrotated.y, LocalScale.y), Divide(unrotated.z, LocalScale.z));
+        }
+
+        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
+        public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
+
+        public void Translate(Vector3 translation)
+        {
+            Translate(translation, Space.Self);
+        }
+
+        public void Translate(Vector3 translation, Space relativeTo)
+        {
+            position += relativeTo == Space.World ? translation : TransformDirection(translation);
+        }
+
+        public void Translate(float x, float y, float z)
+        {
+            Translate(new Vector3(x, y, z), Space.Self);
+        }
+
+        public void Rotate(Vector3 eulers)
+        {
+            Rotate(eulers, Space.Self);
+        }
+
+        public void Rotate(Vector3 eulers, Space relativeTo)
+        {
+            Quaternion delta = Quaternion.Euler(eulers);
+            if (relativeTo == Space.Self) localRotation = LocalRotation * delta;
+            else rotation = delta * rotation;
+        }
+
+        public void Rotate(float xAngle, float yAngle, float zAngle)
+        {
+            Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
+        }
+
+        public void Rotate(Vector3 axis, float angle)
+        {
+            localRotation = LocalRotation * Quaternion.AngleAxis(angle, axis);
+        }
+
+        public void LookAt(Vector3 worldPosition)
+        {
+            Vector3 direction = worldPosition - position;
+            if (direction.sqrMagnitude > 1e-12f) rotation = Quaternion.FromToRotation(Vector3.forward, direction);
+        }
+
+        public void LookAt(Transform target)
+        {
+            LookAt(target.position);
+        }
+
+        private static float Divide(float a, float b) => b == 0f ? 0f : a / b;
+
+        // ==== Hierarchy
+
+        public Transform parent
+        {
+            get { return _parent; }
+            set { SetParent(value, true); }
+        }
+
+        public Transform root
+        {
+            get
+            {
+                Transform t = this;
+                while (t._parent != null) t = t._parent;
+                return t;
+            }
+        }
+
+        public int childCount => Children.Count;
+
+        public Transform GetChild(int index) => Children[index];
+
+        public void SetParent(Transform parent)
+        {
+            SetParent(parent, true);
+        }
+
+        public void SetParent(Transform parent, bool worldPositionStays)
+        {
+            if (ReferenceEquals(parent, _parent)) return;
+            if (parent != null && parent.IsChildOf(this))
+            {
+                Debug.LogError("Cannot parent a Transform to itself or one of its children.");
+                return;
+            }
+            Vector3 worldPosition = position;
+            Quaternion worldRotation = rotation;
+            Vector3 worldScale = lossyScale;
+            if (_parent != null)
+            {
+                Owner.SceneHandle = root.Owner.SceneHandle;
+                _parent.Children.Remove(this);
+            }
+            _parent = parent;
+            if (parent != null) parent.Children.Add(this);
+            if (worldPositionStays)
+            {
+                position = worldPosition;
+                rotation = worldRotation;
+                Vector3 parentScale = parent == null ? Vector3.one : parent.lossyScale;
+                LocalScale = new Vector3(Divide(worldScale.x, parentScale.x), Divide(worldScale.y, parentScale.y), Divide(worldScale.z, parentScale.z));
+            }
+            bool prefab = parent != null && parent.Owner.IsPrefab;
+            foreach (GameObject go in Engine.Hierarchy(Owner))
+                go.IsPrefab = prefab;
+            Engine.Sync(Owner);
+        }
+
+        public bool IsChildOf(Transform parent)
+        {
+            for (Transform t = this; t != null; t = t._parent)
+                if (ReferenceEquals(t, parent)) return true;
+            return false;
+        }
+
+        public Transform Find(string n)
+        {
+            Transform current = this;
+            foreach (string part in n.Split('/'))
+            {
+                Transform next = null;
+                foreach (Transform child in current.Children)
+                {
+                    if (child.Owner.ObjectName == part)
+                    {
+                        next = child;
+                        break;
+                    }
+                }
+                if (next == null) return null;
+                current = next;
+            }
+            return current;
+        }
+
+        public int GetSiblingIndex() => _parent == null ? 0 : _parent.Children.IndexOf(this);
+
+        public void SetSiblingIndex(int index)
+        {
+            if (_parent == null) return;
+            _parent.Children.Remove(this);
+            _parent.Children.Insert(Mathf.Clamp(index, 0, _parent.Children.Count), this);
+        }
+
+        public void SetAsFirstSibling() => SetSiblingIndex(0);
+        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+
+        public void DetachChildren()
+        {
+            foreach (Transform child in Children.ToArray())
+                child.SetParent(null, true);
+        }
+
+        internal void AttachRaw(Transform parent)
+        {
+            _parent = parent;
+            parent?.Children.Add(this);
+        }
+
+        internal void DetachRaw()
+        {
+            _parent?.Children.Remove(this);
+            _parent = null;
+        }
+
+        internal void TakeOver(Transform old)
+        {
+            LocalPosition = old.LocalPosition;
+            LocalRotation = old.LocalRotation;
+            LocalScale = old.LocalScale;
+            _parent = old._parent;
+            if (_parent != null) _parent.Children[_parent.Children.IndexOf(old)] = this;
+            Children.AddRange(old.Children);
+            foreach (Transform child in Children) child._parent = this;
+            old.Children.Clear();
+            old._parent = null;
+        }
+
+        public IEnumerator GetEnumerator() => Children.ToArray().GetEnumerator();
+    }
+
+    public enum Space
+    {
+        World = 0,
+        Self = 1
+    }
+}
