@@ -44,7 +44,7 @@ public class UnbreakableTarget : TargetHandler
             // Gain dynamic feeling when it's launched
 
             Vector2 bulletVelocity = collision.gameObject.GetComponent<LastVelocityDetector>().LastVelocity;
-            float bulletMass = collision.otherRigidbody.mass;
+            float bulletMass = collision.rigidbody.mass;
 
             rigidbody2d.bodyType = RigidbodyType2D.Dynamic;
             rigidbody2d.gravityScale = 1;

@@ -40,15 +40,6 @@ namespace DG.Tweening
             });
         }
 
-        public static int KillAll(bool complete = false)
-        {
-            return TweenManager.ForTarget(null, t =>
-            {
-                t.DoKill(complete);
-                return true;
-            });
-        }
-
         internal static Tweener Make<T>(object target, DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration,
             Func<T, T, float, T> lerp, Func<T, T, T> add)
         {

@@ -19,7 +19,7 @@ namespace DG.Tweening
 {
     /// <summary>
     /// Builds its tween on Awake from the serialized settings, on this object's transform (Rotate,
-    /// Scale) or its CanvasGroup/Graphic (Fade, Color); the tween's target is this GameObject.
+    /// Scale) or its Graphic (Color, Fade); the tween's target is this GameObject.
     /// </summary>
     public class DOTweenAnimation : MonoBehaviour
     {
@@ -66,9 +66,6 @@ namespace DG.Tweening
                     Graphic graphic = GetComponent<Graphic>();
                     return graphic != null ? graphic.DOColor(endValueColor, duration) : null;
                 case DOTweenAnimationType.Fade:
-                    CanvasGroup canvasGroup = GetComponent<CanvasGroup>();
-                    if (canvasGroup != null)
-                        return canvasGroup.DOFade(endValueFloat, duration);
                     Graphic fadeGraphic = GetComponent<Graphic>();
                     return fadeGraphic != null ? fadeGraphic.DOFade(endValueFloat, duration) : null;
                 default:

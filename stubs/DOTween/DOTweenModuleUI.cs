@@ -6,12 +6,6 @@ namespace DG.Tweening
 {
     public static class DOTweenModuleUI
     {
-        public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
-        {
-            return DOTween.Make(target, () => target.alpha, a => target.alpha = a, endValue, duration,
-                TweenMath.Lerp, TweenMath.Add);
-        }
-
         public static Tweener DOColor(this Graphic target, Color endValue, float duration)
         {
             return DOTween.Make(target, () => target.color, c => target.color = c, endValue, duration,

@@ -35,6 +35,9 @@ namespace DG.Tweening
         internal float sequencedPosition;
         internal TweenCallback onComplete;
 
+        // Frame times are floats: a sum of frames short of a duration by less than this reaches it.
+        private const float TimeEpsilon = 0.0001f;
+
         internal float FullDuration
         {
             get { return loops < 0 ? float.PositiveInfinity : duration * loops; }
@@ -57,7 +60,7 @@ namespace DG.Tweening
             if (elapsedDelay < delay)
             {
                 elapsedDelay += deltaTime;
-                if (elapsedDelay < delay)
+                if (elapsedDelay < delay - TimeEpsilon)
                     return;
                 deltaTime = elapsedDelay - delay;
                 elapsedDelay = delay;
@@ -72,7 +75,7 @@ namespace DG.Tweening
         internal void Goto(float to)
         {
             float full = FullDuration;
-            if (to > full)
+            if (to > full - TimeEpsilon)
                 to = full;
             if (to < 0f)
                 to = 0f;

@@ -7,19 +7,22 @@ namespace DG.Tweening.Core
 {
     /// <summary>
     /// Keeps the live tweens and advances them on Engine.Updated by Time.deltaTime. It subscribes
-    /// when a tween is made, and drops every tween when the frame count goes back (Engine.Reset).
+    /// with the first tween, and Engine.Reset drops every tween.
     /// </summary>
     internal static class TweenManager
     {
         private static readonly List<Tween> tweens = new List<Tween>();
-        private static int lastFrame = -1;
+        private static bool subscribed;
         private static bool updating;
 
         internal static T Add<T>(T t) where T : Tween
         {
-            CheckReset();
-            Engine.Updated -= Update;
-            Engine.Updated += Update;
+            if (!subscribed)
+            {
+                subscribed = true;
+                Engine.Updated += Update;
+                Engine.Resetting += Clear;
+            }
             tweens.Add(t);
             return t;
         }
@@ -28,7 +31,6 @@ namespace DG.Tweening.Core
 
         private static void Update()
         {
-            CheckReset();
             float deltaTime = Time.deltaTime;
             updating = true;
             try
@@ -40,12 +42,20 @@ namespace DG.Tweening.Core
                     Tween t = tweens[i];
                     if (!t.active || !t.isPlaying || t.sequenceParent != null)
                         continue;
-                    if (t.TargetDestroyed())
+                    try
                     {
-                        t.DoKill(false);
-                        continue;
+                        if (t.TargetDestroyed())
+                            t.DoKill(false);
+                        else
+                            t.Tick(deltaTime);
                     }
-                    t.Tick(deltaTime);
+                    catch (Exception e)
+                    {
+                        // As DOTween's safe mode: the failing tween is logged and killed, the
+                        // others run on.
+                        Debug.LogException(e);
+                        t.DoKill(false);
+                    }
                 }
             }
             finally
@@ -55,27 +65,22 @@ namespace DG.Tweening.Core
             tweens.RemoveAll(t => !t.active || t.sequenceParent != null);
         }
 
-        private static void CheckReset()
+        private static void Clear()
         {
-            int frame = Time.frameCount;
-            if (frame < lastFrame)
+            foreach (Tween t in tweens)
             {
-                foreach (Tween t in tweens)
-                {
-                    t.active = false;
-                    t.isPlaying = false;
-                }
-                if (!updating)
-                    tweens.Clear();
+                t.active = false;
+                t.isPlaying = false;
             }
-            lastFrame = frame;
+            if (!updating)
+                tweens.Clear();
         }
 
         // ==== Operations by target ====
 
         /// <summary>
-        /// Runs the action on each live top-level tween whose target is the given one (all of them
-        /// for a null target) and returns how many there were.
+        /// Runs the action on each live top-level tween whose target is the given one and returns
+        /// how many times it reported done.
         /// </summary>
         internal static int ForTarget(object target, Func<Tween, bool> action)
         {
@@ -84,7 +89,7 @@ namespace DG.Tweening.Core
             {
                 if (!t.active || t.sequenceParent != null)
                     continue;
-                if (target != null && !Equals(t.target, target))
+                if (!Equals(t.target, target))
                     continue;
                 if (action(t))
                     done++;

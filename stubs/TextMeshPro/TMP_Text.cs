@@ -10,7 +10,8 @@ namespace TMPro
     /// Rich text: tags such as &lt;s&gt; or &lt;color=#fff&gt; are not shown, and
     /// &lt;link="id"&gt;…&lt;/link&gt; spans become textInfo.linkInfo. The shown characters are laid
     /// out plainly: one row per line of text, the rows sharing the rect's height and the characters
-    /// of a row its width equally. The mesh holds one quad per character that is not white space.
+    /// of a row its width equally. The mesh holds one quad per character that is not white space
+    /// (UI text vertex order), which the BaseMeshEffects on the object then modify.
     /// </summary>
     public abstract class TMP_Text : MaskableGraphic
     {
@@ -96,8 +97,29 @@ namespace TMPro
             {
                 if (!char.IsWhiteSpace(shown[i]))
                 {
-                    AddQuad(vh, CharacterRect(i), color);
+                    AddGlyph(vh, CharacterRect(i));
                 }
+            }
+        }
+
+        /// <summary>A glyph's quad in UI text order: top left, top right, bottom right, bottom left.</summary>
+        private void AddGlyph(VertexHelper vh, Rect box)
+        {
+            Vector2[] corners =
+            {
+                new Vector2(box.xMin, box.yMax),
+                new Vector2(box.xMax, box.yMax),
+                new Vector2(box.xMax, box.yMin),
+                new Vector2(box.xMin, box.yMin)
+            };
+            Vector2[] uvs = { new Vector2(0f, 1f), new Vector2(1f, 1f), new Vector2(1f, 0f), new Vector2(0f, 0f) };
+            for (int i = 0; i < 4; i++)
+            {
+                UIVertex vertex = UIVertex.simpleVert;
+                vertex.position = corners[i];
+                vertex.color = color;
+                vertex.uv0 = uvs[i];
+                vh.AddVert(vertex);
             }
         }
 
@@ -130,15 +152,16 @@ namespace TMPro
             TMP_TextInfo info = new TMP_TextInfo();
             List<TMP_LinkInfo> links = new List<TMP_LinkInfo>();
             System.Text.StringBuilder shown = new System.Text.StringBuilder();
+            string raw = m_text ?? string.Empty;
             int openLink = -1;
             int i = 0;
-            while (i < m_text.Length)
+            while (i < raw.Length)
             {
-                int close = m_text[i] == '<' ? m_text.IndexOf('>', i + 1) : -1;
-                string tag = close > i ? m_text.Substring(i + 1, close - i - 1) : null;
+                int close = raw[i] == '<' ? raw.IndexOf('>', i + 1) : -1;
+                string tag = close > i ? raw.Substring(i + 1, close - i - 1) : null;
                 if (tag == null || !TagPattern.IsMatch(tag))
                 {
-                    shown.Append(m_text[i]);
+                    shown.Append(raw[i]);
                     i++;
                     continue;
                 }
@@ -147,11 +170,11 @@ namespace TMPro
                 {
                     int idStart = i + 1 + tag.IndexOf('=') + 1;
                     int idEnd = close;
-                    while (idStart < idEnd && (m_text[idStart] == ' ' || m_text[idStart] == '"' || m_text[idStart] == '\''))
+                    while (idStart < idEnd && (raw[idStart] == ' ' || raw[idStart] == '"' || raw[idStart] == '\''))
                     {
                         idStart++;
                     }
-                    while (idEnd > idStart && (m_text[idEnd - 1] == ' ' || m_text[idEnd - 1] == '"' || m_text[idEnd - 1] == '\''))
+                    while (idEnd > idStart && (raw[idEnd - 1] == ' ' || raw[idEnd - 1] == '"' || raw[idEnd - 1] == '\''))
                     {
                         idEnd--;
                     }
@@ -161,7 +184,7 @@ namespace TMPro
                         linkIdFirstCharacterIndex = idStart,
                         linkIdLength = idEnd - idStart,
                         linkTextfirstCharacterIndex = shown.Length,
-                        linkID = m_text.Substring(idStart, idEnd - idStart)
+                        linkID = raw.Substring(idStart, idEnd - idStart)
                     });
                     openLink = links.Count - 1;
                 }

@@ -17,6 +17,15 @@ namespace UnityEditor
         private static readonly Dictionary<string, UnityEngine.Object> assets = new Dictionary<string, UnityEngine.Object>();
         private static readonly Dictionary<string, string> pathsByGuid = new Dictionary<string, string>();
 
+        static AssetDatabase()
+        {
+            UnityEngine.Engine.Resetting += () =>
+            {
+                assets.Clear();
+                pathsByGuid.Clear();
+            };
+        }
+
         /// <summary>
         /// Stub-only: makes obj the asset at path (a GameObject is a prefab asset).
         /// </summary>

@@ -19,7 +19,7 @@ namespace UnityEngine
         private static readonly Dictionary<Type, bool> PlainTypes = new Dictionary<Type, bool>();
         private readonly Dictionary<object, object> _map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+        internal static Object Instantiate(Object original, Transform parent, bool worldSpace)
         {
             if (ReferenceEquals(original, null) || original.IsDestroyed)
                 throw new ArgumentException("The Object you want to instantiate is null.");
@@ -39,7 +39,7 @@ namespace UnityEngine
             if (parent != null)
             {
                 t.AttachRaw(parent);
-                if (worldSpace && !position.HasValue)
+                if (worldSpace)
                 {
                     t.position = s.position;
                     t.rotation = s.rotation;
@@ -50,8 +50,6 @@ namespace UnityEngine
                 t.LocalPosition = s.position;
                 t.LocalRotation = s.rotation;
             }
-            if (position.HasValue) t.position = position.Value;
-            if (rotation.HasValue) t.rotation = rotation.Value;
 
             bool prefab = parent != null && parent.root.Owner.IsPrefab;
             foreach (GameObject go in Engine.Hierarchy(clone))

@@ -15,18 +15,16 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour Owner;
         internal readonly IEnumerator Root;
-        internal readonly string MethodName;
         internal readonly Stack<IEnumerator> Stack = new Stack<IEnumerator>();
         internal bool Done;
         internal object Waiting;
         internal float ResumeAt;
         internal int ReadyFrame;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator root, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator root)
         {
             Owner = owner;
             Root = root;
-            MethodName = methodName;
             Stack.Push(root);
         }
     }
@@ -42,10 +40,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction
     {
     }
 
@@ -84,38 +78,14 @@ namespace UnityEngine
         public override bool keepWaiting => _predicate();
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private float _until = -1f;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            waitTime = time;
-        }
-
-        public float waitTime { get; set; }
-
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (_until < 0f) _until = Time.realtimeSinceStartup + waitTime;
-                if (Time.realtimeSinceStartup < _until) return true;
-                _until = -1f;
-                return false;
-            }
-        }
-    }
-
     /// <summary>Runs coroutines in the frame loop.</summary>
     internal static class Coroutines
     {
         private static readonly List<Coroutine> _running = new List<Coroutine>();
         private static readonly object NextFrame = new object();
         private static readonly object EndOfFrame = new object();
-        private static readonly object FixedStep = new object();
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null)
             {
@@ -127,7 +97,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine(owner, routine, methodName);
+            Coroutine co = new Coroutine(owner, routine);
             _running.Add(co);
             Advance(co);
             return co;
@@ -142,12 +112,6 @@ namespace UnityEngine
         {
             foreach (Coroutine co in _running.ToArray())
                 if (ReferenceEquals(co.Owner, owner) && ReferenceEquals(co.Root, routine)) Finish(co);
-        }
-
-        internal static void Stop(MonoBehaviour owner, string methodName)
-        {
-            foreach (Coroutine co in _running.ToArray())
-                if (ReferenceEquals(co.Owner, owner) && co.MethodName == methodName) Finish(co);
         }
 
         internal static void StopAll(MonoBehaviour owner)
@@ -177,7 +141,6 @@ namespace UnityEngine
                 if (co.Waiting == NextFrame) ready = true;
                 else if (co.Waiting is WaitForSeconds) ready = Time.time >= co.ResumeAt - 1e-5f;
                 else if (co.Waiting is Coroutine other) ready = other.Done;
-                else if (co.Waiting is AsyncOperation op) ready = op.isDone;
                 else ready = false;
                 if (ready) Advance(co);
             }
@@ -187,12 +150,6 @@ namespace UnityEngine
         {
             foreach (Coroutine co in _running.ToArray())
                 if (!co.Done && co.Waiting == EndOfFrame) Advance(co);
-        }
-
-        internal static void RunFixed()
-        {
-            foreach (Coroutine co in _running.ToArray())
-                if (!co.Done && co.Waiting == FixedStep) Advance(co);
         }
 
         private static void Advance(Coroutine co)
@@ -244,14 +201,8 @@ namespace UnityEngine
                     case WaitForEndOfFrame _:
                         co.Waiting = EndOfFrame;
                         break;
-                    case WaitForFixedUpdate _:
-                        co.Waiting = FixedStep;
-                        break;
                     case Coroutine other:
                         co.Waiting = other;
-                        break;
-                    case AsyncOperation op:
-                        co.Waiting = op;
                         break;
                     default:
                         co.Waiting = NextFrame;

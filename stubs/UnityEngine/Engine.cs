@@ -19,7 +19,7 @@ namespace UnityEngine
 
         private static readonly List<GameObject> _gameObjects = new List<GameObject>();
         private static readonly List<Component> _components = new List<Component>();
-        private static readonly List<(Object target, float time)> _pendingDestroys = new List<(Object, float)>();
+        private static readonly List<Object> _pendingDestroys = new List<Object>();
         private static readonly List<InvokeEntry> _invokes = new List<InvokeEntry>();
         private static readonly Dictionary<(Type, string), MethodInfo> _lifecycle = new Dictionary<(Type, string), MethodInfo>();
         private static readonly FrameSynchronizationContext _context = new FrameSynchronizationContext();
@@ -31,21 +31,18 @@ namespace UnityEngine
             SynchronizationContext.SetSynchronizationContext(_context);
         }
 
-        public static SynchronizationContext Context => _context;
-
         // ==== Host API
 
         public static void Step(float dt = 1f / 60f)
         {
-            SynchronizationContext.SetSynchronizationContext(_context);
+            EnsureContext();
             InFrame = true;
             try
             {
                 Input.BeginFrame();
                 Time.unscaledDeltaTime = dt;
                 Time.unscaledTime += dt;
-                Time.realtimeSinceStartup += dt;
-                Time.deltaTime = Math.Min(dt, Time.maximumDeltaTime) * Time.timeScale;
+                Time.deltaTime = Math.Min(dt, Time.MaximumDeltaTime) * Time.timeScale;
                 Time.time += Time.deltaTime;
                 Time.frameCount++;
 
@@ -76,11 +73,14 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            SynchronizationContext.SetSynchronizationContext(_context);
-            foreach (GameObject go in _gameObjects.ToArray())
-                if (!go.IsDestroyed && go.transform.parent == null) DestroyNow(go);
-            foreach (Component c in _components.ToArray())
-                if (!c.IsDestroyed) DestroyNow(c);
+            EnsureContext();
+            for (int pass = 0; pass < 10 && _gameObjects.Count > 0; pass++)
+            {
+                foreach (GameObject go in _gameObjects.ToArray())
+                    if (!go.IsDestroyed && go.transform.parent == null) DestroyNow(go);
+            }
+            foreach (GameObject go in _gameObjects) go.IsDestroyed = true;
+            foreach (Component c in _components) c.IsDestroyed = true;
             _gameObjects.Clear();
             _components.Clear();
             _pendingDestroys.Clear();
@@ -94,7 +94,6 @@ namespace UnityEngine
             SceneManager.Clear();
             PlayerPrefs.FilePath = null;
             PlayerPrefs.DeleteAll();
-            Application.Clear();
             Debug.ErrorCount = 0;
             Debug.LastError = null;
         }
@@ -104,13 +103,21 @@ namespace UnityEngine
             go.transform.DetachRaw();
             foreach (GameObject member in Hierarchy(go))
                 member.IsPrefab = true;
+            Sync(go);
             return go;
+        }
+
+        /// <summary>Installs the engine's SynchronizationContext on the calling thread.</summary>
+        internal static void EnsureContext()
+        {
+            if (SynchronizationContext.Current != _context) SynchronizationContext.SetSynchronizationContext(_context);
         }
 
         // ==== Registry
 
         internal static void Register(GameObject go)
         {
+            EnsureContext();
             _gameObjects.Add(go);
         }
 
@@ -122,22 +129,23 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> LiveGameObjects()
         {
             foreach (GameObject go in _gameObjects.ToArray())
-                if (!go.IsDestroyed && !go.Root.IsPrefab && !go.Building) yield return go;
+            {
+                GameObject root = go.Root;
+                if (!go.IsDestroyed && !root.IsPrefab && !root.Building) yield return go;
+            }
         }
 
-        internal static IEnumerable<Object> FindLive(Type type, bool includeInactive)
+        /// <summary>Live objects of a type on active GameObjects (prefabs excluded), in creation order.</summary>
+        internal static IEnumerable<Object> FindLive(Type type)
         {
             if (type == typeof(GameObject) || type == typeof(Object))
             {
                 foreach (GameObject go in LiveGameObjects())
-                    if (includeInactive || go.activeInHierarchy) yield return go;
+                    if (go.activeInHierarchy) yield return go;
                 if (type == typeof(GameObject)) yield break;
             }
             foreach (Component c in _components.ToArray())
-            {
-                if (c.IsDestroyed || !type.IsInstanceOfType(c)) continue;
-                if (includeInactive ? !c.Owner.Root.IsPrefab : c.Owner.activeInHierarchy) yield return c;
-            }
+                if (!c.IsDestroyed && type.IsInstanceOfType(c) && c.Owner.activeInHierarchy) yield return c;
         }
 
         internal static IEnumerable<GameObject> Hierarchy(GameObject root)
@@ -174,11 +182,6 @@ namespace UnityEngine
                 _components.Remove(old);
                 _components.Add(replacement);
                 return replacement;
-            }
-            if (type.IsDefined(typeof(DisallowMultipleComponent), false) && go.GetComponent(type) != null)
-            {
-                Debug.LogWarning("Can't add component '" + type.Name + "' to " + go.name + " because such a component is already added to the game object!");
-                return null;
             }
             foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
@@ -232,21 +235,15 @@ namespace UnityEngine
 
         // ==== Destroy
 
-        internal static void ScheduleDestroy(Object target, float delay)
+        internal static void ScheduleDestroy(Object target)
         {
-            _pendingDestroys.Add((target, Time.time + Math.Max(0f, delay)));
+            _pendingDestroys.Add(target);
         }
 
         private static void RunDestroys()
         {
-            if (_pendingDestroys.Count == 0) return;
-            List<Object> due = new List<Object>();
-            for (int i = _pendingDestroys.Count - 1; i >= 0; i--)
-            {
-                if (_pendingDestroys[i].time > Time.time) continue;
-                due.Insert(0, _pendingDestroys[i].target);
-                _pendingDestroys.RemoveAt(i);
-            }
+            Object[] due = _pendingDestroys.ToArray();
+            _pendingDestroys.Clear();
             foreach (Object o in due)
                 if (!o.IsDestroyed) DestroyNow(o);
         }
@@ -311,7 +308,7 @@ namespace UnityEngine
             if (c is MonoBehaviour mb)
             {
                 Coroutines.StopAll(mb);
-                CancelInvokes(mb, null);
+                CancelInvokes(mb);
             }
         }
 
@@ -337,25 +334,20 @@ namespace UnityEngine
 
         private static void RunFixedSteps()
         {
-            float dt = Time.deltaTime;
-            Time.FixedAccumulator += dt;
             float frameDelta = Time.deltaTime;
+            Time.FixedAccumulator += frameDelta;
             while (Time.FixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
             {
                 Time.FixedAccumulator -= Time.fixedDeltaTime;
-                Time.fixedTime += Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
-                Time.inFixedTimeStep = true;
                 try
                 {
                     Broadcast("FixedUpdate");
                     float step = Time.fixedDeltaTime;
                     Guard(() => FixedStepped?.Invoke(step));
-                    Coroutines.RunFixed();
                 }
                 finally
                 {
-                    Time.inFixedTimeStep = false;
                     Time.deltaTime = frameDelta;
                 }
             }
@@ -374,22 +366,16 @@ namespace UnityEngine
             public MonoBehaviour Target;
             public string Method;
             public float Time;
-            public float Repeat;
         }
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour target, string method, float delay)
         {
-            _invokes.Add(new InvokeEntry { Target = target, Method = method, Time = Time.time + Math.Max(0f, delay), Repeat = repeat });
+            _invokes.Add(new InvokeEntry { Target = target, Method = method, Time = Time.time + Math.Max(0f, delay) });
         }
 
-        internal static void CancelInvokes(MonoBehaviour target, string method)
+        private static void CancelInvokes(MonoBehaviour target)
         {
-            _invokes.RemoveAll(e => ReferenceEquals(e.Target, target) && (method == null || e.Method == method));
-        }
-
-        internal static bool HasInvoke(MonoBehaviour target, string method)
-        {
-            return _invokes.Exists(e => ReferenceEquals(e.Target, target) && (method == null || e.Method == method));
+            _invokes.RemoveAll(e => ReferenceEquals(e.Target, target));
         }
 
         private static void RunInvokes()
@@ -402,9 +388,7 @@ namespace UnityEngine
                     _invokes.Remove(entry);
                     continue;
                 }
-                if (entry.Repeat > 0f) entry.Time += entry.Repeat;
-                else _invokes.Remove(entry);
-                if (entry.Repeat > 0f && !entry.Target.isActiveAndEnabled) continue;
+                _invokes.Remove(entry);
                 MethodInfo m = FindMethod(entry.Target.GetType(), entry.Method, null);
                 if (m == null)
                 {
@@ -461,7 +445,7 @@ namespace UnityEngine
             if (m == null) return;
             object result = Invoke(c, m, null);
             if (result is IEnumerator routine && c is MonoBehaviour mb && !mb.IsDestroyed)
-                Coroutines.Start(mb, routine, null);
+                Coroutines.Start(mb, routine);
         }
 
         internal static void CallAny(Object target, string name)
@@ -481,18 +465,6 @@ namespace UnityEngine
                 Debug.LogException(e);
                 return null;
             }
-        }
-
-        internal static IEnumerator CallForEnumerator(MonoBehaviour target, string name, object value)
-        {
-            MethodInfo m = FindMethod(target.GetType(), name, value);
-            if (m == null)
-            {
-                Debug.LogError("Coroutine '" + name + "' couldn't be started!");
-                return null;
-            }
-            object[] args = m.GetParameters().Length == 1 ? new[] { value } : null;
-            return Invoke(target, m, args) as IEnumerator;
         }
 
         internal static bool SendMessageTo(GameObject go, string name, object value)

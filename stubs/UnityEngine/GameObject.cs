@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine.GameObject (engine not available here).
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -55,8 +54,6 @@ namespace UnityEngine
                 return parent == null || parent.Owner.activeInHierarchy;
             }
         }
-
-        public bool isStatic { get; set; }
 
         public int layer
         {
@@ -130,46 +127,17 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in Components)
-                if (!c.IsDestroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> results = new List<T>();
-            GetComponents(results);
-            return results.ToArray();
-        }
-
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
             foreach (Component c in Components)
                 if (!c.IsDestroyed && c is T t) results.Add(t);
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> results = new List<Component>();
-            foreach (Component c in Components)
-                if (!c.IsDestroyed && type.IsInstanceOfType(c)) results.Add(c);
             return results.ToArray();
         }
 
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-
-        public T GetComponentInChildren<T>(bool includeInactive)
+        public T GetComponentInChildren<T>()
         {
-            object found = GetComponentInChildren(typeof(T), includeInactive);
+            object found = GetComponentInChildren(typeof(T), false);
             return found == null ? default(T) : (T)found;
         }
 
@@ -190,24 +158,16 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        public T[] GetComponentsInChildren<T>()
         {
             List<T> results = new List<T>();
-            CollectInChildren(results, includeInactive);
-            return results.ToArray();
-        }
-
-        private void CollectInChildren<T>(List<T> results, bool includeInactive)
-        {
-            if (includeInactive || activeInHierarchy)
+            foreach (GameObject go in Engine.Hierarchy(this))
             {
-                foreach (Component c in Components)
+                if (!go.activeInHierarchy) continue;
+                foreach (Component c in go.Components)
                     if (!c.IsDestroyed && c is T t) results.Add(t);
             }
-            foreach (Transform child in _transform.Children)
-                child.Owner.CollectInChildren(results, includeInactive);
+            return results.ToArray();
         }
 
         public T GetComponentInParent<T>()
@@ -221,14 +181,12 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
+        public T[] GetComponentsInParent<T>()
         {
             List<T> results = new List<T>();
             for (Transform t = _transform; t != null; t = t.parent)
             {
-                if (!includeInactive && !t.Owner.activeInHierarchy) continue;
+                if (!t.Owner.activeInHierarchy) continue;
                 foreach (Component c in t.Owner.Components)
                     if (!c.IsDestroyed && c is T found) results.Add(found);
             }
@@ -237,9 +195,7 @@ namespace UnityEngine
 
         // ==== Messages
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
@@ -247,18 +203,6 @@ namespace UnityEngine
             bool received = Engine.SendMessageTo(this, methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool received = false;
-            foreach (GameObject go in Engine.Hierarchy(this))
-                if (go.activeInHierarchy && Engine.SendMessageTo(go, methodName, parameter)) received = true;
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
         }
 
         // ==== Find
@@ -279,29 +223,11 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in Engine.LiveGameObjects())
-                if (go._tag == tag && go.activeInHierarchy) return go;
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> found = new List<GameObject>();
-            foreach (GameObject go in Engine.LiveGameObjects())
-                if (go._tag == tag && go.activeInHierarchy) found.Add(go);
-            return found.ToArray();
-        }
-
         internal void CopySettingsFrom(GameObject other)
         {
             ActiveSelf = other.ActiveSelf;
             _layer = other._layer;
             _tag = other._tag;
-            isStatic = other.isStatic;
         }
     }
 }

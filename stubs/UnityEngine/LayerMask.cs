@@ -21,8 +21,6 @@ namespace UnityEngine
         /// <summary>The index of the named layer, -1 when no layer has that name.</summary>
         public static int NameToLayer(string layerName) => ProjectSettings.NameToLayer(layerName);
 
-        public static string LayerToName(int layer) => ProjectSettings.LayerToName(layer);
-
         public static int GetMask(params string[] layerNames)
         {
             int mask = 0;

@@ -10,50 +10,14 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            Engine.AddInvoke(this, methodName, time, -1f);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Engine.AddInvoke(this, methodName, time, repeatRate > 0f ? repeatRate : 0.0001f);
-        }
-
-        public void CancelInvoke()
-        {
-            Engine.CancelInvokes(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Engine.CancelInvokes(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return Engine.HasInvoke(this, null);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.HasInvoke(this, methodName);
+            Engine.AddInvoke(this, methodName, time);
         }
 
         // ==== Coroutines
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return Coroutines.Start(this, routine, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine(methodName, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            IEnumerator routine = Engine.CallForEnumerator(this, methodName, value);
-            return routine == null ? null : Coroutines.Start(this, routine, methodName);
+            return Coroutines.Start(this, routine);
         }
 
         public void StopCoroutine(Coroutine routine)
@@ -66,19 +30,9 @@ namespace UnityEngine
             Coroutines.Stop(this, routine);
         }
 
-        public void StopCoroutine(string methodName)
-        {
-            Coroutines.Stop(this, methodName);
-        }
-
         public void StopAllCoroutines()
         {
             Coroutines.StopAll(this);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 }

@@ -22,8 +22,6 @@ namespace UnityEngine
             set { SetObjectName(value); }
         }
 
-        public HideFlags hideFlags { get; set; }
-
         internal virtual string GetObjectName() => ObjectName;
 
         internal virtual void SetObjectName(string value)
@@ -35,23 +33,14 @@ namespace UnityEngine
 
         // ==== Destroy
 
+        /// <summary>Destroys the object at the end of the frame.</summary>
         public static void Destroy(Object obj)
         {
-            Destroy(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
             if (ReferenceEquals(obj, null) || obj.IsDestroyed) return;
-            Engine.ScheduleDestroy(obj, t);
+            Engine.ScheduleDestroy(obj);
         }
 
         public static void DestroyImmediate(Object obj)
-        {
-            DestroyImmediate(obj, false);
-        }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
         {
             if (ReferenceEquals(obj, null) || obj.IsDestroyed) return;
             Engine.DestroyNow(obj);
@@ -71,81 +60,36 @@ namespace UnityEngine
 
         // ==== Instantiate
 
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Instantiate(original, null, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Instantiate(original, null, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, true, position, rotation);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Cloner.Instantiate(original, null, false, null, null);
+            return (T)Cloner.Instantiate(original, null, false);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)Cloner.Instantiate(original, parent, false, null, null);
+            return (T)Cloner.Instantiate(original, parent, false);
         }
 
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
-            return (T)Cloner.Instantiate(original, parent, worldPositionStays, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, null, true, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, true, position, rotation);
+            return (T)Cloner.Instantiate(original, parent, worldPositionStays);
         }
 
         // ==== Find
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (Object o in Engine.FindLive(type, false))
-                return o;
+            foreach (Object o in Engine.FindLive(typeof(T)))
+                return (T)o;
             return null;
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             List<T> found = new List<T>();
-            foreach (Object o in Engine.FindLive(typeof(T), false))
+            foreach (Object o in Engine.FindLive(typeof(T)))
                 found.Add((T)o);
             return found.ToArray();
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return new List<Object>(Engine.FindLive(type, false)).ToArray();
         }
 
         // ==== Null semantics
@@ -175,19 +119,5 @@ namespace UnityEngine
         public override int GetHashCode() => InstanceId;
 
         public override string ToString() => IsDestroyed ? "null" : $"{name} ({GetType().FullName})";
-    }
-
-    [Flags]
-    public enum HideFlags
-    {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
-        HideAndDontSave = 61
     }
 }

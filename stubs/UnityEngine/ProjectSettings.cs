@@ -14,14 +14,12 @@ namespace UnityEngine
         private static string _productName = "";
         private static string _version = "";
         private static string _identifier = "";
-        private static string _companyName = "";
         private static readonly List<string> _tags = new List<string>();
         private static readonly string[] _layers = new string[32];
 
         internal static string ProductName { get { Load(); return _productName; } }
         internal static string Version { get { Load(); return _version; } }
         internal static string Identifier { get { Load(); return _identifier; } }
-        internal static string CompanyName { get { Load(); return _companyName; } }
 
         internal static bool IsTag(string tag)
         {
@@ -34,12 +32,6 @@ namespace UnityEngine
             Load();
             if (string.IsNullOrEmpty(layerName)) return -1;
             return Array.IndexOf(_layers, layerName);
-        }
-
-        internal static string LayerToName(int layer)
-        {
-            Load();
-            return layer >= 0 && layer < 32 ? _layers[layer] ?? "" : "";
         }
 
         private static void Load()
@@ -75,7 +67,6 @@ namespace UnityEngine
             {
                 string line = lines[i].Trim();
                 if (Value(line, "productName", out string product)) _productName = product;
-                else if (Value(line, "companyName", out string company)) _companyName = company;
                 else if (Value(line, "bundleVersion", out string version)) _version = version;
                 else if (line.StartsWith("applicationIdentifier:"))
                 {

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// Play makes isPlaying true for main.duration seconds of Time.time (for good when main.loop);
-    /// Stop ends it. Systems here do not loop unless told to.
+    /// Stop or deactivation ends it. Systems here do not loop unless told to.
     /// </summary>
     public sealed class ParticleSystem : Component
     {
@@ -97,6 +97,11 @@ namespace UnityEngine
             {
                 system._playing = false;
             }
+        }
+
+        private void OnDisable()
+        {
+            _playing = false;
         }
 
         private ParticleSystem[] Affected(bool withChildren)

@@ -162,7 +162,7 @@ namespace UnityEngine
 
         public AnimationCurve widthCurve
         {
-            get => m_WidthCurve;
+            get => m_WidthCurve ?? new AnimationCurve(new Keyframe(0f, m_StartWidth), new Keyframe(1f, m_EndWidth));
             set
             {
                 m_WidthCurve = value;

@@ -66,10 +66,7 @@ namespace UnityEngine
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : base(width, height)
         {
-            format = textureFormat;
         }
-
-        public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
 
         public Color GetPixel(int x, int y)
         {
@@ -122,10 +119,7 @@ namespace UnityEngine
 
         public RenderTexture(int width, int height, int depth) : base(width, height)
         {
-            this.depth = depth;
         }
-
-        public int depth { get; set; }
 
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0)
         {

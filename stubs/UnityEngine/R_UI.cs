@@ -61,9 +61,9 @@ namespace UnityEngine
 namespace UnityEngine.UI
 {
     /// <summary>
-    /// Something drawn on a canvas in its RectTransform's rect. Its mesh (a quad of the rect in
-    /// color by default) is built anew whenever it is made dirty, and every BaseMeshEffect on the
-    /// object then modifies it, as a canvas rebuild does in Unity.
+    /// Something drawn on a canvas in its RectTransform's rect. Once made dirty, its mesh (a quad
+    /// of the rect in color by default) is built anew when next looked at, and every
+    /// BaseMeshEffect on the object then modifies it, as a canvas rebuild does in Unity.
     /// </summary>
     [RequireComponent(typeof(RectTransform))]
     public abstract class Graphic : UIBehaviour
@@ -104,7 +104,7 @@ namespace UnityEngine.UI
         public Canvas canvas => GetComponentInParent<Canvas>();
 
         /// <summary>
-        /// Stand-in only: the vertices of the mesh last built (Unity hands them to the
+        /// Stand-in only: the vertices of the mesh as drawn (Unity hands them to the
         /// CanvasRenderer, which is not here).
         /// </summary>
         public IReadOnlyList<UIVertex> vertices
@@ -113,7 +113,13 @@ namespace UnityEngine.UI
             {
                 if (_vertices == null)
                 {
-                    SetVerticesDirty();
+                    VertexHelper helper = new VertexHelper();
+                    OnPopulateMesh(helper);
+                    foreach (BaseMeshEffect effect in GetComponents<BaseMeshEffect>())
+                    {
+                        effect.ModifyMesh(helper);
+                    }
+                    _vertices = helper.ToList();
                 }
                 return _vertices;
             }
@@ -126,30 +132,15 @@ namespace UnityEngine.UI
 
         public virtual void SetVerticesDirty()
         {
-            if (gameObject == null)
-            {
-                return;
-            }
-            VertexHelper helper = new VertexHelper();
-            OnPopulateMesh(helper);
-            foreach (BaseMeshEffect effect in GetComponents<BaseMeshEffect>())
-            {
-                effect.ModifyMesh(helper);
-            }
-            _vertices = helper.ToList();
+            _vertices = null;
         }
 
-        /// <summary>One quad over the rect, in color, corners from the lower left going clockwise.</summary>
+        /// <summary>One quad over the rect in color, corners from the lower left going clockwise.</summary>
         protected virtual void OnPopulateMesh(VertexHelper vh)
         {
             vh.Clear();
             RectTransform rt = rectTransform;
             Rect area = rt != null ? rt.rect : new Rect(0f, 0f, 0f, 0f);
-            AddQuad(vh, area, color);
-        }
-
-        protected static void AddQuad(VertexHelper vh, Rect area, Color quadColor)
-        {
             Vector2[] corners =
             {
                 new Vector2(area.xMin, area.yMin),
@@ -163,7 +154,7 @@ namespace UnityEngine.UI
             {
                 quad[i] = UIVertex.simpleVert;
                 quad[i].position = corners[i];
-                quad[i].color = quadColor;
+                quad[i].color = color;
                 quad[i].uv0 = uvs[i];
             }
             vh.AddUIVertexQuad(quad);

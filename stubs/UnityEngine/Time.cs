@@ -11,12 +11,8 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float fixedTime { get; internal set; }
-        public static float realtimeSinceStartup { get; internal set; }
-        public static float timeSinceLevelLoad => time - LevelLoadTime;
         public static int frameCount { get; internal set; }
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
-        public static bool inFixedTimeStep { get; internal set; }
+        internal const float MaximumDeltaTime = 0.3333333f;
 
         public static float fixedDeltaTime
         {
@@ -30,18 +26,15 @@ namespace UnityEngine
             set { _timeScale = value < 0f ? 0f : value; }
         }
 
-        internal static float LevelLoadTime;
         internal static float FixedAccumulator;
 
         internal static void Clear()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = fixedTime = realtimeSinceStartup = 0f;
-            LevelLoadTime = FixedAccumulator = 0f;
+            time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
+            FixedAccumulator = 0f;
             frameCount = 0;
             _timeScale = 1f;
             _fixedDeltaTime = 0.02f;
-            maximumDeltaTime = 0.3333333f;
-            inFixedTimeStep = false;
         }
     }
 }

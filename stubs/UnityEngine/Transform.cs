@@ -65,23 +65,8 @@ namespace UnityEngine
 
         public Vector3 lossyScale => _parent == null ? LocalScale : Vector3.Scale(_parent.lossyScale, LocalScale);
 
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-            set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-            set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
-        }
-
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
-            set { rotation = Quaternion.FromToRotation(Vector3.forward, value); }
-        }
+        public Vector3 up => rotation * Vector3.up;
+        public Vector3 right => rotation * Vector3.right;
 
         public Vector3 TransformPoint(Vector3 point)
         {
@@ -94,57 +79,6 @@ namespace UnityEngine
             Vector3 inParent = _parent == null ? point : _parent.InverseTransformPoint(point);
             Vector3 unrotated = Quaternion.Inverse(LocalRotation) * (inParent - LocalPosition);
             return new Vector3(Divide(unrotated.x, LocalScale.x), Divide(unrotated.y, LocalScale.y), Divide(unrotated.z, LocalScale.z));
-        }
-
-        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-        public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
-
-        public void Translate(Vector3 translation)
-        {
-            Translate(translation, Space.Self);
-        }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position += relativeTo == Space.World ? translation : TransformDirection(translation);
-        }
-
-        public void Translate(float x, float y, float z)
-        {
-            Translate(new Vector3(x, y, z), Space.Self);
-        }
-
-        public void Rotate(Vector3 eulers)
-        {
-            Rotate(eulers, Space.Self);
-        }
-
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion delta = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) localRotation = LocalRotation * delta;
-            else rotation = delta * rotation;
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-        }
-
-        public void Rotate(Vector3 axis, float angle)
-        {
-            localRotation = LocalRotation * Quaternion.AngleAxis(angle, axis);
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            Vector3 direction = worldPosition - position;
-            if (direction.sqrMagnitude > 1e-12f) rotation = Quaternion.FromToRotation(Vector3.forward, direction);
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position);
         }
 
         private static float Divide(float a, float b) => b == 0f ? 0f : a / b;
@@ -207,7 +141,7 @@ namespace UnityEngine
             Engine.Sync(Owner);
         }
 
-        public bool IsChildOf(Transform parent)
+        internal bool IsChildOf(Transform parent)
         {
             for (Transform t = this; t != null; t = t._parent)
                 if (ReferenceEquals(t, parent)) return true;
@@ -236,22 +170,6 @@ namespace UnityEngine
 
         public int GetSiblingIndex() => _parent == null ? 0 : _parent.Children.IndexOf(this);
 
-        public void SetSiblingIndex(int index)
-        {
-            if (_parent == null) return;
-            _parent.Children.Remove(this);
-            _parent.Children.Insert(Mathf.Clamp(index, 0, _parent.Children.Count), this);
-        }
-
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
-        public void DetachChildren()
-        {
-            foreach (Transform child in Children.ToArray())
-                child.SetParent(null, true);
-        }
-
         internal void AttachRaw(Transform parent)
         {
             _parent = parent;
@@ -278,11 +196,5 @@ namespace UnityEngine
         }
 
         public IEnumerator GetEnumerator() => Children.ToArray().GetEnumerator();
-    }
-
-    public enum Space
-    {
-        World = 0,
-        Self = 1
     }
 }

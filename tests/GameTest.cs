@@ -1,0 +1,66 @@
+using System;
+using System.Reflection;
+using GarnoNo.Framework;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of every test: a fresh engine, fresh framework statics, and a way to build objects with
+/// their serialized fields set before Awake, as a scene would.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected GameTest()
+    {
+        Engine.Reset();
+        foreach (var field in typeof(RubyFramework).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+        {
+            if (field.Name.StartsWith("_")) field.SetValue(null, null);
+        }
+        Debug.ErrorCount = 0;
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+    }
+
+    /// <summary>Sets a (private) serialized field by name, walking up the type hierarchy.</summary>
+    protected static T Set<T>(T target, string field, object value)
+    {
+        for (var type = target.GetType(); type != null; type = type.BaseType)
+        {
+            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (info != null)
+            {
+                info.SetValue(target, value);
+                return target;
+            }
+        }
+        throw new ArgumentException(field);
+    }
+
+    /// <summary>Reads a (private) field by name.</summary>
+    protected static object Get(object target, string field)
+    {
+        for (var type = target.GetType(); type != null; type = type.BaseType)
+        {
+            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (info != null) return info.GetValue(target);
+        }
+        throw new ArgumentException(field);
+    }
+
+    /// <summary>Builds an inactive object with T, lets <paramref name="setup"/> fill its fields, then activates it.</summary>
+    protected static T Make<T>(Action<T> setup = null, string name = null) where T : Component
+    {
+        var go = new GameObject(name ?? typeof(T).Name);
+        go.SetActive(false);
+        var component = go.AddComponent<T>();
+        setup?.Invoke(component);
+        go.SetActive(true);
+        return component;
+    }
+}
