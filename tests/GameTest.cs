@@ -15,9 +15,14 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Engine.Reset();
-        foreach (var field in typeof(RubyFramework).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+        // The game's static caches and hubs (services, events, last tapped items) outlive objects.
+        foreach (var type in typeof(RubyFramework).Assembly.GetTypes())
         {
-            if (field.Name.StartsWith("_")) field.SetValue(null, null);
+            if (type.IsGenericTypeDefinition) continue;
+            foreach (var field in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.DeclaredOnly))
+            {
+                if (!field.IsInitOnly && !field.IsLiteral && !field.FieldType.IsValueType && field.FieldType != typeof(string)) field.SetValue(null, null);
+            }
         }
         Debug.ErrorCount = 0;
     }
@@ -27,20 +32,8 @@ public abstract class GameTest : IDisposable
         Engine.Reset();
     }
 
-    /// <summary>Sets a (private) serialized field by name, walking up the type hierarchy.</summary>
-    protected static T Set<T>(T target, string field, object value)
-    {
-        for (var type = target.GetType(); type != null; type = type.BaseType)
-        {
-            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null)
-            {
-                info.SetValue(target, value);
-                return target;
-            }
-        }
-        throw new ArgumentException(field);
-    }
+    /// <summary>Sets (private) serialized fields by name, as the scene builder does.</summary>
+    protected static T Set<T>(T target, params object[] pairs) => Scenes.Set(target, pairs);
 
     /// <summary>Reads a (private) field by name.</summary>
     protected static object Get(object target, string field)
