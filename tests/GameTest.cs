@@ -21,7 +21,8 @@ public abstract class GameTest : IDisposable
             if (type.IsGenericTypeDefinition) continue;
             foreach (var field in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.DeclaredOnly))
             {
-                if (!field.IsInitOnly && !field.IsLiteral && !field.FieldType.IsValueType && field.FieldType != typeof(string)) field.SetValue(null, null);
+                bool hub = typeof(Delegate).IsAssignableFrom(field.FieldType) || typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType) || field.Name.StartsWith("_");
+                if (hub && !field.IsInitOnly && !field.IsLiteral) field.SetValue(null, null);
             }
         }
         Debug.ErrorCount = 0;

@@ -145,7 +145,7 @@ namespace UnityEngine
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
-            if (includeInactive || activeInHierarchy)
+            if (includeInactive || activeInHierarchy || IsPrefab && ActiveSelf)
             {
                 Component own = GetComponent(type);
                 if (own != null) return own;
