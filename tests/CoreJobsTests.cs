@@ -52,22 +52,6 @@ public class CoreJobsTests : GameTest
 
     private static string[] Rgba(IEnumerable<Color> colors) => colors.Select(c => c.ToString()).ToArray();
 
-    private static string Printed(Action action)
-    {
-        TextWriter console = Console.Out;
-        StringWriter writer = new StringWriter();
-        Console.SetOut(writer);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return writer.ToString();
-    }
-
     // ================================================
     // JOBS
     // ================================================

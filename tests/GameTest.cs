@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using GarnoNo.Framework;
 using UnityEngine;
@@ -45,6 +46,23 @@ public abstract class GameTest : IDisposable
             if (info != null) return info.GetValue(target);
         }
         throw new ArgumentException(field);
+    }
+
+    /// <summary>What the action prints to standard output, as the stand-ins report what they send.</summary>
+    protected static string Printed(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter writer = new StringWriter();
+        Console.SetOut(writer);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return writer.ToString();
     }
 
     /// <summary>Builds an inactive object with T, lets <paramref name="setup"/> fill its fields, then activates it.</summary>

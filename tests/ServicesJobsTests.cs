@@ -29,22 +29,6 @@ public class ServicesJobsTests : GameTest, IDisposable
         Dispose();
     }
 
-    private static string Printed(Action action)
-    {
-        TextWriter console = Console.Out;
-        StringWriter writer = new StringWriter();
-        Console.SetOut(writer);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return writer.ToString();
-    }
-
     /// <summary>Boots the game under a culture (its region decides GDPR) and runs the first frame's Starts.</summary>
     private static string Boot(string region = "en-US")
     {
