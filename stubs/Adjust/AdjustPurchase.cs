@@ -11,8 +11,6 @@ namespace com.adjust.sdk.purchase
     public class ADJPVerificationInfo
     {
         public ADJPVerificationState VerificationState { get; set; }
-        public int StatusCode { get; set; }
-        public string Message { get; set; }
     }
 
     public class AdjustPurchase
@@ -24,12 +22,7 @@ namespace com.adjust.sdk.purchase
             Action<ADJPVerificationInfo> verificationInfoCallback, string sceneName = "AdjustPurchase")
         {
             Console.WriteLine("[Adjust] Verifying purchase of " + itemSku + " (" + developerPayload + "): passed");
-            verificationInfoCallback?.Invoke(new ADJPVerificationInfo
-            {
-                VerificationState = ADJPVerificationState.ADJPVerificationStatePassed,
-                StatusCode = 200,
-                Message = "Purchase verified"
-            });
+            verificationInfoCallback?.Invoke(new ADJPVerificationInfo { VerificationState = ADJPVerificationState.ADJPVerificationStatePassed });
         }
     }
 }

@@ -7,13 +7,7 @@ public class MoPubBase
 
     public enum AdPosition
     {
-        TopLeft,
-        TopCenter,
-        TopRight,
-        Centered,
-        BottomLeft,
-        BottomCenter,
-        BottomRight
+        BottomCenter
     }
 
     public struct SdkConfiguration
@@ -27,9 +21,6 @@ public class MoPubBase
         public string AdapterConfigurationClassName { get; protected set; }
     }
 
-    /// <summary>
-    /// The mediated networks MoPub ships adapters for.
-    /// </summary>
     public class SupportedNetwork : MediatedNetwork
     {
         protected SupportedNetwork(string adVendor)

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 namespace TMPro
 {
     /// <summary>
-    /// A choice among options: value is the chosen index, captionText shows its text, and each
+    /// A choice among options: value is the chosen index, the caption text shows its text, and each
     /// change of value raises onValueChanged.
     /// </summary>
     public class TMP_Dropdown : Selectable
@@ -43,16 +43,6 @@ namespace TMPro
         [SerializeField] private int m_Value;
         [SerializeField] private DropdownEvent m_OnValueChanged = new DropdownEvent();
 
-        public TMP_Text captionText
-        {
-            get => m_CaptionText;
-            set
-            {
-                m_CaptionText = value;
-                RefreshShownValue();
-            }
-        }
-
         public List<OptionData> options
         {
             get => m_Options ?? (m_Options = new List<OptionData>());
@@ -83,12 +73,6 @@ namespace TMPro
                 RefreshShownValue();
                 onValueChanged.Invoke(m_Value);
             }
-        }
-
-        public void AddOptions(List<OptionData> newOptions)
-        {
-            options.AddRange(newOptions);
-            RefreshShownValue();
         }
 
         public void AddOptions(List<string> newOptions)

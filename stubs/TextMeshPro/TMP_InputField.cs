@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 namespace TMPro
 {
-    /// <summary>An editable text: each change of text raises onValueChanged; onEndEdit is raised when the player finishes typing.</summary>
+    /// <summary>An editable text: each change of text raises onValueChanged.</summary>
     public class TMP_InputField : Selectable
     {
         [System.Serializable]
@@ -12,14 +12,8 @@ namespace TMPro
         {
         }
 
-        [System.Serializable]
-        public class SubmitEvent : UnityEvent<string>
-        {
-        }
-
         [UnityEngine.SerializeField] private string m_Text = string.Empty;
         [UnityEngine.SerializeField] private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
-        [UnityEngine.SerializeField] private SubmitEvent m_OnEndEdit = new SubmitEvent();
 
         public string text
         {
@@ -40,12 +34,6 @@ namespace TMPro
         {
             get => m_OnValueChanged ?? (m_OnValueChanged = new OnChangeEvent());
             set => m_OnValueChanged = value;
-        }
-
-        public SubmitEvent onEndEdit
-        {
-            get => m_OnEndEdit ?? (m_OnEndEdit = new SubmitEvent());
-            set => m_OnEndEdit = value;
         }
     }
 }

@@ -10,8 +10,8 @@ namespace TMPro
     /// Rich text: tags such as &lt;s&gt; or &lt;color=#fff&gt; are not shown, and
     /// &lt;link="id"&gt;…&lt;/link&gt; spans become textInfo.linkInfo. The shown characters are laid
     /// out plainly: one row per line of text, the rows sharing the rect's height and the characters
-    /// of a row its width equally. The mesh holds one quad per character that is not white space
-    /// (UI text vertex order), which the BaseMeshEffects on the object then modify.
+    /// of a row its width equally. The mesh holds one quad per character that is not white space,
+    /// which the BaseMeshEffects on the object then modify.
     /// </summary>
     public abstract class TMP_Text : MaskableGraphic
     {
@@ -19,7 +19,6 @@ namespace TMPro
 
         [SerializeField] protected string m_text = string.Empty;
         [SerializeField] protected TMP_FontAsset m_fontAsset;
-        [SerializeField] protected float m_fontSize = 36f;
         [System.NonSerialized] private TMP_TextInfo _textInfo;
         [System.NonSerialized] private string _shownText;
 
@@ -45,23 +44,6 @@ namespace TMPro
             set => m_fontAsset = value;
         }
 
-        public float fontSize
-        {
-            get => m_fontSize;
-            set => m_fontSize = value;
-        }
-
-        public float alpha
-        {
-            get => color.a;
-            set
-            {
-                Color next = color;
-                next.a = value;
-                color = next;
-            }
-        }
-
         /// <summary>What the text shows once its tags are taken out.</summary>
         internal string shownText
         {
@@ -81,14 +63,6 @@ namespace TMPro
             }
         }
 
-        /// <summary>Regenerates textInfo and the mesh from the current text at once.</summary>
-        public void ForceMeshUpdate()
-        {
-            _textInfo = null;
-            Parse();
-            SetVerticesDirty();
-        }
-
         protected override void OnPopulateMesh(VertexHelper vh)
         {
             vh.Clear();
@@ -97,29 +71,17 @@ namespace TMPro
             {
                 if (!char.IsWhiteSpace(shown[i]))
                 {
-                    AddGlyph(vh, CharacterRect(i));
+                    AddGlyph(vh);
                 }
             }
         }
 
-        /// <summary>A glyph's quad in UI text order: top left, top right, bottom right, bottom left.</summary>
-        private void AddGlyph(VertexHelper vh, Rect box)
+        /// <summary>A glyph's quad: four vertices in the text's colour.</summary>
+        private void AddGlyph(VertexHelper vh)
         {
-            Vector2[] corners =
-            {
-                new Vector2(box.xMin, box.yMax),
-                new Vector2(box.xMax, box.yMax),
-                new Vector2(box.xMax, box.yMin),
-                new Vector2(box.xMin, box.yMin)
-            };
-            Vector2[] uvs = { new Vector2(0f, 1f), new Vector2(1f, 1f), new Vector2(1f, 0f), new Vector2(0f, 0f) };
             for (int i = 0; i < 4; i++)
             {
-                UIVertex vertex = UIVertex.simpleVert;
-                vertex.position = corners[i];
-                vertex.color = color;
-                vertex.uv0 = uvs[i];
-                vh.AddVert(vertex);
+                vh.AddVert(new UIVertex { color = color });
             }
         }
 
@@ -180,9 +142,6 @@ namespace TMPro
                     }
                     links.Add(new TMP_LinkInfo
                     {
-                        textComponent = this,
-                        linkIdFirstCharacterIndex = idStart,
-                        linkIdLength = idEnd - idStart,
                         linkTextfirstCharacterIndex = shown.Length,
                         linkID = raw.Substring(idStart, idEnd - idStart)
                     });
@@ -205,8 +164,6 @@ namespace TMPro
             }
 
             _shownText = shown.ToString();
-            info.characterCount = _shownText.Length;
-            info.linkCount = links.Count;
             info.linkInfo = links.ToArray();
             _textInfo = info;
         }
@@ -220,23 +177,14 @@ namespace TMPro
     {
     }
 
-    /// <summary>What the last layout of a text produced.</summary>
     public class TMP_TextInfo
     {
-        public int characterCount;
-        public int linkCount;
         public TMP_LinkInfo[] linkInfo = new TMP_LinkInfo[0];
     }
 
-    /// <summary>
-    /// One &lt;link&gt; span: its id's place in the raw text and its shown characters' place in the
-    /// parsed text.
-    /// </summary>
+    /// <summary>One &lt;link&gt; span: its id and its shown characters' place in the parsed text.</summary>
     public struct TMP_LinkInfo
     {
-        public TMP_Text textComponent;
-        public int linkIdFirstCharacterIndex;
-        public int linkIdLength;
         public int linkTextfirstCharacterIndex;
         public int linkTextLength;
         internal string linkID;
@@ -247,7 +195,6 @@ namespace TMPro
         }
     }
 
-    /// <summary>A font the texts can use.</summary>
     public class TMP_FontAsset : ScriptableObject
     {
     }

@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine.Behaviour (engine not available here).
 namespace UnityEngine
 {
-    /// <summary>A component that can be enabled and disabled (OnEnable / OnDisable).</summary>
     public class Behaviour : Component
     {
         internal bool Enabled = true;

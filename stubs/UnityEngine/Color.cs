@@ -3,7 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-    /// <summary>An RGBA colour with float channels 0..1.</summary>
     [Serializable]
     public struct Color : IEquatable<Color>
     {
@@ -101,12 +100,7 @@ namespace UnityEngine
             H = h;
         }
 
-        public static Color operator +(Color a, Color b) => new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a);
-        public static Color operator -(Color a, Color b) => new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a);
         public static Color operator *(Color a, Color b) => new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a);
-        public static Color operator *(Color a, float t) => new Color(a.r * t, a.g * t, a.b * t, a.a * t);
-        public static Color operator *(float t, Color a) => new Color(a.r * t, a.g * t, a.b * t, a.a * t);
-        public static Color operator /(Color a, float t) => new Color(a.r / t, a.g / t, a.b / t, a.a / t);
         public static bool operator ==(Color lhs, Color rhs) => Math.Abs(lhs.r - rhs.r) < 1e-5f && Math.Abs(lhs.g - rhs.g) < 1e-5f && Math.Abs(lhs.b - rhs.b) < 1e-5f && Math.Abs(lhs.a - rhs.a) < 1e-5f;
         public static bool operator !=(Color lhs, Color rhs) => !(lhs == rhs);
 

@@ -3,7 +3,6 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-    /// <summary>Colours to and from HTML hex strings.</summary>
     public static class ColorUtility
     {
         public static string ToHtmlStringRGB(Color color)

@@ -34,8 +34,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) => Owner.GetComponent(type);
         public T[] GetComponents<T>() => Owner.GetComponents<T>();
         public T GetComponentInChildren<T>() => Owner.GetComponentInChildren<T>();
-        public Component GetComponentInChildren(Type type) => Owner.GetComponentInChildren(type);
-        public Component GetComponentInChildren(Type type, bool includeInactive) => Owner.GetComponentInChildren(type, includeInactive);
         public T[] GetComponentsInChildren<T>() => Owner.GetComponentsInChildren<T>();
         public T GetComponentInParent<T>() => Owner.GetComponentInParent<T>();
         public T[] GetComponentsInParent<T>() => Owner.GetComponentsInParent<T>();

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>Base of the values a coroutine may yield.</summary>
     public class YieldInstruction
     {
     }
@@ -14,7 +13,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour Owner;
-        internal readonly IEnumerator Root;
         internal readonly Stack<IEnumerator> Stack = new Stack<IEnumerator>();
         internal bool Done;
         internal object Waiting;
@@ -24,7 +22,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator root)
         {
             Owner = owner;
-            Root = root;
             Stack.Push(root);
         }
     }
@@ -78,7 +75,6 @@ namespace UnityEngine
         public override bool keepWaiting => _predicate();
     }
 
-    /// <summary>Runs coroutines in the frame loop.</summary>
     internal static class Coroutines
     {
         private static readonly List<Coroutine> _running = new List<Coroutine>();
@@ -106,12 +102,6 @@ namespace UnityEngine
         internal static void Stop(MonoBehaviour owner, Coroutine co)
         {
             if (co != null && ReferenceEquals(co.Owner, owner)) Finish(co);
-        }
-
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in _running.ToArray())
-                if (ReferenceEquals(co.Owner, owner) && ReferenceEquals(co.Root, routine)) Finish(co);
         }
 
         internal static void StopAll(MonoBehaviour owner)

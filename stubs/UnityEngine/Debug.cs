@@ -3,22 +3,16 @@ using System;
 
 namespace UnityEngine
 {
-    /// <summary>Console logging. ErrorCount and LastError (stub-only) let tests assert that no error was logged.</summary>
+    /// <summary>Console logging. ErrorCount (stub-only) lets tests assert that no error was logged.</summary>
     public static class Debug
     {
         public static int ErrorCount;
-        public static string LastError;
 
         public static void Log(object message) => Write(LogType.Log, message);
-        public static void Log(object message, Object context) => Write(LogType.Log, message);
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, message);
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
         public static void LogError(object message) => Write(LogType.Error, message);
-        public static void LogError(object message, Object context) => Write(LogType.Error, message);
         public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
         public static void LogException(Exception exception) => Write(LogType.Exception, Describe(exception));
-        public static void LogException(Exception exception, Object context) => Write(LogType.Exception, Describe(exception));
 
         private static string Describe(Exception e)
         {
@@ -46,7 +40,6 @@ namespace UnityEngine
                 case LogType.Error:
                 case LogType.Exception:
                     ErrorCount++;
-                    LastError = text;
                     Console.WriteLine(type == LogType.Error ? "Error: " + text : text);
                     break;
                 default:

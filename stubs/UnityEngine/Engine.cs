@@ -95,7 +95,6 @@ namespace UnityEngine
             PlayerPrefs.FilePath = null;
             PlayerPrefs.DeleteAll();
             Debug.ErrorCount = 0;
-            Debug.LastError = null;
         }
 
         public static GameObject MakePrefab(GameObject go)
@@ -185,9 +184,9 @@ namespace UnityEngine
             }
             foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-                    if (required != null && !required.IsAbstract && go.GetComponent(required) == null)
-                        AddComponent(go, required, sync);
+                Type required = require.m_Type0;
+                if (required != null && !required.IsAbstract && go.GetComponent(required) == null)
+                    AddComponent(go, required, sync);
             }
             Component component = (Component)Activator.CreateInstance(type, true);
             component.Owner = go;

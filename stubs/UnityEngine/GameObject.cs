@@ -5,7 +5,6 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    /// <summary>A named holder of components, in a Transform hierarchy, in a scene.</summary>
     public sealed class GameObject : Object
     {
         internal readonly List<Component> Components = new List<Component>();
@@ -16,10 +15,6 @@ namespace UnityEngine
         private Transform _transform;
         private int _layer;
         private string _tag = "Untagged";
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -39,8 +34,6 @@ namespace UnityEngine
         }
 
         public Transform transform => _transform;
-        public GameObject gameObject => this;
-        public Scene scene => new Scene(Root.SceneHandle);
         internal GameObject Root => _transform.root.Owner;
 
         public bool activeSelf => ActiveSelf;

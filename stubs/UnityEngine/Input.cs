@@ -11,9 +11,7 @@ namespace UnityEngine
     {
         private static readonly bool[] _mouse = new bool[3];
         private static readonly bool[] _mouseDownPending = new bool[3];
-        private static readonly bool[] _mouseUpPending = new bool[3];
         private static readonly bool[] _mouseDown = new bool[3];
-        private static readonly bool[] _mouseUp = new bool[3];
         private static readonly HashSet<KeyCode> _keys = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> _keysDownPending = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> _keysDown = new HashSet<KeyCode>();
@@ -22,9 +20,7 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button) => _mouse[button] || _mouseDown[button];
         public static bool GetMouseButtonDown(int button) => _mouseDown[button];
-        public static bool GetMouseButtonUp(int button) => _mouseUp[button];
 
-        public static bool GetKey(KeyCode key) => _keys.Contains(key) || _keysDown.Contains(key);
         public static bool GetKeyDown(KeyCode key) => _keysDown.Contains(key);
 
         // ==== Host setters (stub-only)
@@ -39,7 +35,6 @@ namespace UnityEngine
             if (_mouse[button] == pressed) return;
             _mouse[button] = pressed;
             if (pressed) _mouseDownPending[button] = true;
-            else _mouseUpPending[button] = true;
         }
 
         public static void SetKey(KeyCode key, bool pressed)
@@ -57,8 +52,7 @@ namespace UnityEngine
             for (int i = 0; i < 3; i++)
             {
                 _mouseDown[i] = _mouseDownPending[i];
-                _mouseUp[i] = _mouseUpPending[i];
-                _mouseDownPending[i] = _mouseUpPending[i] = false;
+                _mouseDownPending[i] = false;
             }
             _keysDown.Clear();
             _keysDown.UnionWith(_keysDownPending);
@@ -68,7 +62,7 @@ namespace UnityEngine
         internal static void Clear()
         {
             for (int i = 0; i < 3; i++)
-                _mouse[i] = _mouseDown[i] = _mouseUp[i] = _mouseDownPending[i] = _mouseUpPending[i] = false;
+                _mouse[i] = _mouseDown[i] = _mouseDownPending[i] = false;
             _keys.Clear();
             _keysDown.Clear();
             _keysDownPending.Clear();
@@ -78,11 +72,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Return = 13,
-        Escape = 27,
-        Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+        O = 111
     }
 }

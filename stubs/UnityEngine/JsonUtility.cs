@@ -32,27 +32,6 @@ namespace UnityEngine
             return JsonSerializer.Deserialize(json, type, Compact);
         }
 
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (string.IsNullOrEmpty(json) || objectToOverwrite == null) return;
-            using (JsonDocument doc = JsonDocument.Parse(json))
-            {
-                foreach (JsonProperty property in doc.RootElement.EnumerateObject())
-                {
-                    FieldInfo field = FindField(objectToOverwrite.GetType(), property.Name);
-                    if (field != null)
-                        field.SetValue(objectToOverwrite, property.Value.Deserialize(field.FieldType, Compact));
-                }
-            }
-        }
-
-        private static FieldInfo FindField(Type type, string name)
-        {
-            foreach (FieldInfo f in SerializedFields(type))
-                if (f.Name == name) return f;
-            return null;
-        }
-
         private static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
             List<Type> chain = new List<Type>();

@@ -25,11 +25,6 @@ namespace UnityEngine
             Coroutines.Stop(this, routine);
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Coroutines.Stop(this, routine);
-        }
-
         public void StopAllCoroutines()
         {
             Coroutines.StopAll(this);

@@ -1,5 +1,4 @@
 // Stand-in for Unity's UnityEngine.Object (engine not available here).
-using System;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 
@@ -28,8 +27,6 @@ namespace UnityEngine
         {
             ObjectName = value ?? "";
         }
-
-        public int GetInstanceID() => InstanceId;
 
         // ==== Destroy
 

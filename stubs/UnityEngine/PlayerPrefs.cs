@@ -26,7 +26,6 @@ namespace UnityEngine
 
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => _values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key) => GetFloat(key, 0f);
         public static float GetFloat(string key, float defaultValue) => _values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => _values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
@@ -36,7 +35,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) => _values[key] = value ?? "";
 
         public static bool HasKey(string key) => _values.ContainsKey(key);
-        public static void DeleteKey(string key) => _values.Remove(key);
         public static void DeleteAll() => _values.Clear();
 
         public static void Save()

@@ -6,23 +6,21 @@ namespace UnityEngine
     /// <summary>A sound of length seconds; nothing is decoded here.</summary>
     public sealed class AudioClip : Object
     {
-        private AudioClip(string name, int lengthSamples, int channels, int frequency)
+        private AudioClip(string name, int lengthSamples, int frequency)
         {
             this.name = name;
             samples = lengthSamples;
-            this.channels = channels;
             this.frequency = frequency;
         }
 
         public int samples { get; }
-        public int channels { get; }
         public int frequency { get; }
         public float length => frequency > 0 ? samples / (float)frequency : 0f;
 
         /// <summary>E.g. Create("Click", 22050, 1, 44100, false) is half a second long.</summary>
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip(name, lengthSamples, channels, frequency);
+            return new AudioClip(name, lengthSamples, frequency);
         }
     }
 
@@ -53,7 +51,6 @@ namespace UnityEngine
         [SerializeField] private AudioMixerGroup m_OutputAudioMixerGroup;
         [SerializeField] private float m_Volume = 1f;
         [SerializeField] private float m_Pitch = 1f;
-        [SerializeField] private bool m_Mute;
         [SerializeField] private bool m_Loop;
         [System.NonSerialized] private AudioClip _playingClip;
         [System.NonSerialized] private float _playStartTime;
@@ -80,12 +77,6 @@ namespace UnityEngine
         {
             get => m_Pitch;
             set => m_Pitch = Mathf.Clamp(value, -3f, 3f);
-        }
-
-        public bool mute
-        {
-            get => m_Mute;
-            set => m_Mute = value;
         }
 
         public bool loop

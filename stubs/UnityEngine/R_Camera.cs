@@ -39,18 +39,6 @@ namespace UnityEngine
             }
         }
 
-        public bool orthographic
-        {
-            get => m_Orthographic;
-            set => m_Orthographic = value;
-        }
-
-        public float orthographicSize
-        {
-            get => m_OrthographicSize;
-            set => m_OrthographicSize = value;
-        }
-
         public float fieldOfView
         {
             get => m_FieldOfView;
@@ -61,12 +49,6 @@ namespace UnityEngine
         {
             get => m_UsePhysicalProperties;
             set => m_UsePhysicalProperties = value;
-        }
-
-        public Color backgroundColor
-        {
-            get => m_BackgroundColor;
-            set => m_BackgroundColor = value;
         }
 
         public float depth

@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine.EventSystems (pointer handler interfaces and event data) (engine not available here).
 namespace UnityEngine.EventSystems
 {
-    /// <summary>Base of the UI components (Graphic, Selectable, ...).</summary>
     public abstract class UIBehaviour : MonoBehaviour
     {
         public virtual bool IsActive()
@@ -36,30 +35,23 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        private readonly EventSystem m_EventSystem;
-
         public BaseEventData(EventSystem eventSystem)
         {
-            m_EventSystem = eventSystem;
         }
     }
 
-    /// <summary>A touch or mouse event: where it is, where it was pressed, which button.</summary>
+    /// <summary>A touch or mouse event: which button.</summary>
     public class PointerEventData : BaseEventData
     {
         public enum InputButton
         {
-            Left = 0,
-            Right = 1,
-            Middle = 2
+            Left = 0
         }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {
         }
 
-        public Vector2 position { get; set; }
-        public Vector2 pressPosition { get; set; }
         public InputButton button { get; set; }
     }
 }

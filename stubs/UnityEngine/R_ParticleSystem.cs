@@ -2,8 +2,8 @@
 namespace UnityEngine
 {
     /// <summary>
-    /// Play makes isPlaying true for main.duration seconds of Time.time (for good when main.loop);
-    /// Stop or deactivation ends it. Systems here do not loop unless told to.
+    /// Play makes isPlaying true for main.duration seconds of Time.time (for good when m_Loop is
+    /// set); deactivation ends it. Systems here do not loop unless told to.
     /// </summary>
     public sealed class ParticleSystem : Component
     {
@@ -27,12 +27,6 @@ namespace UnityEngine
             {
                 get => m_System.m_Duration;
                 set => m_System.m_Duration = value;
-            }
-
-            public bool loop
-            {
-                get => m_System.m_Loop;
-                set => m_System.m_Loop = value;
             }
 
             public MinMaxGradient startColor
@@ -83,19 +77,6 @@ namespace UnityEngine
                     system._playing = true;
                     system._playStartTime = Time.time;
                 }
-            }
-        }
-
-        public void Stop()
-        {
-            Stop(true);
-        }
-
-        public void Stop(bool withChildren)
-        {
-            foreach (ParticleSystem system in Affected(withChildren))
-            {
-                system._playing = false;
             }
         }
 

@@ -101,12 +101,6 @@ namespace UnityEngine
             set => m_GravityScale = value;
         }
 
-        public bool simulated
-        {
-            get => m_Simulated;
-            set => m_Simulated = value;
-        }
-
         /// <summary>From the first circle or box collider on the body (a unit point mass without one).</summary>
         public float inertia
         {
@@ -250,24 +244,15 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Holds its Dynamic body at the offset from connectedBody (or from the world without one) it
-    /// had when the holding began; breaking is the host's call (OnJointBreak2D), disabling frees it.
+    /// Holds its Dynamic body at the offset from its connected body (or from the world without
+    /// one) it had when the holding began; breaking is the host's call (OnJointBreak2D), disabling
+    /// frees it.
     /// </summary>
     public class Joint2D : Behaviour
     {
         [SerializeField] private Rigidbody2D m_ConnectedRigidBody;
         [System.NonSerialized] private bool _holding;
         [System.NonSerialized] private Vector3 _offset;
-
-        public Rigidbody2D connectedBody
-        {
-            get => m_ConnectedRigidBody;
-            set
-            {
-                m_ConnectedRigidBody = value;
-                _holding = false;
-            }
-        }
 
         internal void Hold(Rigidbody2D body)
         {
@@ -292,34 +277,25 @@ namespace UnityEngine
     public struct ContactPoint2D
     {
         public Vector2 point { get; set; }
-        public Vector2 normal { get; set; }
     }
 
     /// <summary>
-    /// What OnCollisionEnter2D receives. collider/rigidbody are the incoming (other) object's,
-    /// otherCollider/otherRigidbody the receiving object's, as in Unity. Settable here so a host
-    /// can build the collision it reports; the rigidbodies default to the colliders' bodies.
+    /// What OnCollisionEnter2D receives. collider/rigidbody are the incoming (other) object's, as in
+    /// Unity. Settable here so a host can build the collision it reports; rigidbody defaults to the
+    /// collider's body.
     /// </summary>
     public class Collision2D
     {
         private Rigidbody2D _rigidbody;
-        private Rigidbody2D _otherRigidbody;
         private ContactPoint2D[] _contacts = new ContactPoint2D[0];
 
-        public Collision2D()
-        {
-        }
-
-        public Collision2D(Collider2D collider, Collider2D otherCollider, Vector2 relativeVelocity, params ContactPoint2D[] contacts)
+        public Collision2D(Collider2D collider, params ContactPoint2D[] contacts)
         {
             this.collider = collider;
-            this.otherCollider = otherCollider;
-            this.relativeVelocity = relativeVelocity;
             this.contacts = contacts;
         }
 
         public Collider2D collider { get; set; }
-        public Collider2D otherCollider { get; set; }
 
         public Rigidbody2D rigidbody
         {
@@ -327,15 +303,7 @@ namespace UnityEngine
             set => _rigidbody = value;
         }
 
-        public Rigidbody2D otherRigidbody
-        {
-            get => _otherRigidbody != null ? _otherRigidbody : otherCollider != null ? otherCollider.attachedRigidbody : null;
-            set => _otherRigidbody = value;
-        }
-
         public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider != null ? collider.gameObject : null;
-
-        public Vector2 relativeVelocity { get; set; }
 
         public ContactPoint2D[] contacts
         {

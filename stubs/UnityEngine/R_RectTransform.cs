@@ -58,24 +58,6 @@ namespace UnityEngine
             set => m_SizeDelta = value;
         }
 
-        public Vector2 anchorMin
-        {
-            get => m_AnchorMin;
-            set => KeepingAnchoredPosition(() => m_AnchorMin = value);
-        }
-
-        public Vector2 anchorMax
-        {
-            get => m_AnchorMax;
-            set => KeepingAnchoredPosition(() => m_AnchorMax = value);
-        }
-
-        public Vector2 pivot
-        {
-            get => m_Pivot;
-            set => KeepingAnchoredPosition(() => m_Pivot = value);
-        }
-
         /// <summary>The lower left corner relative to the lower left anchor.</summary>
         public Vector2 offsetMin
         {
@@ -110,13 +92,6 @@ namespace UnityEngine
                 float height = m_SizeDelta.y + (m_AnchorMax.y - m_AnchorMin.y) * area.height;
                 return new Rect(-m_Pivot.x * width, -m_Pivot.y * height, width, height);
             }
-        }
-
-        private void KeepingAnchoredPosition(System.Action change)
-        {
-            Vector2 kept = anchoredPosition;
-            change();
-            anchoredPosition = kept;
         }
     }
 }

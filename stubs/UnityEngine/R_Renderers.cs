@@ -1,6 +1,4 @@
 // Stand-in for Unity's MeshFilter and renderers: Renderer, MeshRenderer, SpriteRenderer, LineRenderer, TrailRenderer (engine not available here).
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     /// <summary>
@@ -32,21 +30,10 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// Draws with materials. material gives this renderer's own copy of the first shared material
-    /// (made on first use, as in Unity); sharedMaterial is the asset itself.
-    /// </summary>
+    /// <summary>Draws with materials; sharedMaterial is the first one, the asset itself.</summary>
     public class Renderer : Component
     {
-        [SerializeField] private bool m_Enabled = true;
         [SerializeField] private Material[] m_Materials = new Material[0];
-        [System.NonSerialized] private Material _instancedMaterial;
-
-        public bool enabled
-        {
-            get => m_Enabled;
-            set => m_Enabled = value;
-        }
 
         public Material sharedMaterial
         {
@@ -59,22 +46,6 @@ namespace UnityEngine
                 }
                 m_Materials[0] = value;
             }
-        }
-
-        public Material material
-        {
-            get
-            {
-                Material shared = sharedMaterial;
-                if (shared != null && !ReferenceEquals(shared, _instancedMaterial))
-                {
-                    _instancedMaterial = new Material(shared);
-                    _instancedMaterial.name = shared.name + " (Instance)";
-                    sharedMaterial = _instancedMaterial;
-                }
-                return sharedMaterial;
-            }
-            set => sharedMaterial = value;
         }
     }
 
@@ -122,11 +93,6 @@ namespace UnityEngine
                 System.Array.Copy(m_Positions, next, Mathf.Min(next.Length, m_Positions.Length));
                 m_Positions = next;
             }
-        }
-
-        public void SetPosition(int index, Vector3 position)
-        {
-            m_Positions[index] = position;
         }
 
         public Vector3 GetPosition(int index)
@@ -188,27 +154,10 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// Leaves a trail of the positions its object passed through while emitting, each kept for
-    /// time seconds; they are sampled once a frame.
-    /// </summary>
+    /// <summary>A trail behind its object while emitting; nothing here reads its points, so it keeps none.</summary>
     public sealed class TrailRenderer : Renderer
     {
-        [SerializeField] private float m_Time = 5f;
         [SerializeField] private bool m_Emitting = true;
-        [System.NonSerialized] private readonly List<KeyValuePair<float, Vector3>> _points = new List<KeyValuePair<float, Vector3>>();
-
-        public TrailRenderer()
-        {
-            Engine.Updated -= SampleAll;
-            Engine.Updated += SampleAll;
-        }
-
-        public float time
-        {
-            get => m_Time;
-            set => m_Time = value;
-        }
 
         public bool emitting
         {
@@ -216,34 +165,8 @@ namespace UnityEngine
             set => m_Emitting = value;
         }
 
-        public int positionCount => _points.Count;
-
-        public Vector3 GetPosition(int index)
-        {
-            return _points[index].Value;
-        }
-
         public void Clear()
         {
-            _points.Clear();
-        }
-
-        private static void SampleAll()
-        {
-            foreach (TrailRenderer trail in FindObjectsOfType<TrailRenderer>())
-            {
-                trail.Sample();
-            }
-        }
-
-        private void Sample()
-        {
-            float now = Time.time;
-            _points.RemoveAll(p => now - p.Key > m_Time);
-            if (m_Emitting && enabled)
-            {
-                _points.Add(new KeyValuePair<float, Vector3>(now, transform.position));
-            }
         }
     }
 }

@@ -6,8 +6,7 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
-        RGB24 = 3,
-        RGBA32 = 4
+        RGB24 = 3
     }
 
     // ================================================
@@ -68,11 +67,6 @@ namespace UnityEngine
         {
         }
 
-        public Color GetPixel(int x, int y)
-        {
-            return PixelAt(Mathf.Clamp(x, 0, width - 1), Mathf.Clamp(y, 0, height - 1));
-        }
-
         public void SetPixel(int x, int y, Color color)
         {
             if (x >= 0 && y >= 0 && x < width && y < height)
@@ -107,7 +101,6 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A texture cameras and Graphics.Blit draw into.</summary>
     public class RenderTexture : Texture
     {
         static RenderTexture()
@@ -223,25 +216,12 @@ namespace UnityEngine
 
         public Material(Shader shader)
         {
-            this.shader = shader;
             name = shader != null ? shader.name : string.Empty;
-        }
-
-        /// <summary>A copy with the source's shader and every property value.</summary>
-        public Material(Material source)
-        {
-            shader = source.shader;
-            name = source.name;
-            _colors = new Dictionary<string, Color>(source.colors);
-            _textures = new Dictionary<string, Texture>(source.textures);
-            _offsets = new Dictionary<string, Vector2>(source.offsets);
         }
 
         private Dictionary<string, Color> colors => _colors ?? (_colors = new Dictionary<string, Color> { { ColorProperty, Color.white } });
         private Dictionary<string, Texture> textures => _textures ?? (_textures = new Dictionary<string, Texture>());
         private Dictionary<string, Vector2> offsets => _offsets ?? (_offsets = new Dictionary<string, Vector2>());
-
-        public Shader shader { get; set; }
 
         public Color color
         {
@@ -349,24 +329,16 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A rectangle of a texture, drawn by SpriteRenderer and Image.</summary>
+    /// <summary>A rectangle of a texture, drawn by SpriteRenderer and Image; nothing here reads its texture, rect or pivot.</summary>
     public class Sprite : Object
     {
-        private Sprite(Texture2D texture, Rect rect, Vector2 pivot)
+        private Sprite()
         {
-            this.texture = texture;
-            this.rect = rect;
-            this.pivot = pivot;
         }
 
-        public Texture2D texture { get; }
-        public Rect rect { get; }
-        public Vector2 pivot { get; }
-
-        /// <summary>pivot is relative to the rect (0..1), as Unity takes it.</summary>
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite(texture, rect, new Vector2(pivot.x * rect.width, pivot.y * rect.height));
+            return new Sprite();
         }
     }
 }

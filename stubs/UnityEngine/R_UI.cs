@@ -61,16 +61,14 @@ namespace UnityEngine
 namespace UnityEngine.UI
 {
     /// <summary>
-    /// Something drawn on a canvas in its RectTransform's rect. Once made dirty, its mesh (a quad
-    /// of the rect in color by default) is built anew when next looked at, and every
-    /// BaseMeshEffect on the object then modifies it, as a canvas rebuild does in Unity.
+    /// Something drawn on a canvas in its RectTransform's rect. Once made dirty, its mesh (a quad in
+    /// color by default) is built anew when next looked at, and every BaseMeshEffect on the object
+    /// then modifies it, as a canvas rebuild does in Unity.
     /// </summary>
     [RequireComponent(typeof(RectTransform))]
     public abstract class Graphic : UIBehaviour
     {
         [SerializeField] private Color m_Color = Color.white;
-        [SerializeField] private bool m_RaycastTarget = true;
-        [SerializeField] private Material m_Material;
         [System.NonSerialized] private List<UIVertex> _vertices;
 
         public virtual Color color
@@ -84,18 +82,6 @@ namespace UnityEngine.UI
                     SetVerticesDirty();
                 }
             }
-        }
-
-        public virtual bool raycastTarget
-        {
-            get => m_RaycastTarget;
-            set => m_RaycastTarget = value;
-        }
-
-        public virtual Material material
-        {
-            get => m_Material;
-            set => m_Material = value;
         }
 
         public RectTransform rectTransform => transform as RectTransform;
@@ -125,37 +111,18 @@ namespace UnityEngine.UI
             }
         }
 
-        public virtual void SetAllDirty()
-        {
-            SetVerticesDirty();
-        }
-
         public virtual void SetVerticesDirty()
         {
             _vertices = null;
         }
 
-        /// <summary>One quad over the rect in color, corners from the lower left going clockwise.</summary>
         protected virtual void OnPopulateMesh(VertexHelper vh)
         {
             vh.Clear();
-            RectTransform rt = rectTransform;
-            Rect area = rt != null ? rt.rect : new Rect(0f, 0f, 0f, 0f);
-            Vector2[] corners =
-            {
-                new Vector2(area.xMin, area.yMin),
-                new Vector2(area.xMin, area.yMax),
-                new Vector2(area.xMax, area.yMax),
-                new Vector2(area.xMax, area.yMin)
-            };
-            Vector2[] uvs = { new Vector2(0f, 0f), new Vector2(0f, 1f), new Vector2(1f, 1f), new Vector2(1f, 0f) };
             UIVertex[] quad = new UIVertex[4];
             for (int i = 0; i < 4; i++)
             {
-                quad[i] = UIVertex.simpleVert;
-                quad[i].position = corners[i];
                 quad[i].color = color;
-                quad[i].uv0 = uvs[i];
             }
             vh.AddUIVertexQuad(quad);
         }
@@ -167,35 +134,12 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type
-        {
-            Simple = 0,
-            Sliced = 1,
-            Tiled = 2,
-            Filled = 3
-        }
-
         [SerializeField] private Sprite m_Sprite;
-        [SerializeField] private Type m_Type = Type.Simple;
-        [SerializeField] private float m_FillAmount = 1f;
 
         public Sprite sprite
         {
             get => m_Sprite;
             set => m_Sprite = value;
-        }
-
-        public Type type
-        {
-            get => m_Type;
-            set => m_Type = value;
-        }
-
-        /// <summary>How much of a Filled image shows, 0..1.</summary>
-        public float fillAmount
-        {
-            get => m_FillAmount;
-            set => m_FillAmount = Mathf.Clamp01(value);
         }
     }
 

@@ -5,16 +5,12 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-    /// <summary>One vertex of a UI mesh.</summary>
+    /// <summary>One vertex of a UI mesh; only its colour is read here, so it has no position or uv.</summary>
     public struct UIVertex
     {
-        public Vector3 position;
-        public Vector3 normal;
         public Color color;
-        public Vector2 uv0;
 
-        /// <summary>White, facing the viewer (normal -z), at the origin.</summary>
-        public static UIVertex simpleVert => new UIVertex { position = Vector3.zero, normal = new Vector3(0f, 0f, -1f), color = Color.white, uv0 = Vector2.zero };
+        public static UIVertex simpleVert => new UIVertex { color = Color.white };
     }
 }
 

@@ -11,7 +11,6 @@ namespace UnityEngine.SceneManagement
         Additive = 1
     }
 
-    /// <summary>A loaded scene, identified by its handle.</summary>
     public struct Scene : IEquatable<Scene>
     {
         private readonly int _handle;
@@ -23,8 +22,6 @@ namespace UnityEngine.SceneManagement
 
         public string name => SceneManager.NameOf(_handle);
 
-        public static bool operator ==(Scene a, Scene b) => a._handle == b._handle;
-        public static bool operator !=(Scene a, Scene b) => a._handle != b._handle;
         public bool Equals(Scene other) => _handle == other._handle;
         public override bool Equals(object obj) => obj is Scene s && Equals(s);
         public override int GetHashCode() => _handle;
@@ -55,8 +52,6 @@ namespace UnityEngine.SceneManagement
 
         /// <summary>The scene a new GameObject belongs to: the loading one during sceneLoaded, else the active one.</summary>
         internal static int CurrentBuildHandle => _building != 0 ? _building : _active;
-
-        public static Scene GetActiveScene() => new Scene(_active);
 
         public static void LoadScene(string sceneName)
         {

@@ -1,12 +1,10 @@
 // Stand-in for Unity's UnityEngine.Screen: a 1080 x 1920 portrait phone.
 namespace UnityEngine
 {
-    /// <summary>Screen size in pixels; SetResolution changes it.</summary>
     public static class Screen
     {
         public static int width { get; private set; } = 1080;
         public static int height { get; private set; } = 1920;
-        public static float dpi => 420f;
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>Position, rotation and scale of a GameObject, and its place in the hierarchy.</summary>
     public class Transform : Component, IEnumerable
     {
         internal readonly List<Transform> Children = new List<Transform>();
@@ -66,7 +65,6 @@ namespace UnityEngine
         public Vector3 lossyScale => _parent == null ? LocalScale : Vector3.Scale(_parent.lossyScale, LocalScale);
 
         public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
 
         public Vector3 TransformPoint(Vector3 point)
         {

@@ -17,25 +17,10 @@ namespace UnityEngine.Purchasing.Security
 
     public interface IPurchaseReceipt
     {
-        string productID { get; }
-        DateTime purchaseDate { get; }
-        string transactionID { get; }
     }
 
     public class GooglePlayReceipt : IPurchaseReceipt
     {
-        public string productID { get; private set; }
-        public DateTime purchaseDate { get; private set; }
-        public string transactionID { get; private set; }
-        public string packageName { get; private set; }
-
-        public GooglePlayReceipt(string productID, string transactionID, string packageName, DateTime purchaseDate)
-        {
-            this.productID = productID;
-            this.transactionID = transactionID;
-            this.packageName = packageName;
-            this.purchaseDate = purchaseDate;
-        }
     }
 
     /// <summary>
@@ -63,8 +48,7 @@ namespace UnityEngine.Purchasing.Security
         /// </summary>
         public IPurchaseReceipt[] Validate(string unityIAPReceipt)
         {
-            string store, json, signature, packageName, productId, orderId;
-            long purchaseTime;
+            string store, json, signature, packageName;
             try
             {
                 var receipt = ParseObject(unityIAPReceipt);
@@ -74,9 +58,6 @@ namespace UnityEngine.Purchasing.Security
                 signature = (string)payload["signature"];
                 var purchase = ParseObject(json);
                 packageName = (string)purchase["packageName"];
-                productId = (string)purchase["productId"];
-                orderId = (string)purchase["orderId"];
-                purchaseTime = (long?)purchase["purchaseTime"] ?? 0;
             }
             catch (Exception e) when (e is JsonException || e is InvalidOperationException || e is FormatException)
             {
@@ -97,8 +78,7 @@ namespace UnityEngine.Purchasing.Security
                 throw new IAPSecurityException("Invalid bundle id: " + packageName);
             }
 
-            var purchaseDate = DateTimeOffset.FromUnixTimeMilliseconds(purchaseTime).UtcDateTime;
-            return new IPurchaseReceipt[] { new GooglePlayReceipt(productId, orderId, packageName, purchaseDate) };
+            return new IPurchaseReceipt[] { new GooglePlayReceipt() };
         }
 
         /// <summary>
