@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using GarnoNo.Framework;
@@ -16,6 +17,8 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Engine.Reset();
+        // A region outside the GDPR, whatever the machine's locale; consent tests choose theirs.
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
         // The game's static caches and hubs (services, events, last tapped items) outlive objects.
         foreach (var type in typeof(RubyFramework).Assembly.GetTypes())
         {

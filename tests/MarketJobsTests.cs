@@ -75,17 +75,7 @@ public class MarketJobsTests : GameTest
     [Fact]
     public void AndroidVideo_SuccessForEachAdMode_ReachesItsReward()
     {
-        CultureInfo culture = CultureInfo.CurrentCulture;
-        CultureInfo.CurrentCulture = new CultureInfo("en-US");
-        RubyFramework framework;
-        try
-        {
-            framework = Boot();
-        }
-        finally
-        {
-            CultureInfo.CurrentCulture = culture;
-        }
+        RubyFramework framework = Boot();
         UserDataManager user = UserDataManager.Instance;
         Make<PopupIapMarket>().OnRubyButtonClick();
         Assert.Equal(75, user.Currency);

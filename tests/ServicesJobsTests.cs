@@ -19,16 +19,8 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class ServicesJobsTests : GameTest, IDisposable
+public class ServicesJobsTests : GameTest
 {
-    private readonly CultureInfo culture = CultureInfo.CurrentCulture;
-
-    void IDisposable.Dispose()
-    {
-        CultureInfo.CurrentCulture = culture;
-        Dispose();
-    }
-
     /// <summary>Boots the game under a culture (its region decides GDPR) and runs the first frame's Starts.</summary>
     private static string Boot(string region = "en-US")
     {
