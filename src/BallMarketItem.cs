@@ -31,9 +31,6 @@ public class BallMarketItem : RGMonoBehaviour
         RubyFramework.ShowRewardedVideo(null);
     }
 
-    /// <summary>
-    /// Counts one more watched video; at the ball's VideoWatchPrice it unlocks and is selected.
-    /// </summary>
     public void RewardedVideoSuccess()
     {
         details.WatchedVideos += 1;

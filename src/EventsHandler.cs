@@ -21,7 +21,7 @@ public class EventsHandler : MonoSingleton<EventsHandler>
     private void Start()
     {
         MonoSingleton<GameManager>.Instance.OnGameStarted += Timestamp;
-        MonoSingleton<GameManager>.Instance.OnLevelComplete += SendLevelCompleteEvent;
+        MonoSingleton<GameManager>.Instance.OnLevelComplete += SendLevelEvent;
     }
 
     private void Update()
@@ -46,7 +46,7 @@ public class EventsHandler : MonoSingleton<EventsHandler>
         if (gameManager != null)
         {
             gameManager.OnGameStarted -= Timestamp;
-            gameManager.OnLevelComplete -= SendLevelCompleteEvent;
+            gameManager.OnLevelComplete -= SendLevelEvent;
         }
     }
 
@@ -78,11 +78,6 @@ public class EventsHandler : MonoSingleton<EventsHandler>
     // ================================================
     // PRIVATE FUNCTIONS
     // ================================================
-    private void SendLevelCompleteEvent(bool isComplete)
-    {
-        SendLevelEvent(isComplete);
-    }
-
     /// <summary>
     /// The score is the one-based level number; the properties add the seconds played.
     /// </summary>

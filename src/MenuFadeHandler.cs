@@ -60,16 +60,11 @@ public class MenuFadeHandler : RGMonoBehaviour
         return fadeDuration;
     }
 
-    public float Disappear()
-    {
-        return Disappear(false);
-    }
-
     /// <summary>
     /// Fades the menu out from its current alpha, or hides it at once when isInstant. It stops
     /// taking input straight away. Returns the time the fade takes.
     /// </summary>
-    public float Disappear(bool isInstant)
+    public float Disappear(bool isInstant = false)
     {
         StopCurrentTween();
         cg.interactable = false;

@@ -32,9 +32,6 @@ public class PatternMarketItem : RGMonoBehaviour
         RubyFramework.ShowRewardedVideo(null);
     }
 
-    /// <summary>
-    /// Counts one more watched video; at the pattern's VideoWatchPrice it unlocks and is selected.
-    /// </summary>
     public void RewardedVideoSuccess()
     {
         details.WatchedVideos += 1;

@@ -1,24 +1,8 @@
 using GarnoNo.Popup;
-using UnityEngine.Events;
 
 /// <summary>
-/// Yes/no popup: the confirm button runs OnConfirm, either button closes it.
+/// Base of the purchase confirmation popups (PopupBallConfirmation, PopupPatternConfirmation).
 /// </summary>
 public class PopupConfirmation : PopupBase
 {
-    public UnityAction OnConfirm;
-
-    // ================================================
-    // PUBLIC FUNCTIONS
-    // ================================================
-    public void OnConfirmButtonTap()
-    {
-        OnConfirm?.Invoke();
-        Close();
-    }
-
-    public void OnCancelButtonTap()
-    {
-        Close();
-    }
 }

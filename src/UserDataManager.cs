@@ -151,7 +151,7 @@ public class UserDataManager : MonoSingleton<UserDataManager>
     // PUBLIC FUNCTIONS
     // ================================================
     /// <summary>
-    /// A negative amount spends. Listeners get the amount itself, not the new total.
+    /// A negative amount spends.
     /// </summary>
     public void AddCurrency(double amount, bool isInstant = true)
     {

@@ -20,22 +20,16 @@ public class CoreJobsTests : GameTest
     private static readonly Color Red = new Color(1f, 0f, 0f), Green = new Color(0f, 1f, 0f), Blue = new Color(0f, 0f, 1f);
     private static readonly PointerEventData Pointer = new PointerEventData(null);
 
-    private static T Prefab<T>(params Type[] types) where T : Component
+    /// <summary>The scene builder's pooled template, its particles playing for half a second.</summary>
+    private static T Prefab<T>(params Type[] types) where T : PoolableObject
     {
-        GameObject go = Engine.MakePrefab(new GameObject(typeof(T).Name));
-        foreach (Type type in types)
-            go.AddComponent(type);
-        T component = go.AddComponent<T>();
-        foreach (ParticleSystem system in go.GetComponents<ParticleSystem>())
+        T template = Scenes.Pool<T>(types);
+        foreach (ParticleSystem system in template.GetComponents<ParticleSystem>())
         {
             ParticleSystem.MainModule main = system.main;
             main.duration = 0.5f;
         }
-        if (go.GetComponent<TMP_Text>())
-        {
-            Set(component, "scoreText", go.GetComponent<TMP_Text>());
-        }
-        return component;
+        return template;
     }
 
     private static ObjectPooler Pooler(params PoolableObject[] templates)
@@ -43,12 +37,7 @@ public class CoreJobsTests : GameTest
         return Make<ObjectPooler>(p => Set(p, "templates", templates.ToList()));
     }
 
-    private static T Ui<T>(Component parent, params Type[] types) where T : Component
-    {
-        GameObject go = new GameObject(typeof(T).Name, types.Append(typeof(T)).ToArray());
-        go.transform.SetParent(parent.transform, false);
-        return go.GetComponent<T>();
-    }
+    private static T Ui<T>(Component parent, params Type[] types) where T : Component => Child(parent, typeof(T).Name, types.Append(typeof(T)).ToArray()).GetComponent<T>();
 
     private static string[] Rgba(IEnumerable<Color> colors) => colors.Select(c => c.ToString()).ToArray();
 
@@ -106,7 +95,7 @@ public class CoreJobsTests : GameTest
     [Fact]
     public void Popups_InputDisablerPointerUp_ShowsBlockerFor035Seconds_HideClosesFirstOfType()
     {
-        PopupManager manager = Make<PopupManager>(m => Set(m, "popupTemplates", new List<PopupBase> { Prefab<PopupInputDisabler>() }));
+        PopupManager manager = Make<PopupManager>(m => Set(m, "popupTemplates", new List<PopupBase> { Engine.MakePrefab(new GameObject("Blocker")).AddComponent<PopupInputDisabler>() }));
         InputDisabler disabler = Make<InputDisabler>();
 
         disabler.OnPointerUp(Pointer);
@@ -315,9 +304,7 @@ public class CoreJobsTests : GameTest
     {
         NotificationText[] texts = Enum.GetValues(typeof(Emojis)).Cast<Emojis>()
             .Select(e => new NotificationText { Emoji = e, Title = "T" + (int)e, Description = "D" + (int)e }).ToArray();
-        NotificationSettings settings = ScriptableObject.CreateInstance<NotificationSettings>();
-        Set(settings, "notificationTexts", texts);
-        Set(settings, "dailyNotificationTexts", texts.Reverse().ToArray());
+        NotificationSettings settings = Scenes.Asset<NotificationSettings>("notificationTexts", texts, "dailyNotificationTexts", texts.Reverse().ToArray());
         Make<SettingsManager>(m => Set(m, "notificationSettings", settings));
         string[] emojis = { "💸", "🤔", "😎", "🎉", "🕒" };
 

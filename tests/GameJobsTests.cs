@@ -42,17 +42,10 @@ public class GameJobsTests : GameTest
     private static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.02f) =>
         Assert.True(Vector3.Distance(expected, actual) < tolerance, $"{expected} != {actual}");
 
-    private static GameObject Child(Component parent, string name, params Type[] types)
-    {
-        GameObject go = new GameObject(name, types);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
     private static MeshFilter MeshOf(GameObject go, Color color)
     {
         MeshFilter filter = go.AddComponent<MeshFilter>();
-        filter.sharedMesh = new Mesh { vertices = new Vector3[4] };
+        filter.sharedMesh = Scenes.Mesh();
         filter.ChangeMeshColor(color);
         return filter;
     }
@@ -455,7 +448,7 @@ public class GameJobsTests : GameTest
                 list.List.Add(Set(new SceneField(), "sceneName", name.TrimEnd('*'), "canRepeat", name.EndsWith("*")));
             return list;
         }
-        LevelOrder order = Set(ScriptableObject.CreateInstance<LevelOrder>(), "levels", List("A", "B*", "C*"), "bossLevels", List("X", "Y"));
+        LevelOrder order = Scenes.Asset<LevelOrder>("levels", List("A", "B*", "C*"), "bossLevels", List("X", "Y"));
         Assert.Equal(new[] { "B", "B", "C", "B" }, new[] { 1, 3, 4, 5 }.Select(i => order.GetLevel(i).SceneName));
         Assert.Equal(new[] { "Y", "X", "Y" }, new[] { 1, 2, 3 }.Select(i => order.GetBossLevel(i).SceneName));
     }

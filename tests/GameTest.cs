@@ -29,7 +29,6 @@ public abstract class GameTest : IDisposable
                 if (hub && !field.IsInitOnly && !field.IsLiteral) field.SetValue(null, null);
             }
         }
-        Debug.ErrorCount = 0;
     }
 
     public void Dispose()
@@ -41,15 +40,7 @@ public abstract class GameTest : IDisposable
     protected static T Set<T>(T target, params object[] pairs) => Scenes.Set(target, pairs);
 
     /// <summary>Reads a (private) field by name.</summary>
-    protected static object Get(object target, string field)
-    {
-        for (var type = target.GetType(); type != null; type = type.BaseType)
-        {
-            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null) return info.GetValue(target);
-        }
-        throw new ArgumentException(field);
-    }
+    protected static object Get(object target, string field) => Scenes.Field(target, field).GetValue(target);
 
     /// <summary>What the action prints to standard output, as the stand-ins report what they send.</summary>
     protected static string Printed(Action action)
@@ -66,6 +57,14 @@ public abstract class GameTest : IDisposable
             Console.SetOut(console);
         }
         return writer.ToString();
+    }
+
+    /// <summary>A new object with the components, under <paramref name="parent"/>.</summary>
+    protected static GameObject Child(Component parent, string name, params Type[] types)
+    {
+        var go = new GameObject(name, types);
+        go.transform.SetParent(parent.transform, false);
+        return go;
     }
 
     /// <summary>Builds an inactive object with T, lets <paramref name="setup"/> fill its fields, then activates it.</summary>

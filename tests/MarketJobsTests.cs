@@ -29,8 +29,6 @@ public class MarketJobsTests : GameTest
 
     private static T Ui<T>() where T : Component => (T)GameObject.Find("Canvas").GetComponentInChildren(typeof(T), true);
 
-    private static T Asset<T>(params object[] fields) where T : ScriptableObject => Set(ScriptableObject.CreateInstance<T>(), fields);
-
     // ================================================
     // JOBS
     // ================================================
@@ -193,8 +191,8 @@ public class MarketJobsTests : GameTest
     {
         Boot();
         UnlockType[] types = (UnlockType[])Enum.GetValues(typeof(UnlockType));
-        BallDetails[] balls = types.Select((t, i) => Asset<BallDetails>("Id", 10 + i, "UnlockType", t)).ToArray();
-        PatternDetails[] patterns = types.Select((t, i) => Asset<PatternDetails>("Id", 10 + i, "UnlockType", t)).ToArray();
+        BallDetails[] balls = types.Select((t, i) => Scenes.Asset<BallDetails>("Id", 10 + i, "UnlockType", t)).ToArray();
+        PatternDetails[] patterns = types.Select((t, i) => Scenes.Asset<PatternDetails>("Id", 10 + i, "UnlockType", t)).ToArray();
         Assert.Equal(new[] { MarketState.Selected, MarketState.Buy, MarketState.Watch, MarketState.Unlocked, MarketState.FollowRuby, MarketState.PremiumPack },
             balls.Select(b => b.State).ToArray());
         Assert.Equal(new[] { MarketState.Selected, MarketState.Buy, MarketState.Watch, MarketState.LockedSecret, MarketState.FollowRuby, MarketState.Unlocked },
@@ -221,8 +219,8 @@ public class MarketJobsTests : GameTest
     {
         Boot();
         RewardManager rewards = RewardManager.Instance;
-        RewardDetails Reward(int group, bool repeatable = true) => Asset<RewardDetails>("RewardType", RewardType.Ruby, "WinChanceGroup", (WinChanceGroup)group, "RepeatadlyPickable", repeatable);
-        UnlockableRewardDetails sticker = Asset<UnlockableRewardDetails>("RewardType", RewardType.Sticker, "RepeatadlyPickable", true, "UnlockableDetails", Scenes.Balls[0]);
+        RewardDetails Reward(int group, bool repeatable = true) => Scenes.Asset<RewardDetails>("RewardType", RewardType.Ruby, "WinChanceGroup", (WinChanceGroup)group, "RepeatadlyPickable", repeatable);
+        UnlockableRewardDetails sticker = Scenes.Asset<UnlockableRewardDetails>("RewardType", RewardType.Sticker, "RepeatadlyPickable", true, "UnlockableDetails", Scenes.Balls[0]);
         RewardDetails once = Reward(2, false);
         Set(rewards, "allRewards", new[] { sticker, Reward(0), Reward(1), once, Reward(2), Reward(3) });
         int withOnce = 0;
@@ -254,7 +252,7 @@ public class MarketJobsTests : GameTest
         }
         Assert.Equal((40, 100.0), (UserDataManager.Instance.HeartCount, UserDataManager.Instance.Currency));
 
-        RewardManager.ApplyReward(Asset<UnlockableRewardDetails>("RewardType", RewardType.Sticker, "UnlockableDetails", Scenes.Balls[1]));
+        RewardManager.ApplyReward(Scenes.Asset<UnlockableRewardDetails>("RewardType", RewardType.Sticker, "UnlockableDetails", Scenes.Balls[1]));
         Assert.True(Scenes.Balls[1].IsUnlocked);
         Assert.Same(Scenes.Balls[1], MarketManager.Instance.CurrentBallDetails);
         Assert.Equal(6, raised);

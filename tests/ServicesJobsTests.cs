@@ -36,7 +36,6 @@ public class ServicesJobsTests : GameTest
     private static int Count(string text, string part) => text.Split(part).Length - 1;
     private static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
     private static Button NewButton(string name, Vector3 scale) => Ui<Button>(name, scale, typeof(Image));
-    private static Sprite Icon() => Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.one / 2);
 
     private static T Ui<T>(string name, Vector3 scale, params Type[] types) where T : Component
     {
@@ -244,7 +243,7 @@ public class ServicesJobsTests : GameTest
         Engine.Tick(0.3f);
         Assert.False(sound.gameObject.activeSelf || haptic.gameObject.activeSelf);
 
-        Sprite[] sprites = { Icon(), Icon(), Icon(), Icon() };
+        Sprite[] sprites = { Scenes.Icon(), Scenes.Icon(), Scenes.Icon(), Scenes.Icon() };
         SettingsGroupUIHandler group = SettingsGroup(sprites);
         Engine.Step();
         Button Button(string field) => (Button)Get(group, field);
@@ -395,7 +394,7 @@ public class ServicesJobsTests : GameTest
         Assert.Contains("[MoPub] consent revoked", Printed(popup.WarningIUnderstandButtonPressed));
         Assert.Equal(new[] { (false, true) }, updates);
         Assert.False(RubyFramework.HasAdsConsent());
-        SettingsGroupUIHandler group = SettingsGroup(Icon(), Icon(), Icon(), Icon());
+        SettingsGroupUIHandler group = SettingsGroup(Scenes.Icon(), Scenes.Icon(), Scenes.Icon(), Scenes.Icon());
         Engine.Step();
         Assert.True(((Button)Get(group, "consentButton")).gameObject.activeSelf);
         group.OnConsentButtonClick();

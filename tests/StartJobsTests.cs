@@ -36,25 +36,22 @@ public class StartJobsTests : GameTest
     {
         string home = Directory.CreateTempSubdirectory().FullName, oldHome = Environment.GetEnvironmentVariable("HOME");
         TextReader oldIn = Console.In;
-        TextWriter oldOut = Console.Out;
-        var output = new StringWriter();
+        string output;
         try
         {
             Environment.SetEnvironmentVariable("HOME", home);
             Console.SetIn(new StringReader("tick 1\nget GAMEMANAGER LevelManager CurrentLevel\nthrow 0 12\ntick 3\nget GAMEMANAGER GameManager targets\nsend NextButton NextsLevel\ntick 1\nget GAMEMANAGER LevelManager CurrentLevel\nquit\n"));
-            Console.SetOut(output);
-            Program.Main();
+            output = Printed(Program.Main);
         }
         finally
         {
             Console.SetIn(oldIn);
-            Console.SetOut(oldOut);
             Environment.SetEnvironmentVariable("HOME", oldHome);
         }
 
-        string[] lines = output.ToString().Split('\n').Select(l => l.Trim()).ToArray();
+        string[] lines = output.Split('\n').Select(l => l.Trim()).ToArray();
         Assert.Equal(new[] { "Level1", "[]", "Level2" }, lines.Where(l => l == "Level1" || l == "Level2" || l == "[]"));
-        Assert.True(Debug.ErrorCount == 0, output.ToString());
+        Assert.True(Debug.ErrorCount == 0, output);
         Assert.Contains("CurrentLevel", File.ReadAllText(Directory.GetFiles(home, "*", SearchOption.AllDirectories).Single()));
     }
 }

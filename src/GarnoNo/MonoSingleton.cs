@@ -52,15 +52,8 @@ namespace GarnoNo
 
         private bool DeclaresOwnAwake()
         {
-            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-            for (Type type = GetType(); type != null && type != typeof(MonoSingleton<T>); type = type.BaseType)
-            {
-                if (type.GetMethod("Awake", flags, null, Type.EmptyTypes, null) != null)
-                {
-                    return true;
-                }
-            }
-            return false;
+            MethodInfo awake = GetType().GetMethod("Awake", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            return awake.DeclaringType != typeof(MonoSingleton<T>);
         }
     }
 }

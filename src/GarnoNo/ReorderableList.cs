@@ -15,7 +15,6 @@ namespace GarnoNo
         public T this[int index]
         {
             get { return List[index]; }
-            set { List[index] = value; }
         }
 
         public int Count

@@ -84,8 +84,7 @@ namespace DG.Tweening
 
         private void OnDestroy()
         {
-            if (tween != null && tween.active)
-                tween.Kill();
+            tween?.Kill();
             tween = null;
         }
     }

@@ -8,8 +8,7 @@ namespace DG.Tweening
     {
         public static Tweener DOColor(this Graphic target, Color endValue, float duration)
         {
-            return DOTween.Make(target, () => target.color, c => target.color = c, endValue, duration,
-                TweenMath.Lerp, TweenMath.Add);
+            return DOTween.Make(target, () => target.color, c => target.color = c, endValue, duration);
         }
 
         /// <summary>
@@ -22,13 +21,12 @@ namespace DG.Tweening
                 Color color = target.color;
                 color.a = a;
                 target.color = color;
-            }, endValue, duration, TweenMath.Lerp, TweenMath.Add);
+            }, endValue, duration);
         }
 
         public static Tweener DOSizeDelta(this RectTransform target, Vector2 endValue, float duration)
         {
-            return DOTween.Make(target, () => target.sizeDelta, v => target.sizeDelta = v, endValue, duration,
-                TweenMath.Lerp, TweenMath.Add);
+            return DOTween.Make(target, () => target.sizeDelta, v => target.sizeDelta = v, endValue, duration);
         }
     }
 }

@@ -7,8 +7,7 @@ namespace DG.Tweening
     {
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            return DOTween.Make(target, () => target.localScale, v => target.localScale = v, endValue, duration,
-                TweenMath.Lerp, TweenMath.Add);
+            return DOTween.Make(target, () => target.localScale, v => target.localScale = v, endValue, duration);
         }
 
         public static Tweener DOScale(this Transform target, float endValue, float duration)
@@ -18,22 +17,25 @@ namespace DG.Tweening
 
         public static Tweener DOMoveX(this Transform target, float endValue, float duration)
         {
-            return DOTween.Make(target, () => target.position.x, x =>
-            {
-                Vector3 position = target.position;
-                position.x = x;
-                target.position = position;
-            }, endValue, duration, TweenMath.Lerp, TweenMath.Add);
+            return DOMoveAxis(target, 0, endValue, duration);
         }
 
         public static Tweener DOMoveY(this Transform target, float endValue, float duration)
         {
-            return DOTween.Make(target, () => target.position.y, y =>
+            return DOMoveAxis(target, 1, endValue, duration);
+        }
+
+        /// <summary>
+        /// Tweens one axis of the position; the other axes are left as they are each frame.
+        /// </summary>
+        private static Tweener DOMoveAxis(Transform target, int axis, float endValue, float duration)
+        {
+            return DOTween.Make(target, () => target.position[axis], value =>
             {
                 Vector3 position = target.position;
-                position.y = y;
+                position[axis] = value;
                 target.position = position;
-            }, endValue, duration, TweenMath.Lerp, TweenMath.Add);
+            }, endValue, duration);
         }
 
         /// <summary>
@@ -42,9 +44,28 @@ namespace DG.Tweening
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
             var t = (ValueTweener<Vector3>)DOTween.Make(target, () => target.eulerAngles, v => target.eulerAngles = v,
-                endValue, duration, TweenMath.Lerp, TweenMath.Add);
-            t.resolveEnd = TweenMath.ShortestRotation;
+                endValue, duration);
+            t.resolveEnd = ShortestRotation;
             return t;
+        }
+
+        /// <summary>
+        /// End angles moved so that each axis turns the short way (under 180 degrees).
+        /// </summary>
+        private static Vector3 ShortestRotation(Vector3 start, Vector3 end)
+        {
+            return new Vector3(start.x + Wrap180(end.x - start.x), start.y + Wrap180(end.y - start.y),
+                start.z + Wrap180(end.z - start.z));
+        }
+
+        private static float Wrap180(float angle)
+        {
+            angle %= 360f;
+            if (angle > 180f)
+                angle -= 360f;
+            else if (angle < -180f)
+                angle += 360f;
+            return angle;
         }
 
         /// <summary>

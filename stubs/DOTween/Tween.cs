@@ -241,10 +241,7 @@ namespace DG.Tweening
         internal override void OnKilled()
         {
             foreach (Tween child in children)
-            {
-                child.active = false;
-                child.isPlaying = false;
-            }
+                child.DoKill(false);
         }
 
         internal override void Render(float from, float to)

@@ -7,13 +7,12 @@ namespace DG.Tweening.Core
 {
     /// <summary>
     /// Keeps the live tweens and advances them on Engine.Updated by Time.deltaTime. It subscribes
-    /// with the first tween, and Engine.Reset drops every tween.
+    /// with the first tween, and Engine.Reset kills every tween (the next Update drops them).
     /// </summary>
     internal static class TweenManager
     {
         private static readonly List<Tween> tweens = new List<Tween>();
         private static bool subscribed;
-        private static bool updating;
 
         internal static T Add<T>(T t) where T : Tween
         {
@@ -32,48 +31,35 @@ namespace DG.Tweening.Core
         private static void Update()
         {
             float deltaTime = Time.deltaTime;
-            updating = true;
-            try
+            // Tweens made during this pass start on the next frame.
+            int count = tweens.Count;
+            for (int i = 0; i < count; i++)
             {
-                // Tweens made during this pass start on the next frame.
-                int count = tweens.Count;
-                for (int i = 0; i < count; i++)
+                Tween t = tweens[i];
+                if (!t.active || !t.isPlaying || t.sequenceParent != null)
+                    continue;
+                try
                 {
-                    Tween t = tweens[i];
-                    if (!t.active || !t.isPlaying || t.sequenceParent != null)
-                        continue;
-                    try
-                    {
-                        if (t.TargetDestroyed())
-                            t.DoKill(false);
-                        else
-                            t.Tick(deltaTime);
-                    }
-                    catch (Exception e)
-                    {
-                        // As DOTween's safe mode: the failing tween is logged and killed, the
-                        // others run on.
-                        Debug.LogException(e);
+                    if (t.TargetDestroyed())
                         t.DoKill(false);
-                    }
+                    else
+                        t.Tick(deltaTime);
                 }
-            }
-            finally
-            {
-                updating = false;
+                catch (Exception e)
+                {
+                    // As DOTween's safe mode: the failing tween is logged and killed, the
+                    // others run on.
+                    Debug.LogException(e);
+                    t.DoKill(false);
+                }
             }
             tweens.RemoveAll(t => !t.active || t.sequenceParent != null);
         }
 
         private static void Clear()
         {
-            foreach (Tween t in tweens)
-            {
-                t.active = false;
-                t.isPlaying = false;
-            }
-            if (!updating)
-                tweens.Clear();
+            foreach (Tween t in tweens.ToArray())
+                t.DoKill(false);
         }
 
         // ==== Operations by target ====

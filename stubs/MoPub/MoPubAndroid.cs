@@ -100,15 +100,7 @@ public class MoPubAndroid : MoPubBase
     // ================================================
     public static void RequestInterstitialAd(string adUnitId, string keywords = "", string userDataKeywords = "")
     {
-        if (FailLoads)
-        {
-            Log("interstitial " + adUnitId + " failed to load");
-            MoPubManager.InterstitialFailed(adUnitId, NoFill);
-            return;
-        }
-        Log("interstitial " + adUnitId + " loaded");
-        _readyInterstitials.Add(adUnitId);
-        MoPubManager.InterstitialLoaded(adUnitId);
+        Request("interstitial", adUnitId, _readyInterstitials, MoPubManager.InterstitialLoaded, MoPubManager.InterstitialFailed);
     }
 
     public static bool IsInterstitialReady(string adUnitId)
@@ -139,15 +131,7 @@ public class MoPubAndroid : MoPubBase
         string keywords = null, string userDataKeywords = null,
         double latitude = LatLongSentinel, double longitude = LatLongSentinel, string customerId = null)
     {
-        if (FailLoads)
-        {
-            Log("rewarded video " + adUnitId + " failed to load");
-            MoPubManager.RewardedVideoFailed(adUnitId, NoFill);
-            return;
-        }
-        Log("rewarded video " + adUnitId + " loaded");
-        _readyRewardedVideos.Add(adUnitId);
-        MoPubManager.RewardedVideoLoaded(adUnitId);
+        Request("rewarded video", adUnitId, _readyRewardedVideos, MoPubManager.RewardedVideoLoaded, MoPubManager.RewardedVideoFailed);
     }
 
     public static bool HasRewardedVideo(string adUnitId)
@@ -171,6 +155,22 @@ public class MoPubAndroid : MoPubBase
         MoPubManager.RewardedVideoShown(adUnitId);
         MoPubManager.RewardedVideoReceivedReward(adUnitId, string.Empty, 0f);
         MoPubManager.RewardedVideoClosed(adUnitId);
+    }
+
+    /// <summary>
+    /// Answers a full-screen ad request at once: it loads (ready to show) unless FailLoads is set.
+    /// </summary>
+    private static void Request(string adType, string adUnitId, HashSet<string> ready, Action<string> loaded, Action<string, string> failed)
+    {
+        if (FailLoads)
+        {
+            Log(adType + " " + adUnitId + " failed to load");
+            failed(adUnitId, NoFill);
+            return;
+        }
+        Log(adType + " " + adUnitId + " loaded");
+        ready.Add(adUnitId);
+        loaded(adUnitId);
     }
 
     private static void Log(string message)

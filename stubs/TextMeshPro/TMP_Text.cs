@@ -71,17 +71,8 @@ namespace TMPro
             {
                 if (!char.IsWhiteSpace(shown[i]))
                 {
-                    AddGlyph(vh);
+                    AddQuad(vh);
                 }
-            }
-        }
-
-        /// <summary>A glyph's quad: four vertices in the text's colour.</summary>
-        private void AddGlyph(VertexHelper vh)
-        {
-            for (int i = 0; i < 4; i++)
-            {
-                vh.AddVert(new UIVertex { color = color });
             }
         }
 
@@ -116,6 +107,14 @@ namespace TMPro
             System.Text.StringBuilder shown = new System.Text.StringBuilder();
             string raw = m_text ?? string.Empty;
             int openLink = -1;
+            void CloseLink()
+            {
+                TMP_LinkInfo link = links[openLink];
+                link.linkTextLength = shown.Length - link.linkTextfirstCharacterIndex;
+                links[openLink] = link;
+                openLink = -1;
+            }
+
             int i = 0;
             while (i < raw.Length)
             {
@@ -130,37 +129,22 @@ namespace TMPro
 
                 if (tag.StartsWith("link=") || tag.StartsWith("link ="))
                 {
-                    int idStart = i + 1 + tag.IndexOf('=') + 1;
-                    int idEnd = close;
-                    while (idStart < idEnd && (raw[idStart] == ' ' || raw[idStart] == '"' || raw[idStart] == '\''))
-                    {
-                        idStart++;
-                    }
-                    while (idEnd > idStart && (raw[idEnd - 1] == ' ' || raw[idEnd - 1] == '"' || raw[idEnd - 1] == '\''))
-                    {
-                        idEnd--;
-                    }
                     links.Add(new TMP_LinkInfo
                     {
                         linkTextfirstCharacterIndex = shown.Length,
-                        linkID = raw.Substring(idStart, idEnd - idStart)
+                        linkID = tag.Substring(tag.IndexOf('=') + 1).Trim(' ', '"', '\'')
                     });
                     openLink = links.Count - 1;
                 }
                 else if (tag == "/link" && openLink >= 0)
                 {
-                    TMP_LinkInfo link = links[openLink];
-                    link.linkTextLength = shown.Length - link.linkTextfirstCharacterIndex;
-                    links[openLink] = link;
-                    openLink = -1;
+                    CloseLink();
                 }
                 i = close + 1;
             }
             if (openLink >= 0)
             {
-                TMP_LinkInfo link = links[openLink];
-                link.linkTextLength = shown.Length - link.linkTextfirstCharacterIndex;
-                links[openLink] = link;
+                CloseLink();
             }
 
             _shownText = shown.ToString();

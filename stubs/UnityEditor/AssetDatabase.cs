@@ -27,10 +27,12 @@ namespace UnityEditor
         }
 
         /// <summary>
-        /// Stub-only: makes obj the asset at path (a GameObject is a prefab asset).
+        /// Stub-only: makes obj the asset at path (a GameObject becomes a prefab asset).
         /// </summary>
         public static void Register(string path, UnityEngine.Object obj)
         {
+            if (obj is UnityEngine.GameObject prefab)
+                UnityEngine.Engine.MakePrefab(prefab);
             assets[path] = obj;
             pathsByGuid[Guid(path)] = path;
         }
@@ -65,11 +67,6 @@ namespace UnityEditor
         public static string GUIDToAssetPath(string guid)
         {
             return guid != null && pathsByGuid.TryGetValue(guid, out string path) ? path : string.Empty;
-        }
-
-        internal static bool IsAsset(UnityEngine.Object obj)
-        {
-            return assets.Values.Any(asset => ReferenceEquals(asset, obj));
         }
 
         private static bool Matches(string path, UnityEngine.Object asset, string word)

@@ -6,21 +6,14 @@ namespace UnityEditor
     public static class PrefabUtility
     {
         /// <summary>
-        /// True for a GameObject registered as an asset, or anything in its hierarchy.
+        /// True for anything in a prefab asset's hierarchy (Engine.MakePrefab, or registered with AssetDatabase).
         /// </summary>
         public static bool IsPartOfPrefabAsset(Object componentOrGameObject)
         {
             GameObject gameObject = componentOrGameObject as GameObject;
             if (gameObject == null && componentOrGameObject is Component component && component != null)
                 gameObject = component.gameObject;
-            if (gameObject == null)
-                return false;
-            for (Transform t = gameObject.transform; t != null; t = t.parent)
-            {
-                if (AssetDatabase.IsAsset(t.gameObject))
-                    return true;
-            }
-            return false;
+            return gameObject != null && gameObject.Root.IsPrefab;
         }
 
         /// <summary>

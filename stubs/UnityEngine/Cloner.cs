@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -31,9 +30,8 @@ namespace UnityEngine
             GameObject clone = cloner.CloneHierarchy(source, null);
             clone.ObjectName = source.ObjectName + "(Clone)";
             foreach (KeyValuePair<object, object> pair in new List<KeyValuePair<object, object>>(cloner._map))
-                if (pair.Key is Component from) cloner.CopyFields(from, pair.Value, typeof(Component));
+                if (pair.Key is Component from) cloner.CopyFields(from, pair.Value);
 
-            clone.SceneHandle = parent != null ? parent.root.Owner.SceneHandle : SceneManager.CurrentBuildHandle;
             Transform t = clone.transform;
             Transform s = source.transform;
             if (parent != null)
@@ -50,10 +48,6 @@ namespace UnityEngine
                 t.LocalPosition = s.position;
                 t.LocalRotation = s.rotation;
             }
-
-            bool prefab = parent != null && parent.root.Owner.IsPrefab;
-            foreach (GameObject go in Engine.Hierarchy(clone))
-                go.IsPrefab = prefab;
             clone.Building = false;
             Engine.Sync(clone);
             return (Object)cloner._map[original];
@@ -92,18 +86,17 @@ namespace UnityEngine
         {
             ScriptableObject copy = (ScriptableObject)Activator.CreateInstance(source.GetType(), true);
             _map[source] = copy;
-            CopyFields(source, copy, typeof(ScriptableObject));
+            CopyFields(source, copy);
             copy.ObjectName = source.ObjectName + "(Clone)";
-            Engine.CallAny(copy, "Awake");
-            Engine.CallAny(copy, "OnEnable");
+            copy.Wake();
             return copy;
         }
 
         // ==== Field copying
 
-        private void CopyFields(object from, object to, Type stopAt)
+        private void CopyFields(object from, object to)
         {
-            for (Type t = from.GetType(); t != null && t != typeof(object) && !IsBase(t, stopAt); t = t.BaseType)
+            for (Type t = from.GetType(); t != null && t != typeof(object) && !IsBase(t); t = t.BaseType)
             {
                 bool engine = t.Assembly == EngineAssembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -122,9 +115,9 @@ namespace UnityEngine
             }
         }
 
-        private static bool IsBase(Type t, Type stopAt)
+        private static bool IsBase(Type t)
         {
-            return t == stopAt || t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour)
+            return t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour)
                 || t == typeof(MonoBehaviour) || t == typeof(Transform) || t == typeof(ScriptableObject);
         }
 
@@ -163,10 +156,9 @@ namespace UnityEngine
             if (value is Delegate d) return Rebind(d);
             if (t.IsValueType)
             {
-                if (IsPlain(t)) return value;
-                object boxed = value;
-                CopyFields(value, boxed, null);
-                return boxed;
+                // value is a fresh box (from GetValue): its fields are replaced by their clones in place.
+                if (!IsPlain(t)) CopyFields(value, value);
+                return value;
             }
             if (_map.TryGetValue(value, out object done)) return done;
             if (value is Array array)
@@ -189,7 +181,7 @@ namespace UnityEngine
                     ? Activator.CreateInstance(t, true)
                     : RuntimeHelpers.GetUninitializedObject(t);
                 _map[value] = copy;
-                CopyFields(value, copy, null);
+                CopyFields(value, copy);
                 return copy;
             }
             return value;

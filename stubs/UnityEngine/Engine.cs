@@ -21,7 +21,7 @@ namespace UnityEngine
         private static readonly List<Component> _components = new List<Component>();
         private static readonly List<Object> _pendingDestroys = new List<Object>();
         private static readonly List<InvokeEntry> _invokes = new List<InvokeEntry>();
-        private static readonly Dictionary<(Type, string), MethodInfo> _lifecycle = new Dictionary<(Type, string), MethodInfo>();
+        private static readonly Dictionary<(Type, string), MethodInfo> _parameterless = new Dictionary<(Type, string), MethodInfo>();
         private static readonly FrameSynchronizationContext _context = new FrameSynchronizationContext();
 
         internal static bool InFrame;
@@ -100,8 +100,7 @@ namespace UnityEngine
         public static GameObject MakePrefab(GameObject go)
         {
             go.transform.DetachRaw();
-            foreach (GameObject member in Hierarchy(go))
-                member.IsPrefab = true;
+            go.IsPrefab = true;
             Sync(go);
             return go;
         }
@@ -128,10 +127,7 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> LiveGameObjects()
         {
             foreach (GameObject go in _gameObjects.ToArray())
-            {
-                GameObject root = go.Root;
-                if (!go.IsDestroyed && !root.IsPrefab && !root.Building) yield return go;
-            }
+                if (go.IsLive) yield return go;
         }
 
         /// <summary>Live objects of a type on active GameObjects (prefabs excluded), in creation order.</summary>
@@ -199,16 +195,17 @@ namespace UnityEngine
         /// <summary>Brings every component under go to the state its activation asks for.</summary>
         internal static void Sync(GameObject go)
         {
-            if (go.IsDestroyed) return;
-            if (!go.activeInHierarchy)
+            foreach (GameObject member in Hierarchy(go))
             {
-                foreach (Component c in go.Components.ToArray())
-                    if (c is MonoBehaviour mb) Coroutines.StopAll(mb);
+                if (member.IsDestroyed) continue;
+                bool active = member.activeInHierarchy;
+                foreach (Component c in member.Components.ToArray())
+                {
+                    // Deactivating the object stops its coroutines; disabling one behaviour does not.
+                    if (!active && c is MonoBehaviour mb) Coroutines.StopAll(mb);
+                    SyncComponent(c);
+                }
             }
-            foreach (Component c in go.Components.ToArray())
-                SyncComponent(c);
-            foreach (Transform child in go.transform.Children.ToArray())
-                Sync(child.Owner);
         }
 
         internal static void SyncComponent(Component c)
@@ -219,17 +216,15 @@ namespace UnityEngine
                 c.Awoken = true;
                 Call(c, "Awake");
             }
-            bool wanted = !c.IsDestroyed && c.Awoken && c.Owner.activeInHierarchy && (!(c is Behaviour b) || b.Enabled);
-            if (wanted && !c.EnableSent)
-            {
-                c.EnableSent = true;
-                Call(c, "OnEnable");
-            }
-            else if (!wanted && c.EnableSent)
-            {
-                c.EnableSent = false;
-                Call(c, "OnDisable");
-            }
+            SendEnabled(c, !c.IsDestroyed && c.Awoken && c.Owner.activeInHierarchy && (!(c is Behaviour b) || b.Enabled));
+        }
+
+        /// <summary>Sends OnEnable or OnDisable if the component's enabled state changes.</summary>
+        private static void SendEnabled(Component c, bool enabled)
+        {
+            if (c.EnableSent == enabled) return;
+            c.EnableSent = enabled;
+            Call(c, enabled ? "OnEnable" : "OnDisable");
         }
 
         // ==== Destroy
@@ -255,7 +250,7 @@ namespace UnityEngine
                 List<GameObject> members = new List<GameObject>(Hierarchy(go));
                 foreach (GameObject member in members)
                     foreach (Component c in member.Components.ToArray())
-                        Disable(c);
+                        SendEnabled(c, false);
                 foreach (GameObject member in members)
                     foreach (Component c in member.Components.ToArray())
                         if (c.Awoken && !c.IsDestroyed) Call(c, "OnDestroy");
@@ -275,29 +270,21 @@ namespace UnityEngine
             }
             else if (target is Component c)
             {
-                Disable(c);
+                SendEnabled(c, false);
                 if (c.Awoken) Call(c, "OnDestroy");
                 c.Owner?.Components.Remove(c);
                 Forget(c);
             }
             else if (target is ScriptableObject so)
             {
-                CallAny(so, "OnDisable");
-                CallAny(so, "OnDestroy");
+                Call(so, "OnDisable");
+                Call(so, "OnDestroy");
                 so.IsDestroyed = true;
             }
             else
             {
                 target.IsDestroyed = true;
             }
-        }
-
-        private static void Disable(Component c)
-        {
-            if (c is MonoBehaviour mb) Coroutines.StopAll(mb);
-            if (!c.EnableSent) return;
-            c.EnableSent = false;
-            Call(c, "OnDisable");
         }
 
         private static void Forget(Component c)
@@ -313,7 +300,8 @@ namespace UnityEngine
 
         // ==== Frame phases
 
-        private static bool Runs(Component c) => !c.IsDestroyed && c.EnableSent && c.Owner.activeInHierarchy;
+        // Sync keeps EnableSent true exactly while the component is enabled on an active object.
+        private static bool Runs(Component c) => !c.IsDestroyed && c.EnableSent;
 
         private static void RunStarts()
         {
@@ -381,27 +369,23 @@ namespace UnityEngine
         {
             foreach (InvokeEntry entry in _invokes.ToArray())
             {
-                if (!_invokes.Contains(entry) || entry.Time > Time.time) continue;
-                if (entry.Target.IsDestroyed)
-                {
-                    _invokes.Remove(entry);
-                    continue;
-                }
-                _invokes.Remove(entry);
-                MethodInfo m = FindMethod(entry.Target.GetType(), entry.Method, null);
+                // Remove is false for an entry cancelled earlier in this pass.
+                if (entry.Time > Time.time || !_invokes.Remove(entry) || entry.Target.IsDestroyed) continue;
+                MethodInfo m = Parameterless(entry.Target.GetType(), entry.Method);
                 if (m == null)
-                {
                     Debug.LogError("Trying to Invoke method: " + entry.Target.GetType().Name + "." + entry.Method + " couldn't be called.");
-                    continue;
-                }
-                Invoke(entry.Target, m, null);
+                else
+                    Invoke(entry.Target, m, null);
             }
         }
 
         // ==== Reflection calls
 
-        /// <summary>Finds a method by name from the most derived type up (private allowed); first match wins.</summary>
-        internal static MethodInfo FindMethod(Type type, string name, object argument)
+        /// <summary>
+        /// Finds a method by name from the most derived type up (private allowed); first match wins. With
+        /// takesArgument a one-parameter method the argument fits matches too (null fits a reference type).
+        /// </summary>
+        private static MethodInfo FindMethod(Type type, string name, object argument, bool takesArgument)
         {
             for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
             {
@@ -410,47 +394,32 @@ namespace UnityEngine
                 {
                     if (m.Name != name || m.IsGenericMethodDefinition) continue;
                     ParameterInfo[] ps = m.GetParameters();
-                    if (ps.Length == 1 && argument != null && ps[0].ParameterType.IsInstanceOfType(argument)) return m;
                     if (ps.Length == 0 && zero == null) zero = m;
-                    if (ps.Length == 1 && argument == null && zero == null && !ps[0].ParameterType.IsValueType) zero = m;
+                    if (ps.Length != 1 || !takesArgument) continue;
+                    if (argument != null && ps[0].ParameterType.IsInstanceOfType(argument)) return m;
+                    if (argument == null && zero == null && !ps[0].ParameterType.IsValueType) zero = m;
                 }
                 if (zero != null) return zero;
             }
             return null;
         }
 
-        private static MethodInfo Lifecycle(Type type, string name)
+        /// <summary>The parameterless method a lifecycle message or Invoke calls (cached).</summary>
+        private static MethodInfo Parameterless(Type type, string name)
         {
-            if (_lifecycle.TryGetValue((type, name), out MethodInfo m)) return m;
-            m = null;
-            for (Type t = type; t != null && t != typeof(object) && m == null; t = t.BaseType)
-            {
-                foreach (MethodInfo candidate in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (candidate.Name == name && candidate.GetParameters().Length == 0 && !candidate.IsGenericMethodDefinition)
-                    {
-                        m = candidate;
-                        break;
-                    }
-                }
-            }
-            _lifecycle[(type, name)] = m;
+            if (!_parameterless.TryGetValue((type, name), out MethodInfo m))
+                _parameterless[(type, name)] = m = FindMethod(type, name, null, false);
             return m;
         }
 
-        internal static void Call(Component c, string name)
+        /// <summary>Sends a lifecycle message; a MonoBehaviour's message that returns an IEnumerator runs as a coroutine.</summary>
+        internal static void Call(Object target, string name)
         {
-            MethodInfo m = Lifecycle(c.GetType(), name);
+            MethodInfo m = Parameterless(target.GetType(), name);
             if (m == null) return;
-            object result = Invoke(c, m, null);
-            if (result is IEnumerator routine && c is MonoBehaviour mb && !mb.IsDestroyed)
+            object result = Invoke(target, m, null);
+            if (result is IEnumerator routine && target is MonoBehaviour mb && !mb.IsDestroyed)
                 Coroutines.Start(mb, routine);
-        }
-
-        internal static void CallAny(Object target, string name)
-        {
-            MethodInfo m = Lifecycle(target.GetType(), name);
-            if (m != null) Invoke(target, m, null);
         }
 
         internal static object Invoke(object target, MethodInfo m, object[] args)
@@ -472,7 +441,7 @@ namespace UnityEngine
             foreach (Component c in go.Components.ToArray())
             {
                 if (c.IsDestroyed || !(c is MonoBehaviour)) continue;
-                MethodInfo m = FindMethod(c.GetType(), name, value);
+                MethodInfo m = FindMethod(c.GetType(), name, value, true);
                 if (m == null) continue;
                 received = true;
                 object[] args = m.GetParameters().Length == 1 ? new[] { value } : null;

@@ -9,6 +9,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> Components = new List<Component>();
         internal bool ActiveSelf = true;
+        // Set on a root only: a prefab asset's (Engine.MakePrefab), a clone's while Instantiate builds it.
         internal bool IsPrefab;
         internal bool Building;
         internal int SceneHandle;
@@ -38,15 +39,20 @@ namespace UnityEngine
 
         public bool activeSelf => ActiveSelf;
 
-        public bool activeInHierarchy
+        public bool activeInHierarchy => IsLive && ActiveInTree;
+
+        /// <summary>In the scene: not destroyed, not in a prefab asset, not in a clone still being built.</summary>
+        internal bool IsLive
         {
             get
             {
-                if (IsDestroyed || IsPrefab || Building || !ActiveSelf) return false;
-                Transform parent = _transform.parent;
-                return parent == null || parent.Owner.activeInHierarchy;
+                GameObject root = Root;
+                return !IsDestroyed && !root.IsPrefab && !root.Building;
             }
         }
+
+        /// <summary>activeSelf here and on every parent; the component lookups test this, so they search prefab assets too.</summary>
+        internal bool ActiveInTree => ActiveSelf && (_transform.parent == null || _transform.parent.Owner.ActiveInTree);
 
         public int layer
         {
@@ -120,13 +126,7 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>()
-        {
-            List<T> results = new List<T>();
-            foreach (Component c in Components)
-                if (!c.IsDestroyed && c is T t) results.Add(t);
-            return results.ToArray();
-        }
+        public T[] GetComponents<T>() => AllOf<T>(new[] { this });
 
         public T GetComponentInChildren<T>()
         {
@@ -136,53 +136,48 @@ namespace UnityEngine
 
         public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
 
-        public Component GetComponentInChildren(Type type, bool includeInactive)
+        public Component GetComponentInChildren(Type type, bool includeInactive) => FirstOf(type, SelfAndChildren(includeInactive));
+
+        public T[] GetComponentsInChildren<T>() => AllOf<T>(SelfAndChildren(false));
+
+        public T GetComponentInParent<T>()
         {
-            if (includeInactive || activeInHierarchy || IsPrefab && ActiveSelf)
+            object found = FirstOf(typeof(T), SelfAndParents());
+            return found == null ? default(T) : (T)found;
+        }
+
+        public T[] GetComponentsInParent<T>() => AllOf<T>(SelfAndParents());
+
+        /// <summary>This object and those below it, depth first, skipping inactive ones unless asked.</summary>
+        private IEnumerable<GameObject> SelfAndChildren(bool includeInactive)
+        {
+            foreach (GameObject go in Engine.Hierarchy(this))
+                if (includeInactive || go.ActiveInTree) yield return go;
+        }
+
+        /// <summary>This object and those above it, nearest first, skipping inactive ones.</summary>
+        private IEnumerable<GameObject> SelfAndParents()
+        {
+            for (Transform t = _transform; t != null; t = t.parent)
+                if (t.Owner.ActiveInTree) yield return t.Owner;
+        }
+
+        private static Component FirstOf(Type type, IEnumerable<GameObject> objects)
+        {
+            foreach (GameObject go in objects)
             {
-                Component own = GetComponent(type);
-                if (own != null) return own;
-            }
-            foreach (Transform child in _transform.Children)
-            {
-                Component found = child.Owner.GetComponentInChildren(type, includeInactive);
+                Component found = go.GetComponent(type);
                 if (found != null) return found;
             }
             return null;
         }
 
-        public T[] GetComponentsInChildren<T>()
+        private static T[] AllOf<T>(IEnumerable<GameObject> objects)
         {
             List<T> results = new List<T>();
-            foreach (GameObject go in Engine.Hierarchy(this))
-            {
-                if (!go.activeInHierarchy) continue;
+            foreach (GameObject go in objects)
                 foreach (Component c in go.Components)
                     if (!c.IsDestroyed && c is T t) results.Add(t);
-            }
-            return results.ToArray();
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = _transform; t != null; t = t.parent)
-            {
-                if (!t.Owner.activeInHierarchy) continue;
-                T found = t.Owner.GetComponent<T>();
-                if (found != null) return found;
-            }
-            return default(T);
-        }
-
-        public T[] GetComponentsInParent<T>()
-        {
-            List<T> results = new List<T>();
-            for (Transform t = _transform; t != null; t = t.parent)
-            {
-                if (!t.Owner.activeInHierarchy) continue;
-                foreach (Component c in t.Owner.Components)
-                    if (!c.IsDestroyed && c is T found) results.Add(found);
-            }
             return results.ToArray();
         }
 

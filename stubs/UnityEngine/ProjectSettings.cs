@@ -68,9 +68,9 @@ namespace UnityEngine
                 string line = lines[i].Trim();
                 if (Value(line, "productName", out string product)) _productName = product;
                 else if (Value(line, "bundleVersion", out string version)) _version = version;
-                else if (line.StartsWith("applicationIdentifier:"))
+                else if (Value(line, "applicationIdentifier", out string direct))
                 {
-                    if (Value(line, "applicationIdentifier", out string direct) && direct.Length > 0)
+                    if (direct.Length > 0)
                     {
                         _identifier = direct;
                         continue;

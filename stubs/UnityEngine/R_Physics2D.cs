@@ -43,9 +43,8 @@ namespace UnityEngine
         [System.NonSerialized] private Vector2 _force;
         [System.NonSerialized] private float _torque;
 
-        public Rigidbody2D()
+        static Rigidbody2D()
         {
-            Engine.FixedStepped -= StepAll;
             Engine.FixedStepped += StepAll;
         }
 

@@ -210,18 +210,14 @@ namespace UnityEngine
         private const string ColorProperty = "_Color";
         private const string MainTextureProperty = "_MainTex";
 
-        private Dictionary<string, Color> _colors;
-        private Dictionary<string, Texture> _textures;
-        private Dictionary<string, Vector2> _offsets;
+        private readonly Dictionary<string, Color> _colors = new Dictionary<string, Color> { { ColorProperty, Color.white } };
+        private readonly Dictionary<string, Texture> _textures = new Dictionary<string, Texture>();
+        private readonly Dictionary<string, Vector2> _offsets = new Dictionary<string, Vector2>();
 
         public Material(Shader shader)
         {
             name = shader != null ? shader.name : string.Empty;
         }
-
-        private Dictionary<string, Color> colors => _colors ?? (_colors = new Dictionary<string, Color> { { ColorProperty, Color.white } });
-        private Dictionary<string, Texture> textures => _textures ?? (_textures = new Dictionary<string, Texture>());
-        private Dictionary<string, Vector2> offsets => _offsets ?? (_offsets = new Dictionary<string, Vector2>());
 
         public Color color
         {
@@ -237,33 +233,33 @@ namespace UnityEngine
 
         public void SetColor(string name, Color value)
         {
-            colors[name] = value;
+            _colors[name] = value;
         }
 
         /// <summary>A colour never set reads as clear (black, alpha 0).</summary>
         public Color GetColor(string name)
         {
-            return colors.TryGetValue(name, out Color value) ? value : Color.clear;
+            return _colors.TryGetValue(name, out Color value) ? value : Color.clear;
         }
 
         public void SetTexture(string name, Texture value)
         {
-            textures[name] = value;
+            _textures[name] = value;
         }
 
         public Texture GetTexture(string name)
         {
-            return textures.TryGetValue(name, out Texture value) ? value : null;
+            return _textures.TryGetValue(name, out Texture value) ? value : null;
         }
 
         public void SetTextureOffset(string name, Vector2 value)
         {
-            offsets[name] = value;
+            _offsets[name] = value;
         }
 
         public Vector2 GetTextureOffset(string name)
         {
-            return offsets.TryGetValue(name, out Vector2 value) ? value : Vector2.zero;
+            return _offsets.TryGetValue(name, out Vector2 value) ? value : Vector2.zero;
         }
     }
 

@@ -119,12 +119,16 @@ namespace UnityEngine.UI
         protected virtual void OnPopulateMesh(VertexHelper vh)
         {
             vh.Clear();
-            UIVertex[] quad = new UIVertex[4];
+            AddQuad(vh);
+        }
+
+        /// <summary>A quad: four vertices in this graphic's colour.</summary>
+        internal void AddQuad(VertexHelper vh)
+        {
             for (int i = 0; i < 4; i++)
             {
-                quad[i].color = color;
+                vh.AddVert(new UIVertex { color = color });
             }
-            vh.AddUIVertexQuad(quad);
         }
     }
 

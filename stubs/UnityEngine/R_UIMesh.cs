@@ -47,14 +47,6 @@ namespace UnityEngine.UI
             m_Vertices.Add(v);
         }
 
-        public void AddUIVertexQuad(UIVertex[] verts)
-        {
-            for (int i = 0; i < 4; i++)
-            {
-                AddVert(verts[i]);
-            }
-        }
-
         internal List<UIVertex> ToList()
         {
             return new List<UIVertex>(m_Vertices);

@@ -14,9 +14,15 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type)
         {
             ScriptableObject instance = (ScriptableObject)Activator.CreateInstance(type, true);
-            Engine.CallAny(instance, "Awake");
-            Engine.CallAny(instance, "OnEnable");
+            instance.Wake();
             return instance;
+        }
+
+        /// <summary>Awake then OnEnable, as a created or cloned instance gets them.</summary>
+        internal void Wake()
+        {
+            Engine.Call(this, "Awake");
+            Engine.Call(this, "OnEnable");
         }
     }
 }

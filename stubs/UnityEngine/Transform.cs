@@ -133,9 +133,7 @@ namespace UnityEngine
                 Vector3 parentScale = parent == null ? Vector3.one : parent.lossyScale;
                 LocalScale = new Vector3(Divide(worldScale.x, parentScale.x), Divide(worldScale.y, parentScale.y), Divide(worldScale.z, parentScale.z));
             }
-            bool prefab = parent != null && parent.Owner.IsPrefab;
-            foreach (GameObject go in Engine.Hierarchy(Owner))
-                go.IsPrefab = prefab;
+            Owner.IsPrefab = false; // only a root marks a prefab asset; a child is what its root is
             Engine.Sync(Owner);
         }
 

@@ -8,30 +8,10 @@ namespace GarnoNo.Framework
     /// Retries an action with a delay that doubles after each attempt. The component sits on the
     /// RubyFramework object and runs the waiting of every ExpBackoff it creates.
 
-    public class ExponentialBackoff : MonoBehaviour
+    public class ExponentialBackoff : MonoSingleton<ExponentialBackoff>
     {
         private const float FirstDelay = 1f;
         private const float MaxDelay = 64f;
-
-        private static ExponentialBackoff instance;
-
-        private static ExponentialBackoff Instance
-        {
-            get
-            {
-                // Unity's == is used on purpose: a destroyed component reads as null and is found again.
-                if (instance == null)
-                {
-                    instance = FindObjectOfType<ExponentialBackoff>();
-                }
-                return instance;
-            }
-        }
-
-        private void Awake()
-        {
-            instance = this;
-        }
 
         public static ExpBackoff CreateExpBackoff(Action action, string tag)
         {
