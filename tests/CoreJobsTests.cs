@@ -208,6 +208,16 @@ public class CoreJobsTests : GameTest
         int[] gaps = taps.Skip(1).Select((t, i) => t.frame - (i == 0 ? Time.frameCount - 60 : taps[i].frame)).ToArray();
         Assert.True(taps.Skip(1).All(t => !t.first));
         Assert.Equal(new[] { 25, 15, 5, 2, 2 }, gaps.Take(5));
+
+        taps.Clear();
+        foreach (float held in new[] { 0.1f, 0.1f, 0.1f, 0.1f, 0.27f })
+        {
+            hold.OnPointerDown(Pointer);
+            Engine.Tick(held);
+            hold.OnPointerUp(Pointer);
+            hold.ButtonTapped();
+        }
+        Assert.True(taps.All(t => t.first) && taps.Count == 5);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using GarnoNo;
@@ -141,13 +142,18 @@ public class MarketJobsTests : GameTest
         Assert.Equal(1f, notif.color.a, 3);
 
         PopupDailySpin spin = PopupManager.Instance.Show<PopupDailySpin>();
+        double rubies = UserDataManager.Instance.Currency;
+        int hearts = UserDataManager.Instance.HeartCount;
         spin.OnFreeSpinButtonTap();
         Engine.Tick(0.3f);
         Assert.Equal(0f, notif.color.a, 3);
         Assert.False(FreeSpinCountdownManager.Instance.IsFreeSpinAvailable());
         Engine.Tick(4f);
         Assert.Equal(1, rewards);
-        Assert.NotEqual(0f, ((Transform)Get(spin, "wheel")).localEulerAngles.z + 0f);
+        List<RewardDetails> slices = (List<RewardDetails>)Get(spin, "slices");
+        RewardDetails won = slices[Mathf.RoundToInt(((Transform)Get(spin, "wheel")).localEulerAngles.z / (360f / slices.Count)) % slices.Count];
+        Assert.Equal(won.RewardType == RewardType.Heart ? hearts + won.Amount : hearts, UserDataManager.Instance.HeartCount);
+        Assert.Equal(won.RewardType == RewardType.Ruby || won.RewardType == RewardType.MoreRuby ? rubies + won.Amount : rubies, UserDataManager.Instance.Currency);
 
         PlayerPrefs.SetString("LastFreeSpinTime", DateTime.UtcNow.AddSeconds(-SettingsManager.Settings.FreeSpinCooldown).Ticks.ToString());
         Engine.Tick(0.5f);

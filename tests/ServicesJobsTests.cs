@@ -401,6 +401,13 @@ public class ServicesJobsTests : GameTest
         Engine.Tick(0.3f);
         popup = Find<CustomConsentDialogPopup>();
         Assert.Same(Get(popup, "settingsPage"), Get(popup, "currentPage"));
+
+        // The next launch keeps the answer and asks nothing.
+        Object.DestroyImmediate(Scenes.Framework.gameObject);
+        Assert.Contains("User is not giving consent", Boot("de-DE"));
+        Assert.Null(Find<CustomConsentDialogPopup>());
+        Assert.False(RubyFramework.HasAdsConsent());
+        Assert.True(RubyFramework.HasAnalyticsConsent());
     }
 
     [Fact]

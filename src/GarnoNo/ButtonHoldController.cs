@@ -73,6 +73,7 @@ namespace GarnoNo {
 	    {
 	        isHolding = true;
 	        upgradedWithHold = false;
+	        timeCounter = 0;
 
 	    }
 	    public void OnPointerUp(PointerEventData eventData)

@@ -93,7 +93,6 @@ namespace GarnoNo.Framework.GDPR
             }
 
             set {
-                analyticsConsent = value;
                 PlayerPrefs.SetInt(SHOULD_ASK_FOR_CONSENT, value ? 1 : 0);
             }
         }
@@ -141,6 +140,7 @@ namespace GarnoNo.Framework.GDPR
             // Both the global OnGDPRUpdate listeners and the caller get the consent values as they
             // stand when the popup closes.
             gdprPopup.OnClose += (sender) => {
+                shouldAskForConsent = false;
                 if (OnGDPRUpdate != null)
                     OnGDPRUpdate(HasAdsConsent, HasAnalyticsConsent);
 
