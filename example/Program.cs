@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using GarnoNo;
+using GarnoNo.Framework;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -31,7 +32,7 @@ public static class Program
                 Engine.Tick(numbers[0]);
             else if (w.Length == 3 && w[0] == "throw" && !numbers.Contains(float.NaN))
                 MonoSingleton<GameManager>.Instance.ThrowBall(new Vector2(numbers[0], numbers[1])); // the player's drag on the sling
-            else if (w.Length >= 3 && w[0] == "send" && target)
+            else if (w.Length >= 3 && w[0] == "send" && target && Reachable(target, w[2]))
                 target.SendMessage(w[2], Argument(target, w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null));
             else if (w.Length == 4 && w[0] == "get" && target)
                 Console.WriteLine(Get(target.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == w[2]), w[3]) ?? "No " + w[2] + "." + w[3]);
@@ -39,6 +40,13 @@ public static class Program
                 Console.WriteLine(w.Length > 2 && !target ? "No active object named " + w[1] : "?");
         }
         PlayerPrefs.Save();
+    }
+
+    /// <summary>What a tap or the platform can call: a script's public method, or the Android activity's answer to RubyFramework.</summary>
+    private static bool Reachable(GameObject target, string method)
+    {
+        return method == "Android_video" && target.GetComponent<RubyFramework>() || target.GetComponents<Component>()
+            .Any(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).Any(m => m.Name == method && m.DeclaringType.IsSubclassOf(typeof(MonoBehaviour))));
     }
 
     /// <summary>The argument as the receiving method takes it, as a UI event hands its value on.</summary>

@@ -1,5 +1,6 @@
 using GarnoNo;
 using GarnoNo.Framework;
+using GarnoNo.Popup;
 using UnityEngine;
 
 /// <summary>
@@ -29,6 +30,27 @@ public class BallMarketItem : RGMonoBehaviour
 
         RubyFramework.instance.game = AdMode.Ball;
         RubyFramework.ShowRewardedVideo(null);
+    }
+
+    /// <summary>
+    /// A ball bought with rubies is confirmed first; an owned one is selected.
+    /// </summary>
+    public void OnItemButtonTap()
+    {
+        switch (details.State)
+        {
+            case MarketState.Buy:
+                PopupManager.Instance.Show<PopupBallConfirmation>().Init(details.Price, () =>
+                {
+                    details.UnlockBall();
+                    MonoSingleton<MarketManager>.Instance.SelectBall(details.Id);
+                });
+                break;
+
+            case MarketState.Unlocked:
+                MonoSingleton<MarketManager>.Instance.SelectBall(details.Id);
+                break;
+        }
     }
 
     public void RewardedVideoSuccess()

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using GarnoNo;
 using GarnoNo.Framework;
+using GarnoNo.Rating;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
@@ -26,6 +27,21 @@ public class GameManager : MonoSingleton<GameManager>
     /// </summary>
     [SerializeField]
     private Transform throwPoint;
+
+    /// <summary>
+    /// Holds the ball while it is pulled back and springs back as it leaves.
+    /// </summary>
+    [SerializeField]
+    private SlingAnimationHandler sling;
+
+    [SerializeField]
+    private UIHandler uiHandler;
+
+    /// <summary>
+    /// Where the extra-ball bonus text shows.
+    /// </summary>
+    [SerializeField]
+    private InGameUIHandler inGameUI;
 
     // ================================================
     // PUBLIC EVENTS
@@ -113,6 +129,7 @@ public class GameManager : MonoSingleton<GameManager>
         }
 
         OnGameStarted?.Invoke();
+        uiHandler.Transition(UIHandlerType.MainMenu, UIHandlerType.InGame);
 
         if (MonoSingleton<LevelManager>.Instance.IsBossLevel)
         {
@@ -121,20 +138,25 @@ public class GameManager : MonoSingleton<GameManager>
     }
 
     /// <summary>
-    /// Extra balls after the balls ran out let the player go on with the level.
+    /// Extra balls after the balls ran out let the player go on with the level, back on the
+    /// in-game screen.
     /// </summary>
     public void AddExtraBall(int amount)
     {
         BallCount += amount;
+        ExtraBallBonus.ScoreTextAt(inGameUI.transform, amount);
 
-        if (BallCount > 0 && targets.Count > 0)
+        if (!isPlaying && BallCount > 0 && targets.Count > 0)
         {
             isPlaying = true;
+            uiHandler.Transition(UIHandlerType.Continue, UIHandlerType.InGame);
         }
     }
 
     /// <summary>
     /// Spends a ball and fires a pooled one; nothing happens without a ball, or during an ad.
+    /// The player's drag: the ball sits in the sling pulled back against the throw, and leaves
+    /// from the throw point as the sling springs back.
     /// </summary>
     public void ThrowBall(Vector2 velocity)
     {
@@ -146,6 +168,12 @@ public class GameManager : MonoSingleton<GameManager>
         BallCount--;
 
         PlayerHandler ball = MonoSingleton<ObjectPooler>.Instance.GetPooledObject<PlayerHandler>();
+        ball.transform.SetParent(sling.transform, false);
+        sling.PlayerBall = ball.CircleCollider;
+        sling.UpdateLine(Helper.DirectionToDegree(velocity) - 90f, Mathf.InverseLerp(0, SettingsManager.Settings.MaximumThrowSpeed, velocity.magnitude));
+        sling.PlayerBall = null;
+        sling.ResetSling();
+
         ball.transform.position = throwPoint != null ? throwPoint.position : transform.position;
         ball.FireBall(velocity);
         thrownBalls.Add(ball);
@@ -153,6 +181,7 @@ public class GameManager : MonoSingleton<GameManager>
 
     public void TargetHit(TargetHandler target)
     {
+        HitScoreText.ScoreTextAt(target.transform.position, SettingsManager.Settings.PointPerTarget);
         OnObstacleHit?.Invoke(target);
         CheckFinalTarget();
     }
@@ -176,8 +205,12 @@ public class GameManager : MonoSingleton<GameManager>
         SceneManager.LoadScene(gameScene);
     }
 
+    /// <summary>
+    /// A skipped level is left behind like a completed one, so the next starts without helpers.
+    /// </summary>
     public void SkipLevel()
     {
+        FindObjectOfType<PlayerHelper>().ResetHelpingOptions(true);
         MonoSingleton<UserDataManager>.Instance.CurrentLevel++;
         ReloadLevel();
     }
@@ -197,13 +230,16 @@ public class GameManager : MonoSingleton<GameManager>
     }
 
     /// <summary>
-    /// Game over comes first, so listeners that clear state on completion run last.
+    /// Game over comes first, so listeners that clear state on completion run last. Each
+    /// completed level counts towards the review prompt.
     /// </summary>
     private void LevelComplete()
     {
         isPlaying = false;
         OnGameOver?.Invoke(true);
         OnLevelComplete?.Invoke(true);
+        uiHandler.Transition(UIHandlerType.InGame, ResultScreen(UIHandlerType.LevelCompleted));
+        ReviewManager.CheckAndShowReviewNag(SettingsManager.Settings.ITunesURL);
     }
 
     private void GameOver()
@@ -211,5 +247,14 @@ public class GameManager : MonoSingleton<GameManager>
         isPlaying = false;
         OnGameOver?.Invoke(false);
         MonoSingleton<UserDataManager>.Instance.LastPlayedLevel = MonoSingleton<UserDataManager>.Instance.CurrentLevel;
+        uiHandler.Transition(UIHandlerType.InGame, ResultScreen(UIHandlerType.Continue));
+    }
+
+    /// <summary>
+    /// A game that ends with the piñata bonus level loaded shows the bonus screen instead.
+    /// </summary>
+    private UIHandlerType ResultScreen(UIHandlerType screen)
+    {
+        return MonoSingleton<PinataManager>.Instance != null ? UIHandlerType.BonusCompleted : screen;
     }
 }

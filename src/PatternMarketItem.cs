@@ -1,5 +1,6 @@
 using GarnoNo;
 using GarnoNo.Framework;
+using GarnoNo.Popup;
 using UnityEngine;
 
 /// <summary>
@@ -30,6 +31,27 @@ public class PatternMarketItem : RGMonoBehaviour
 
         RubyFramework.instance.game = AdMode.Pattern;
         RubyFramework.ShowRewardedVideo(null);
+    }
+
+    /// <summary>
+    /// A pattern bought with rubies is confirmed first; an owned one is selected.
+    /// </summary>
+    public void OnItemButtonTap()
+    {
+        switch (details.State)
+        {
+            case MarketState.Buy:
+                PopupManager.Instance.Show<PopupPatternConfirmation>().Init(details.Price, () =>
+                {
+                    details.UnlockPattern();
+                    MonoSingleton<MarketManager>.Instance.SelectPattern(details.Id);
+                });
+                break;
+
+            case MarketState.Unlocked:
+                MonoSingleton<MarketManager>.Instance.SelectPattern(details.Id);
+                break;
+        }
     }
 
     public void RewardedVideoSuccess()
