@@ -42,6 +42,8 @@ public class GameJobsTests : GameTest
     private static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.02f) =>
         Assert.True(Vector3.Distance(expected, actual) < tolerance, $"{expected} != {actual}");
 
+    private static float Alpha(string screen) => GameObject.Find("Canvas").transform.Find(screen).GetComponent<CanvasGroup>().alpha;
+
     private static MeshFilter MeshOf(GameObject go, Color color)
     {
         MeshFilter filter = go.AddComponent<MeshFilter>();
@@ -422,6 +424,85 @@ public class GameJobsTests : GameTest
         Assert.True(follow.transform.position.x > 0.5f);
         Assert.Equal(-10f, follow.transform.position.z, 2);
         Assert.Equal(0, Debug.ErrorCount);
+    }
+
+    [Fact]
+    public void Screens_PlayOnInGame_ClearedShowsLevelCompleted_SpentShowsContinueUntilMoreBalls_PinataEndsOnBonus()
+    {
+        Boot();
+        Frames();
+        Engine.Tick(0.7f);
+        Assert.Equal(new[] { 0f, 1f, 0f, 0f, 0f }, new[] { "MainMenu", "InGame", "Continue", "LevelCompleted", "BonusCompleted" }.Select(Alpha));
+        Game.ThrowBall(new Vector2(0f, 12f));
+        Engine.Tick(3f);
+        Assert.Equal((0f, 1f), (Alpha("InGame"), Alpha("LevelCompleted")));
+
+        Game.ReloadLevel();
+        Frames();
+        Lose();
+        Engine.Tick(0.7f);
+        Assert.Equal((0f, 1f), (Alpha("InGame"), Alpha("Continue")));
+        Game.AddExtraBall(1);
+        Engine.Tick(0.7f);
+        Assert.Equal((1f, 0f), (Alpha("InGame"), Alpha("Continue")));
+        MonoSingleton<LevelManager>.Instance.LoadPinataLevel();
+        Lose();
+        Engine.Tick(0.7f);
+        Assert.Equal((0f, 1f), (Alpha("InGame"), Alpha("BonusCompleted")));
+    }
+
+    [Fact]
+    public void TargetHit_ShowsPointPerTargetAtTheTarget()
+    {
+        Boot();
+        Frames();
+        Vector3 block = Object.FindObjectOfType<UnbreakableTarget>().transform.position;
+        Game.ThrowBall(new Vector2(0f, 12f));
+        Until(() => Object.FindObjectOfType<HitScoreText>() != null, 1f);
+        HitScoreText score = Object.FindObjectOfType<HitScoreText>();
+        Assert.Equal("+1", ((TMP_Text)Get(score, "scoreText")).text);
+        Assert.Equal(block.x, score.transform.position.x, 2);
+    }
+
+    [Fact]
+    public void ExtraBalls_ShowTheirAmountOnTheInGameScreen()
+    {
+        Boot();
+        Frames();
+        Game.AddExtraBall(2);
+        ExtraBallBonus bonus = Object.FindObjectOfType<ExtraBallBonus>();
+        Assert.Equal(("+2", "InGame"), (((TMP_Text)Get(bonus, "scoreText")).text, bonus.transform.parent.name));
+    }
+
+    [Fact]
+    public void ReviewPrompt_ShowsOnTheFifthCompletedLevel()
+    {
+        Boot();
+        PlayerPrefs.SetInt("Rating.WaitCount", 3);
+        Frames();
+        Game.ThrowBall(new Vector2(0f, 12f));
+        Engine.Tick(3f);
+        Assert.Null(Object.FindObjectOfType<PopupRating>());
+        Object.FindObjectOfType<NextLevel>().NextsLevel();
+        Frames();
+        Game.ThrowBall(new Vector2(0f, 12f));
+        Engine.Tick(3f);
+        Assert.NotNull(Object.FindObjectOfType<PopupRating>());
+    }
+
+    [Fact]
+    public void Throw_PullsTheSlingAgainstTheThrow_BallLeavesFromItsRestPoint_SlingSpringsBack()
+    {
+        Boot();
+        Frames();
+        SlingAnimationHandler sling = Object.FindObjectOfType<SlingAnimationHandler>();
+        Game.ThrowBall(new Vector2(-4f, 10f));
+        PlayerHandler ball = Object.FindObjectOfType<PlayerHandler>();
+        Assert.Null(ball.transform.parent);
+        Near(sling.transform.position, ball.transform.position);
+        Assert.InRange(Helper.StayInAngle(sling.transform.eulerAngles.z), 5f, 21.8f);
+        Engine.Tick(0.6f);
+        Assert.Equal(0f, Helper.StayInAngle(sling.transform.eulerAngles.z), 2);
     }
 
     // ================================================

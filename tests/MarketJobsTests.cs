@@ -28,6 +28,8 @@ public class MarketJobsTests : GameTest
         Set(i, "details", details);
     });
 
+    private static void Tap<T>(string item) where T : Component => GameObject.Find(item).SendMessage("OnItemButtonTap", null);
+
     private static T Ui<T>() where T : Component => (T)GameObject.Find("Canvas").GetComponentInChildren(typeof(T), true);
 
     // ================================================
@@ -186,7 +188,40 @@ public class MarketJobsTests : GameTest
         Video();
         Assert.Equal(0f, (float)Get(events, "levelTime"));
         Assert.Equal(1, UserDataManager.Instance.CurrentLevel);
+        Engine.Tick(0.05f);
+        Assert.Equal((3, false), (GameManager.Instance.BallCount, Ui<InGameUIHandler>().transform.Find("SkipButton").gameObject.activeSelf));
         Assert.Equal(0, Debug.ErrorCount);
+    }
+
+    [Fact]
+    public void MarketBuy_ConfirmedRubyBallSpendsItsPriceAndIsWorn_OwnedBallTapSelectsItAgain()
+    {
+        Boot();
+        UserDataManager.Instance.AddCurrency(150);
+        Tap<BallMarketItem>("Ball2");
+        Object.FindObjectOfType<PopupBallConfirmation>().OnConfirmButtonTap();
+        Assert.Equal((50d, MarketState.Selected), (UserDataManager.Instance.Currency, Scenes.Balls[2].State));
+        GameManager.Instance.ThrowBall(new Vector2(0f, 12f));
+        Assert.Same(Scenes.Balls[2].Mesh, ((MeshFilter)Get(Object.FindObjectOfType<PlayerHandler>(), "meshFilter")).sharedMesh);
+
+        Tap<BallMarketItem>("Ball0");
+        Assert.Equal(MarketState.Unlocked, Scenes.Balls[2].State);
+        Tap<BallMarketItem>("Ball2");
+        Assert.Equal(MarketState.Selected, Scenes.Balls[2].State);
+        Assert.Null(Object.FindObjectOfType<PopupBallConfirmation>());
+    }
+
+    [Fact]
+    public void MarketBuy_RubiesShortOfThePrice_SpendNothingAndTheItemStaysBuy_CancelCloses()
+    {
+        Boot();
+        UserDataManager.Instance.AddCurrency(99.4);
+        Tap<PatternMarketItem>("Pattern3");
+        PopupPatternConfirmation popup = Object.FindObjectOfType<PopupPatternConfirmation>();
+        popup.OnConfirmButtonTap();
+        Assert.Equal((99.4, MarketState.Buy), (UserDataManager.Instance.Currency, Scenes.Patterns[3].State));
+        popup.OnCancelButtonTap();
+        Assert.True(popup == null);
     }
 
     // ================================================

@@ -40,7 +40,7 @@ public class StartJobsTests : GameTest
         try
         {
             Environment.SetEnvironmentVariable("HOME", home);
-            Console.SetIn(new StringReader("tick 1\nget GAMEMANAGER LevelManager CurrentLevel\nthrow 0 12\ntick 3\nget GAMEMANAGER GameManager targets\nsend NextButton NextsLevel\ntick 1\nget GAMEMANAGER LevelManager CurrentLevel\nquit\n"));
+            Console.SetIn(new StringReader("tick 1\nget GAMEMANAGER LevelManager CurrentLevel\nthrow 0 12\ntick 3\nget GAMEMANAGER GameManager targets\nsend NextButton NextsLevel\ntick 1\nget GAMEMANAGER LevelManager CurrentLevel\nsend GAMEMANAGER RewardPremium\nget GAMEMANAGER UserDataManager Currency\nquit\n"));
             output = Printed(Program.Main);
         }
         finally
@@ -50,7 +50,7 @@ public class StartJobsTests : GameTest
         }
 
         string[] lines = output.Split('\n').Select(l => l.Trim()).ToArray();
-        Assert.Equal(new[] { "Level1", "[]", "Level2" }, lines.Where(l => l == "Level1" || l == "Level2" || l == "[]"));
+        Assert.Equal(new[] { "Level1", "[]", "Level2", "?", "0" }, lines.Where(l => l == "Level1" || l == "Level2" || l == "[]" || l == "?" || l == "0"));
         Assert.True(Debug.ErrorCount == 0, output);
         Assert.Contains("CurrentLevel", File.ReadAllText(Directory.GetFiles(home, "*", SearchOption.AllDirectories).Single()));
     }
