@@ -85,12 +85,6 @@ public class EventsHandler : MonoSingleton<EventsHandler>
     {
         isTimerRunning = false;
 
-        // Without the framework (a level played on its own) there is nothing to report to.
-        if (MonoSingleton<RubyFramework>.Instance == null)
-        {
-            return;
-        }
-
         int level = MonoSingleton<UserDataManager>.Instance.CurrentLevel + 1;
         Dictionary<string, object> properties = new Dictionary<string, object>
         {

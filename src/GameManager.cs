@@ -123,10 +123,7 @@ public class GameManager : MonoSingleton<GameManager>
         BallCount = userData.IsBallAmountOverride ? userData.BallAmountOverride : ballAmount;
         isPlaying = true;
 
-        if (MonoSingleton<RubyFramework>.Instance != null)
-        {
-            RubyFramework.OnGameStarted();
-        }
+        RubyFramework.OnGameStarted();
 
         OnGameStarted?.Invoke();
         uiHandler.Transition(UIHandlerType.MainMenu, UIHandlerType.InGame);

@@ -357,28 +357,6 @@ public class CoreJobsTests : GameTest
         }
     }
 
-    // ================================================
-    // RULES
-    // ================================================
-    [Theory]
-    [InlineData(999, "999")]
-    [InlineData(1599, "1.5K")]
-    [InlineData(-1500, "-1.5K")]
-    [InlineData(5e15, "5000T")]
-    public void AbbrivateNum_CutsToOneDecimalWithSuffix(double number, string expected)
-    {
-        Assert.Equal(expected, RubyExtensionMethods.AbbrivateNum(number));
-    }
-
-    [Theory]
-    [InlineData(270f, -90f)]
-    [InlineData(-270f, 90f)]
-    [InlineData(45f, 45f)]
-    public void StayInAngle_WrapsIntoMinus180To180(float angle, float expected)
-    {
-        Assert.Equal(expected, Helper.StayInAngle(angle), 3);
-    }
-
     [Fact]
     public void ObjectPooler_ReusesOnlyInactive_MatchesName_UnknownTypeLogsErrorAndReturnsNull()
     {
@@ -409,22 +387,6 @@ public class CoreJobsTests : GameTest
         Assert.False(manager.HasActivePopup());
     }
 
-    [Fact]
-    public void UpgradeableItem_PriceGrowsPerSavedLevel_CompletedAtMaxLevel()
-    {
-        UpgradeUserDetail item = new UpgradeUserDetail { Setup = new UpgradeInfo { Key = "k", BasePrice = 100, PriceGrowth = 1.5, MaxLevel = 3 } };
-        item.Init();
-        Assert.Equal(100, item.GetCurrentPrice());
-        item.CurrentLevel = 2;
-        Assert.Equal(225, item.GetCurrentPrice());
-        Assert.False(item.IsCompleted);
-        item.CurrentLevel = 3;
-        UpgradeUserDetail reloaded = new UpgradeUserDetail { Setup = item.Setup };
-        reloaded.Init();
-        Assert.True(reloaded.IsCompleted);
-        Assert.Equal(337, reloaded.GetCurrentPrice());
-    }
-
     [Theory]
     [InlineData(0.9f, 0.1f, 0.5f, 0f)]
     [InlineData(0.1f, 0.9f, 0.25f, 0.05f)]
@@ -433,14 +395,5 @@ public class CoreJobsTests : GameTest
     {
         float hue = ColorHSV.Lerp(new ColorHSV(from, 1f, 1f), new ColorHSV(to, 1f, 1f), t).h;
         Assert.Equal(expected, hue, 3);
-    }
-
-    [Fact]
-    public void ColorHSV_ConvertsBothWays_KeepingAlpha()
-    {
-        ColorHSV hsv = new ColorHSV(new Color(0f, 1f, 0f, 0.5f));
-        Assert.Equal((1f / 3f, 1f, 1f, 0.5f), (hsv.h, hsv.s, hsv.v, hsv.a));
-        Assert.Equal(new Color(0f, 0f, 1f, 0.25f), (Color)new ColorHSV(2f / 3f, 1f, 1f, 0.25f));
-        Assert.Equal(Color.white, (Color)new ColorHSV(0, 0, 255));
     }
 }

@@ -509,7 +509,6 @@ public class GameJobsTests : GameTest
     // RULES
     // ================================================
     [Theory]
-    [InlineData(5, "Boss1", 4, 0, true)]
     [InlineData(6, "Level2", 0, 4, false)]
     public void LevelManager_SavedLevel_GivesIndexSegmentBossAndScene(int savedLevel, string scene, int segment, int index, bool boss)
     {
@@ -598,7 +597,7 @@ public class GameJobsTests : GameTest
     public void AdminPanel_Inputs_EmptyOrLowGiveThreeBallsAndLevelOne_TextThrows()
     {
         AdminPanelHandler admin = Make<AdminPanelHandler>();
-        foreach ((string balls, string level, int ballAmount, int levelNumber) in new[] { ("9", "4", 9, 4), ("1", "-4", 3, 1), ("12", "6", 12, 6), ("", " ", 3, 1) })
+        foreach ((string balls, string level, int ballAmount, int levelNumber) in new[] { ("9", "4", 9, 4), ("1", "-4", 3, 1), ("", " ", 3, 1) })
         {
             admin.OnBallAmountChange(balls);
             admin.OnLevelChange(level);

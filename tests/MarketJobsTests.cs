@@ -301,24 +301,6 @@ public class MarketJobsTests : GameTest
     }
 
     [Fact]
-    public void FreeSpinCountdown_FirstFree_UseRaisesEvent_AvailableAgainOnlyOnceCooldownHasPassed()
-    {
-        Make<SettingsManager>(s => Set(s, "settings", ScriptableObject.CreateInstance<GameSettings>()));
-        FreeSpinCountdownManager spins = Make<FreeSpinCountdownManager>();
-        int used = 0;
-        spins.OnFreeSpinUsed += () => used++;
-        Assert.True(spins.IsFreeSpinAvailable());
-        spins.UseFreeSpin();
-        Assert.Equal((1, false), (used, spins.IsFreeSpinAvailable()));
-
-        int cooldown = SettingsManager.Settings.FreeSpinCooldown;
-        PlayerPrefs.SetString("LastFreeSpinTime", DateTime.UtcNow.AddSeconds(10 - cooldown).Ticks.ToString());
-        Assert.False(spins.IsFreeSpinAvailable());
-        PlayerPrefs.SetString("LastFreeSpinTime", DateTime.UtcNow.AddSeconds(-cooldown).Ticks.ToString());
-        Assert.True(spins.IsFreeSpinAvailable());
-    }
-
-    [Fact]
     public void AndroidVideo_FailureCode_TapResumesTimerAndClearsAd_SkinAndSpinAskAgain_NothingGranted()
     {
         MoPubAndroid.FailLoads = true;

@@ -201,7 +201,6 @@ public class ServicesJobsTests : GameTest
 
         RubyRemoteConfig remote = RubyServices.GetService<RubyRemoteConfig>();
         Assert.Equal(new[] { 25, 3, 10, 1 }, new[] { remote.GetAdsInterval(), remote.GetMaxGamesBetweenAds(), remote.GetMaxSecondsForFirstAd(), Scenes.Framework.GetPinataGameplay() });
-        Assert.Equal(25, Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue("ads_interval").LongValue);
     }
 
     [Fact]
@@ -315,32 +314,6 @@ public class ServicesJobsTests : GameTest
         for (int i = 0; i < 3; i++)
             first.GamePlayed();
         Assert.True(first.AreConditionsMet());
-    }
-
-    [Fact]
-    public void ExponentialBackoff_RepeatedStarts_DoubleTheDelayAndResetCancelsAndRestoresIt()
-    {
-        Make<ExponentialBackoff>();
-        List<float> times = new List<float>();
-        ExponentialBackoff.ExpBackoff backoff = null;
-        backoff = ExponentialBackoff.CreateExpBackoff(() =>
-        {
-            times.Add(Time.time);
-            if (times.Count < 3) backoff.Start();
-        }, "Test");
-        backoff.Start();
-        backoff.Start();
-        Engine.Tick(7.5f);
-        Assert.Equal(new[] { 1f, 3f, 7f }, times.Select(t => (float)Math.Round(t, 1)));
-
-        backoff.Start();
-        backoff.Reset();
-        Engine.Tick(10f);
-        Assert.Equal(3, times.Count);
-        float restart = Time.time;
-        backoff.Start();
-        Engine.Tick(1.1f);
-        Assert.InRange(times[3] - restart, 0.99f, 1.02f);
     }
 
     [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace GarnoNo
@@ -8,7 +7,7 @@ namespace GarnoNo
     /// Serializable list wrapper, subclassed per element type so Unity can serialize it.
     /// </summary>
     [Serializable]
-    public class ReorderableList<T> : IEnumerable<T>
+    public class ReorderableList<T>
     {
         public List<T> List = new List<T>();
 
@@ -25,11 +24,6 @@ namespace GarnoNo
         public IEnumerator<T> GetEnumerator()
         {
             return List.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
         }
     }
 }
