@@ -46,7 +46,7 @@ public static class Program
     private static bool Reachable(GameObject target, string method)
     {
         return method == "Android_video" && target.GetComponent<RubyFramework>() || target.GetComponents<Component>()
-            .Any(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).Any(m => m.Name == method && m.DeclaringType.IsSubclassOf(typeof(MonoBehaviour))));
+            .Any(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).Any(m => m.Name == method && !m.IsSpecialName && m.DeclaringType.IsSubclassOf(typeof(MonoBehaviour))));
     }
 
     /// <summary>The argument as the receiving method takes it, as a UI event hands its value on.</summary>
