@@ -17,10 +17,6 @@ namespace TMPro
         {
             [SerializeField] private string m_Text;
 
-            public OptionData()
-            {
-            }
-
             public OptionData(string text)
             {
                 m_Text = text;
@@ -29,7 +25,6 @@ namespace TMPro
             public string text
             {
                 get => m_Text;
-                set => m_Text = value;
             }
         }
 
@@ -46,17 +41,11 @@ namespace TMPro
         public List<OptionData> options
         {
             get => m_Options ?? (m_Options = new List<OptionData>());
-            set
-            {
-                m_Options = value;
-                RefreshShownValue();
-            }
         }
 
         public DropdownEvent onValueChanged
         {
             get => m_OnValueChanged ?? (m_OnValueChanged = new DropdownEvent());
-            set => m_OnValueChanged = value;
         }
 
         /// <summary>Kept within the options; setting the current value or any value without options does nothing.</summary>

@@ -33,7 +33,6 @@ namespace TMPro
         public OnChangeEvent onValueChanged
         {
             get => m_OnValueChanged ?? (m_OnValueChanged = new OnChangeEvent());
-            set => m_OnValueChanged = value;
         }
     }
 }

@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 
 namespace UnityEditor
 {
@@ -15,15 +13,10 @@ namespace UnityEditor
     public static class AssetDatabase
     {
         private static readonly Dictionary<string, UnityEngine.Object> assets = new Dictionary<string, UnityEngine.Object>();
-        private static readonly Dictionary<string, string> pathsByGuid = new Dictionary<string, string>();
 
         static AssetDatabase()
         {
-            UnityEngine.Engine.Resetting += () =>
-            {
-                assets.Clear();
-                pathsByGuid.Clear();
-            };
+            UnityEngine.Engine.Resetting += () => assets.Clear();
         }
 
         /// <summary>
@@ -34,7 +27,6 @@ namespace UnityEditor
             if (obj is UnityEngine.GameObject prefab)
                 UnityEngine.Engine.MakePrefab(prefab);
             assets[path] = obj;
-            pathsByGuid[Guid(path)] = path;
         }
 
         public static T LoadAssetAtPath<T>(string assetPath) where T : UnityEngine.Object
@@ -52,48 +44,28 @@ namespace UnityEditor
         }
 
         /// <summary>
-        /// GUIDs of the registered assets whose file name holds every word of the filter
-        /// (case-insensitive); "t:Prefab" keeps GameObjects, "t:Name" assets of that type.
+        /// GUIDs (here their paths) of the registered assets whose file name holds every word of the
+        /// filter (case-insensitive); "t:Prefab" keeps GameObjects.
         /// </summary>
         public static string[] FindAssets(string filter)
         {
             string[] words = filter.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             return assets
                 .Where(pair => pair.Value != null && words.All(word => Matches(pair.Key, pair.Value, word)))
-                .Select(pair => Guid(pair.Key))
+                .Select(pair => pair.Key)
                 .ToArray();
         }
 
         public static string GUIDToAssetPath(string guid)
         {
-            return guid != null && pathsByGuid.TryGetValue(guid, out string path) ? path : string.Empty;
+            return guid != null && assets.ContainsKey(guid) ? guid : string.Empty;
         }
 
         private static bool Matches(string path, UnityEngine.Object asset, string word)
         {
-            if (word.StartsWith("t:", StringComparison.OrdinalIgnoreCase))
-            {
-                string typeName = word.Substring(2);
-                if (typeName.Equals("Prefab", StringComparison.OrdinalIgnoreCase))
-                    return asset is UnityEngine.GameObject;
-                for (Type type = asset.GetType(); type != null; type = type.BaseType)
-                {
-                    if (type.Name.Equals(typeName, StringComparison.OrdinalIgnoreCase))
-                        return true;
-                }
-                return false;
-            }
+            if (word.Equals("t:Prefab", StringComparison.OrdinalIgnoreCase))
+                return asset is UnityEngine.GameObject;
             return Path.GetFileNameWithoutExtension(path).IndexOf(word, StringComparison.OrdinalIgnoreCase) >= 0;
-        }
-
-        // Unity's GUIDs are 32 hex digits; this one is derived from the path.
-        private static string Guid(string path)
-        {
-            using (MD5 md5 = MD5.Create())
-            {
-                byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(path));
-                return string.Concat(hash.Select(b => b.ToString("x2")));
-            }
         }
 
         private static Type FindClass(string className)
@@ -101,16 +73,7 @@ namespace UnityEditor
             Type found = null;
             foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
             {
-                Type[] types;
-                try
-                {
-                    types = assembly.GetTypes();
-                }
-                catch (System.Reflection.ReflectionTypeLoadException e)
-                {
-                    types = e.Types.Where(t => t != null).ToArray();
-                }
-                foreach (Type type in types)
+                foreach (Type type in assembly.GetTypes())
                 {
                     if (type.Name != className || type.IsNested)
                         continue;

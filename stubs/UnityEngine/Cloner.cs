@@ -3,12 +3,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
     /// <summary>
-    /// Clones a GameObject hierarchy (or a ScriptableObject). User scripts get their serialized fields
+    /// Clones a GameObject hierarchy. User scripts get their serialized fields
     /// (public or [SerializeField]) copied; engine components get all their state copied. References to
     /// objects inside the cloned hierarchy are pointed at the clones.
     /// </summary>
@@ -23,7 +22,6 @@ namespace UnityEngine
             if (ReferenceEquals(original, null) || original.IsDestroyed)
                 throw new ArgumentException("The Object you want to instantiate is null.");
             Cloner cloner = new Cloner();
-            if (original is ScriptableObject so) return cloner.CloneScriptable(so);
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
             if (source == null) throw new ArgumentException("Cannot instantiate " + original.GetType().Name);
 
@@ -82,16 +80,6 @@ namespace UnityEngine
             return clone;
         }
 
-        private ScriptableObject CloneScriptable(ScriptableObject source)
-        {
-            ScriptableObject copy = (ScriptableObject)Activator.CreateInstance(source.GetType(), true);
-            _map[source] = copy;
-            CopyFields(source, copy);
-            copy.ObjectName = source.ObjectName + "(Clone)";
-            copy.Wake();
-            return copy;
-        }
-
         // ==== Field copying
 
         private void CopyFields(object from, object to)
@@ -118,7 +106,7 @@ namespace UnityEngine
         private static bool IsBase(Type t)
         {
             return t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour)
-                || t == typeof(MonoBehaviour) || t == typeof(Transform) || t == typeof(ScriptableObject);
+                || t == typeof(MonoBehaviour) || t == typeof(Transform);
         }
 
         /// <summary>True for the fields Unity serializes: public or [SerializeField], writable, of a serializable type.</summary>
@@ -153,7 +141,6 @@ namespace UnityEngine
             Type t = value.GetType();
             if (t.IsPrimitive || t.IsEnum || value is string || value is decimal) return value;
             if (value is Object o) return _map.TryGetValue(o, out object mapped) ? mapped : o;
-            if (value is Delegate d) return Rebind(d);
             if (t.IsValueType)
             {
                 // value is a fresh box (from GetValue): its fields are replaced by their clones in place.
@@ -177,28 +164,12 @@ namespace UnityEngine
             }
             if (t.Assembly == EngineAssembly || t.Assembly != typeof(object).Assembly && t.IsDefined(typeof(SerializableAttribute), false))
             {
-                object copy = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                    ? Activator.CreateInstance(t, true)
-                    : RuntimeHelpers.GetUninitializedObject(t);
+                object copy = Activator.CreateInstance(t, true);
                 _map[value] = copy;
                 CopyFields(value, copy);
                 return copy;
             }
             return value;
-        }
-
-        private Delegate Rebind(Delegate d)
-        {
-            Delegate[] parts = d.GetInvocationList();
-            Delegate result = null;
-            foreach (Delegate part in parts)
-            {
-                Delegate piece = part;
-                if (part.Target is Object target && _map.TryGetValue(target, out object mapped))
-                    piece = Delegate.CreateDelegate(part.GetType(), mapped, part.Method);
-                result = Delegate.Combine(result, piece);
-            }
-            return result;
         }
 
         private static bool IsPlain(Type t)

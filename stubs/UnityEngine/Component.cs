@@ -17,7 +17,6 @@ namespace UnityEngine
         public string tag
         {
             get { return Owner.tag; }
-            set { Owner.tag = value; }
         }
 
         internal override string GetObjectName() => Owner != null ? Owner.name : ObjectName;

@@ -473,11 +473,6 @@ namespace UnityEngine
                 lock (_queue) _queue.Enqueue((d, state));
             }
 
-            public override void Send(SendOrPostCallback d, object state)
-            {
-                d(state);
-            }
-
             public override SynchronizationContext CreateCopy() => this;
 
             internal void RunPosted()

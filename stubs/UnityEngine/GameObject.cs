@@ -57,29 +57,13 @@ namespace UnityEngine
         public int layer
         {
             get { return _layer; }
-            set
-            {
-                if (value < 0 || value > 31)
-                {
-                    Debug.LogError("A game object can only be in one layer. The layer needs to be in the range [0...31]");
-                    return;
-                }
-                _layer = value;
-            }
+            set { _layer = value; }
         }
 
         public string tag
         {
             get { return _tag; }
-            set
-            {
-                if (!ProjectSettings.IsTag(value))
-                {
-                    Debug.LogError("Tag: " + value + " is not defined.");
-                    return;
-                }
-                _tag = value;
-            }
+            set { _tag = value; }
         }
 
         public bool CompareTag(string tag)
@@ -198,16 +182,8 @@ namespace UnityEngine
         public static GameObject Find(string name)
         {
             if (string.IsNullOrEmpty(name)) return null;
-            bool rootOnly = name.StartsWith("/");
-            string[] parts = name.TrimStart('/').Split('/');
             foreach (GameObject go in Engine.LiveGameObjects())
-            {
-                if (go.ObjectName != parts[0] || !go.activeInHierarchy) continue;
-                if (rootOnly && go.transform.parent != null) continue;
-                if (parts.Length == 1) return go;
-                Transform found = go.transform.Find(string.Join("/", parts, 1, parts.Length - 1));
-                if (found != null && found.Owner.activeInHierarchy) return found.Owner;
-            }
+                if (go.ObjectName == name && go.activeInHierarchy) return go;
             return null;
         }
 

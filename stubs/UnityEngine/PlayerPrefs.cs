@@ -1,5 +1,4 @@
 // Stand-in for Unity's UnityEngine.PlayerPrefs: kept in memory, optionally saved to a JSON file.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -57,22 +56,15 @@ namespace UnityEngine
         {
             _values.Clear();
             if (!File.Exists(path)) return;
-            try
+            using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(path)))
             {
-                using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(path)))
-                {
-                    JsonElement root = doc.RootElement;
-                    if (root.TryGetProperty("int", out JsonElement ints))
-                        foreach (JsonProperty p in ints.EnumerateObject()) _values[p.Name] = p.Value.GetInt32();
-                    if (root.TryGetProperty("float", out JsonElement floats))
-                        foreach (JsonProperty p in floats.EnumerateObject()) _values[p.Name] = p.Value.GetSingle();
-                    if (root.TryGetProperty("string", out JsonElement strings))
-                        foreach (JsonProperty p in strings.EnumerateObject()) _values[p.Name] = p.Value.GetString();
-                }
-            }
-            catch (Exception e) when (e is JsonException || e is FormatException || e is InvalidOperationException)
-            {
-                Debug.LogWarning("PlayerPrefs: could not read " + path + ": " + e.Message);
+                JsonElement root = doc.RootElement;
+                if (root.TryGetProperty("int", out JsonElement ints))
+                    foreach (JsonProperty p in ints.EnumerateObject()) _values[p.Name] = p.Value.GetInt32();
+                if (root.TryGetProperty("float", out JsonElement floats))
+                    foreach (JsonProperty p in floats.EnumerateObject()) _values[p.Name] = p.Value.GetSingle();
+                if (root.TryGetProperty("string", out JsonElement strings))
+                    foreach (JsonProperty p in strings.EnumerateObject()) _values[p.Name] = p.Value.GetString();
             }
         }
     }

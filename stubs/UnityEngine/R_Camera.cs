@@ -54,7 +54,6 @@ namespace UnityEngine
         public float depth
         {
             get => m_Depth;
-            set => m_Depth = value;
         }
 
         public RenderTexture targetTexture

@@ -49,7 +49,6 @@ namespace UnityEngine
             public Color color
             {
                 get => m_Color;
-                set => m_Color = value;
             }
 
             public static implicit operator MinMaxGradient(Color color)

@@ -280,12 +280,10 @@ namespace UnityEngine
 
     /// <summary>
     /// What OnCollisionEnter2D receives. collider/rigidbody are the incoming (other) object's, as in
-    /// Unity. Settable here so a host can build the collision it reports; rigidbody defaults to the
-    /// collider's body.
+    /// Unity; rigidbody is the collider's body.
     /// </summary>
     public class Collision2D
     {
-        private Rigidbody2D _rigidbody;
         private ContactPoint2D[] _contacts = new ContactPoint2D[0];
 
         public Collision2D(Collider2D collider, params ContactPoint2D[] contacts)
@@ -298,8 +296,7 @@ namespace UnityEngine
 
         public Rigidbody2D rigidbody
         {
-            get => _rigidbody != null ? _rigidbody : collider != null ? collider.attachedRigidbody : null;
-            set => _rigidbody = value;
+            get => collider != null ? collider.attachedRigidbody : null;
         }
 
         public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider != null ? collider.gameObject : null;

@@ -109,21 +109,11 @@ namespace UnityEngine
         public float startWidth
         {
             get => m_StartWidth;
-            set
-            {
-                m_StartWidth = value;
-                m_WidthCurve = null;
-            }
         }
 
         public float endWidth
         {
             get => m_EndWidth;
-            set
-            {
-                m_EndWidth = value;
-                m_WidthCurve = null;
-            }
         }
 
         public AnimationCurve widthCurve

@@ -14,7 +14,6 @@ namespace UnityEngine
         public Camera worldCamera
         {
             get => m_Camera;
-            set => m_Camera = value;
         }
 
         /// <summary>The outermost canvas this one is nested in (itself when it is not nested).</summary>
@@ -176,13 +175,11 @@ namespace UnityEngine.UI
         public Graphic targetGraphic
         {
             get => m_TargetGraphic != null ? m_TargetGraphic : GetComponent<Graphic>();
-            set => m_TargetGraphic = value;
         }
 
         public Image image
         {
             get => targetGraphic as Image;
-            set => m_TargetGraphic = value;
         }
 
         public virtual bool IsInteractable()
@@ -215,7 +212,6 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick
         {
             get => m_OnClick ?? (m_OnClick = new ButtonClickedEvent());
-            set => m_OnClick = value;
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)
@@ -242,7 +238,6 @@ namespace UnityEngine.UI
         public ToggleEvent onValueChanged
         {
             get => m_OnValueChanged ?? (m_OnValueChanged = new ToggleEvent());
-            set => m_OnValueChanged = value;
         }
 
         public bool isOn

@@ -1,5 +1,4 @@
 // Stand-in for Unity's UnityEngine.SceneManagement: scenes are names; the host builds their objects on sceneLoaded.
-using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
 
@@ -11,7 +10,7 @@ namespace UnityEngine.SceneManagement
         Additive = 1
     }
 
-    public struct Scene : IEquatable<Scene>
+    public struct Scene
     {
         private readonly int _handle;
 
@@ -21,10 +20,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public string name => SceneManager.NameOf(_handle);
-
-        public bool Equals(Scene other) => _handle == other._handle;
-        public override bool Equals(object obj) => obj is Scene s && Equals(s);
-        public override int GetHashCode() => _handle;
     }
 
     /// <summary>

@@ -18,7 +18,7 @@ namespace UnityEngine
             return instance;
         }
 
-        /// <summary>Awake then OnEnable, as a created or cloned instance gets them.</summary>
+        /// <summary>Awake then OnEnable, as a created instance gets them.</summary>
         internal void Wake()
         {
             Engine.Call(this, "Awake");

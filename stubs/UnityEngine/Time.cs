@@ -17,13 +17,11 @@ namespace UnityEngine
         public static float fixedDeltaTime
         {
             get { return _fixedDeltaTime; }
-            set { _fixedDeltaTime = value > 0.0001f ? value : 0.0001f; }
         }
 
         public static float timeScale
         {
             get { return _timeScale; }
-            set { _timeScale = value < 0f ? 0f : value; }
         }
 
         internal static float FixedAccumulator;

@@ -1,10 +1,9 @@
 // Stand-in for Unity's UnityEngine.Transform (engine not available here).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> Children = new List<Transform>();
         internal Vector3 LocalPosition;
@@ -39,7 +38,6 @@ namespace UnityEngine
         public Vector3 localEulerAngles
         {
             get { return LocalRotation.eulerAngles; }
-            set { LocalRotation = Quaternion.Euler(value); }
         }
 
         // ==== World values
@@ -146,22 +144,9 @@ namespace UnityEngine
 
         public Transform Find(string n)
         {
-            Transform current = this;
-            foreach (string part in n.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform child in current.Children)
-                {
-                    if (child.Owner.ObjectName == part)
-                    {
-                        next = child;
-                        break;
-                    }
-                }
-                if (next == null) return null;
-                current = next;
-            }
-            return current;
+            foreach (Transform child in Children)
+                if (child.Owner.ObjectName == n) return child;
+            return null;
         }
 
         public int GetSiblingIndex() => _parent == null ? 0 : _parent.Children.IndexOf(this);
@@ -190,7 +175,5 @@ namespace UnityEngine
             old.Children.Clear();
             old._parent = null;
         }
-
-        public IEnumerator GetEnumerator() => Children.ToArray().GetEnumerator();
     }
 }
