@@ -28,7 +28,7 @@ public class MarketJobsTests : GameTest
         Set(i, "details", details);
     });
 
-    private static void Tap<T>(string item) where T : Component => GameObject.Find(item).SendMessage("OnItemButtonTap", null);
+    private static void Tap(string item) => GameObject.Find(item).SendMessage("OnItemButtonTap", null);
 
     private static T Ui<T>() where T : Component => (T)GameObject.Find("Canvas").GetComponentInChildren(typeof(T), true);
 
@@ -198,15 +198,15 @@ public class MarketJobsTests : GameTest
     {
         Boot();
         UserDataManager.Instance.AddCurrency(150);
-        Tap<BallMarketItem>("Ball2");
+        Tap("Ball2");
         Object.FindObjectOfType<PopupBallConfirmation>().OnConfirmButtonTap();
         Assert.Equal((50d, MarketState.Selected), (UserDataManager.Instance.Currency, Scenes.Balls[2].State));
         GameManager.Instance.ThrowBall(new Vector2(0f, 12f));
         Assert.Same(Scenes.Balls[2].Mesh, ((MeshFilter)Get(Object.FindObjectOfType<PlayerHandler>(), "meshFilter")).sharedMesh);
 
-        Tap<BallMarketItem>("Ball0");
+        Tap("Ball0");
         Assert.Equal(MarketState.Unlocked, Scenes.Balls[2].State);
-        Tap<BallMarketItem>("Ball2");
+        Tap("Ball2");
         Assert.Equal(MarketState.Selected, Scenes.Balls[2].State);
         Assert.Null(Object.FindObjectOfType<PopupBallConfirmation>());
     }
@@ -216,7 +216,7 @@ public class MarketJobsTests : GameTest
     {
         Boot();
         UserDataManager.Instance.AddCurrency(99.4);
-        Tap<PatternMarketItem>("Pattern3");
+        Tap("Pattern3");
         PopupPatternConfirmation popup = Object.FindObjectOfType<PopupPatternConfirmation>();
         popup.OnConfirmButtonTap();
         Assert.Equal((99.4, MarketState.Buy), (UserDataManager.Instance.Currency, Scenes.Patterns[3].State));
