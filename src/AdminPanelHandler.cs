@@ -67,8 +67,8 @@ public class AdminPanelHandler : RGMonoBehaviour
 
         if (!string.IsNullOrWhiteSpace(val))
         {
-            // Convert.ToInt32 throws on non-numeric or out-of-range text.
-            result = Convert.ToInt32(val);
+            // Text that isn't a whole number in int's range (a lone minus sign) counts as 0.
+            int.TryParse(val, out result);
         }
 
         // Clamped to at least 3; empty input therefore gives 3.
@@ -86,7 +86,7 @@ public class AdminPanelHandler : RGMonoBehaviour
 
         if (!string.IsNullOrWhiteSpace(val))
         {
-            result = Convert.ToInt32(val);
+            int.TryParse(val, out result);
         }
 
         // Clamped to at least 1; empty input gives level 1.

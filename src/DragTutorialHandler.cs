@@ -21,10 +21,11 @@ public class DragTutorialHandler : MonoBehaviour {
 
     /// <summary>
     /// Not blocked by fading; a fade-in kills the fade-out tween, whose completion then never runs,
-    /// so fading stays set.
+    /// so it ends the fade-out here.
     /// </summary>
     public void FadeIn()
     {
+        fading = false;
         gameObject.SetActive(true);
         Appear();
     }

@@ -15,11 +15,12 @@ public class MeshColorAnimation : RGMonoBehaviour {
     }
 
     /// <summary>
-    /// Loops forever as a yoyo between the mesh's current colour and colorToFade; the tween is
-    /// never killed here, so calling this twice stacks two tweens.
+    /// Loops forever as a yoyo between the mesh's current colour and colorToFade until the object
+    /// is destroyed; calling this twice stacks two tweens.
     /// </summary>
     public void StartColorFade() {
         DOTween.To(HandleDOGetter, HandleDOSetter, colorToFade, time)
+            .SetLink(gameObject)
             .SetLoops(-1, LoopType.Yoyo)
             .SetEase(easeType)
             .SetDelay(delay);

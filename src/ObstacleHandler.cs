@@ -21,7 +21,7 @@ public class ObstacleHandler : BaseItemHandler
         InitialPos = transform.localPosition;
 
         // Obstacles without a child mesh skip the level colour.
-        if (ReferenceEquals(childMesh, null)) return;
+        if (childMesh == null) return;
         childMesh.ChangeMeshColor(MonoSingleton<LevelColorManager>.Instance.GetBarColor());
     }
 

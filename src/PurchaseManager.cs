@@ -88,11 +88,8 @@ public class PurchaseManager : MonoSingleton<PurchaseManager>
     {
         var type = PurchaseManager.GetType(id);
 
-        // Reward player
+        // Reward player; the reward raises the purchase success event
         RewardPurchase(type);
-
-        // Invoke purchase success event
-        OnPurchaseComplete?.Invoke(type);
 
         if (isRestored)
             return;

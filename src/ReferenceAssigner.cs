@@ -23,9 +23,10 @@ public class ReferenceAssigner
 		// MonoScript load below returns null.
 		string selectionPath = targetFolderPath + "/" + Selection.activeObject.name + ".cs";
 
-		var sceneComponent = Selection.activeObject as Component;
 		var componentType = AssetDatabase.LoadAssetAtPath<MonoScript>(selectionPath).GetClass()
 		;
+		// The selection is the scene object; its component of that type takes the references.
+		var sceneComponent = (Selection.activeObject as GameObject).GetComponent(componentType);
 		// Every reference is copied from the instance of the same component type found under the
 		// cached prefab.
 		var referenceComponent = mainAssets.GetComponentInChildren(componentType) as Component;
@@ -45,14 +46,14 @@ public class ReferenceAssigner
 				Undo.RecordObject(referenceComponent, "");
 
 
-			// GameObject and Component fields copy the prefab's value directly; the later branches
-			// only run for fields outside those two kinds.
-			if (field.FieldType == typeof(GameObject))
+			// Auto component fields take the object's own component; other GameObject and Component
+			// fields copy the prefab's value directly.
+			if (field.CustomAttributes.Any(y => y.AttributeType == typeof(AutoComponentAttribute)))
+				field.SetValue(sceneComponent, sceneComponent.GetComponent(field.FieldType));
+			else if (field.FieldType == typeof(GameObject))
 				field.SetValue(sceneComponent, (field.GetValue(referenceComponent) as GameObject));
 			else if (typeof(Component).IsAssignableFrom(field.FieldType))
 				field.SetValue(sceneComponent, (field.GetValue(referenceComponent) as Component));
-			else if (field.CustomAttributes.Any(y => y.AttributeType == typeof(AutoComponentAttribute)))
-				field.SetValue(sceneComponent, sceneComponent.GetComponent(field.FieldType));
 			else
 				field.SetValue(sceneComponent, mainAssets.GetComponentInChildren(field.FieldType, true));
 			// Prefab edits are recorded as instance modifications so they persist; otherwise

@@ -144,7 +144,7 @@ public class SettingsGroupUIHandler : RGMonoBehaviour
         restorePurchasesButton.interactable = false;
         restorePurchasesButton.transform.DOScale(0, buttonAnimDelay).SetDelay(buttonAnimDelay * 2f).SetEase(Ease.InBack).Play();
 
-        consentButton.transform.DOScale(0, buttonAnimDelay).SetDelay(buttonAnimDelay).SetEase(Ease.OutBack).Play();
+        consentButton.transform.DOScale(0, buttonAnimDelay).SetDelay(buttonAnimDelay).SetEase(Ease.InBack).Play();
 
         settingsButton.transform.DORotate(Vector3.zero, animDur, RotateMode.Fast).SetEase(Ease.InOutSine).Play();
     }

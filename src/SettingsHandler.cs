@@ -78,6 +78,9 @@ public class SettingsHandler : RGMonoBehaviour
     {
         isOpen = true;
 
+        // A hide still running would deactivate the buttons when it completes.
+        soundButtonImage.transform.DOKill();
+        hapticButtonImage.transform.DOKill();
         hapticButtonImage.gameObject.SetActive(true);
         soundButtonImage.gameObject.SetActive(true);
         hapticButtonImage.transform.localScale = Vector3.zero;

@@ -2,8 +2,7 @@ using GarnoNo;
 using UnityEngine;
 
 /// <summary>
-/// Subscribes in Start without a matching unsubscribe, so the GameManager keeps these handlers
-/// after this object is destroyed.
+/// Subscribes the camera's Shake to the GameManager's shake events while this object lives.
 /// </summary>
 [RequireComponent(typeof(Shake))]
 public class ShakeHandler : RGMonoBehaviour
@@ -18,5 +17,15 @@ public class ShakeHandler : RGMonoBehaviour
     {
         MonoSingleton<GameManager>.Instance.OnCameraShake += shake.StartShake;
         MonoSingleton<GameManager>.Instance.OnCameraShakeAdd += shake.AddShake;
+    }
+
+    void OnDestroy()
+    {
+        // The manager may already be gone when the scene is unloaded.
+        if (MonoSingleton<GameManager>.Instance != null)
+        {
+            MonoSingleton<GameManager>.Instance.OnCameraShake -= shake.StartShake;
+            MonoSingleton<GameManager>.Instance.OnCameraShakeAdd -= shake.AddShake;
+        }
     }
 }

@@ -124,6 +124,10 @@ public class GameJobsTests : GameTest
         game.TargetHit(blocks[0]);
         Engine.Step();
         Assert.NotEqual(rest, camera.localPosition);
+        int shakers = game.OnCameraShake.GetInvocationList().Length;
+        Object.Destroy(Make<ShakeHandler>().gameObject);
+        Engine.Step();
+        Assert.Equal(shakers, game.OnCameraShake.GetInvocationList().Length);
 
         Until(() => events.Length > 0);
         Assert.Equal("over True;complete True;", events);
@@ -397,6 +401,10 @@ public class GameJobsTests : GameTest
         Assert.Equal(0f, loading.alpha);
         Assert.Equal(1f, drag.GetComponent<CanvasGroup>().alpha, 2);
         drag.FadeOut();
+        Engine.Tick(0.2f);
+        drag.FadeIn();
+        Engine.Tick(0.55f);
+        drag.FadeOut();
         Engine.Tick(0.55f);
         Assert.False(drag.gameObject.activeSelf);
 
@@ -594,15 +602,14 @@ public class GameJobsTests : GameTest
     }
 
     [Fact]
-    public void AdminPanel_Inputs_EmptyOrLowGiveThreeBallsAndLevelOne_TextThrows()
+    public void AdminPanel_Inputs_EmptyLowOrNotANumberGiveThreeBallsAndLevelOne()
     {
         AdminPanelHandler admin = Make<AdminPanelHandler>();
-        foreach ((string balls, string level, int ballAmount, int levelNumber) in new[] { ("9", "4", 9, 4), ("1", "-4", 3, 1), ("", " ", 3, 1) })
+        foreach ((string balls, string level, int ballAmount, int levelNumber) in new[] { ("9", "4", 9, 4), ("1", "-4", 3, 1), ("", " ", 3, 1), ("-", "two", 3, 1) })
         {
             admin.OnBallAmountChange(balls);
             admin.OnLevelChange(level);
             Assert.Equal((ballAmount, levelNumber), ((int)Get(admin, "ballAmount"), (int)Get(admin, "level")));
         }
-        Assert.Throws<FormatException>(() => admin.OnLevelChange("two"));
     }
 }

@@ -241,6 +241,13 @@ public class ServicesJobsTests : GameTest
         settings.OnSettingsButtonTap();
         Engine.Tick(0.3f);
         Assert.False(sound.gameObject.activeSelf || haptic.gameObject.activeSelf);
+        settings.OnSettingsButtonTap();
+        Engine.Tick(0.3f);
+        settings.OnSettingsButtonTap();
+        Engine.Tick(0.1f);
+        settings.OnSettingsButtonTap();
+        Engine.Tick(0.3f);
+        Assert.True(sound.gameObject.activeSelf && haptic.gameObject.activeSelf);
 
         Sprite[] sprites = { Scenes.Icon(), Scenes.Icon(), Scenes.Icon(), Scenes.Icon() };
         SettingsGroupUIHandler group = SettingsGroup(sprites);

@@ -18,7 +18,7 @@ public class StartJobsTests : GameTest
         Set(reference, "TargetsParent", prefab.transform, "LastSelectedItem", holder, "BaseCollider", holder.AddComponent<BoxCollider2D>());
         AssetDatabase.Register("Assets/Prefabs/GAMEMANAGER.prefab", prefab);
         var selected = new GameObject("LevelEditorBase").AddComponent<LevelEditorBase>();
-        Selection.activeObject = selected;
+        Selection.activeObject = selected.gameObject;
 
         var menuItem = typeof(ReferenceAssigner).Assembly.GetTypes()
             .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
@@ -29,6 +29,12 @@ public class StartJobsTests : GameTest
         Assert.Same(holder, selected.LastSelectedItem);
         Assert.Same(reference.BaseCollider, selected.BaseCollider);
         Assert.Null(selected.LevelHandler);
+
+        new GameObject("AutoFilled", typeof(BoxCollider2D), typeof(AutoFilled)).transform.SetParent(prefab.transform);
+        var own = new GameObject("AutoFilled", typeof(BoxCollider2D), typeof(AutoFilled));
+        Selection.activeObject = own;
+        menuItem.Invoke(null, null);
+        Assert.Same(own.GetComponent<BoxCollider2D>(), own.GetComponent<AutoFilled>().Collider);
     }
 
     [Fact]
@@ -54,4 +60,10 @@ public class StartJobsTests : GameTest
         Assert.True(Debug.ErrorCount == 0, output);
         Assert.Contains("CurrentLevel", File.ReadAllText(Directory.GetFiles(home, "*", SearchOption.AllDirectories).Single()));
     }
+}
+
+/// <summary>A script whose field ReferenceAssigner fills from its own object.</summary>
+public class AutoFilled : MonoBehaviour
+{
+    [GarnoNo.AutoComponent] public BoxCollider2D Collider;
 }

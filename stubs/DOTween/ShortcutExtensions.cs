@@ -80,5 +80,13 @@ namespace DG.Tweening
                 return wasPlaying;
             });
         }
+
+        /// <summary>
+        /// Kills the tweens whose target is this component; returns how many.
+        /// </summary>
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            return DOTween.Kill(target, complete);
+        }
     }
 }

@@ -40,6 +40,15 @@ namespace DG.Tweening
             return t;
         }
 
+        /// <summary>
+        /// The tween is killed once the linked object is destroyed.
+        /// </summary>
+        public static T SetLink<T>(this T t, UnityEngine.GameObject gameObject) where T : Tween
+        {
+            t.owner = gameObject;
+            return t;
+        }
+
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
         {
             t.onComplete = action;
