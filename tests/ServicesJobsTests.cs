@@ -92,9 +92,12 @@ public class ServicesJobsTests : GameTest
         Input.SetMousePosition(text.transform.TransformPoint(new Vector3(rect.xMax - 0.1f, rect.center.y)));
         Assert.Contains("InAppBrowser.OpenURL: http://studio.example/privacypolicy.html", Printed(() => text.GetComponent<CustomConsentDialogLinkHandler>().OnPointerClick(null)));
 
+        Assert.False(RubyFramework.HasInterstitial());
+        Scenes.FrameworkSettings.AdUnitDetails.InterstitialAdUnit = "";
         string ok = Printed(popup.IntroOKButtonPressed);
         Assert.Equal(new[] { (true, true) }, updates);
         Assert.Contains("[MoPub] SDK initialized", ok);
+        Assert.Contains("[MoPub] banner banner shown", ok);
         Assert.True(RubyFramework.HasGDPRConsent());
         Assert.False(banner.gameObject.activeSelf);
         Assert.Equal(Vector2.zero, moved.rectTransform.anchoredPosition);
@@ -132,6 +135,10 @@ public class ServicesJobsTests : GameTest
         MoPubAndroid.FailLoads = false;
         Engine.Tick(8f);
         Assert.True(video.interactable);
+        string activity = Printed(() => RubyFramework.ShowRewardedVideo(null)), service = Printed(() => RubyFramework.ShowRewardedVideo(rewards.Add));
+        Assert.Contains("showVideo", activity);
+        Assert.DoesNotContain("[MoPub] rewarded video", activity);
+        Assert.DoesNotContain("showVideo", service);
     }
 
     [Fact]

@@ -194,12 +194,13 @@ namespace GarnoNo.Framework {
         }
 
         /// <summary>
-        /// Both consent flags are ignored here, and analytics is always started with true.
+        /// The ads consent reaches the ad service through OnGDPRConsentUpdate; analytics starts
+        /// with the player's analytics consent.
         /// </summary>
         private void OnGPDRResult(bool adsConsent, bool analyticsConsent)
         {
             adsService.Init(Settings.AdUnitDetails);
-            analyticsService.Init(true);
+            analyticsService.Init(analyticsConsent);
         }
 
        
@@ -349,13 +350,15 @@ namespace GarnoNo.Framework {
         }
 
         /// <summary>
-        /// The video is requested twice, once through the Android activity and once through the ad
-        /// service. The result for the activity path comes back in Android_video.
+        /// The video is requested once: through the ad service when a caller waits for its result,
+        /// else through the Android activity, whose result comes back in Android_video.
         /// </summary>
         public static void ShowRewardedVideo(Action<bool> onComplete)
         {
-            jo.Call("showVideo");
-            adsService.ShowRewarded(onComplete);
+            if (onComplete == null)
+                jo.Call("showVideo");
+            else
+                adsService.ShowRewarded(onComplete);
         }
 
         public static void ShowBanner()

@@ -36,12 +36,9 @@ namespace GarnoNo.Framework.Ads.Mopub
 
         public override void Destroy()
         {
-            if (_isShowing)
-            {
-                // The native banner is destroyed only while showing, before the base class
-                // unregisters events.
-                MoPubAndroid.DestroyBanner(_adUnit);
-            }
+            // The native banner, shown or hidden, is destroyed before the base class unregisters
+            // events.
+            MoPubAndroid.DestroyBanner(_adUnit);
 
             base.Destroy();
         }

@@ -20,16 +20,16 @@ namespace GarnoNo.Framework.Ads.Mopub
 
 		public override void EnablePremium()
 		{
-			bannerAd.Destroy();
+			bannerAd?.Destroy();
 			bannerAd = null;
 
-			interstitialAd.Destroy();
+			interstitialAd?.Destroy();
 			interstitialAd = null;
 		}
 
 		public override bool HasInterstitial()
 		{
-			return interstitialAd.IsLoaded();
+			return (interstitialAd != null && interstitialAd.IsLoaded());
 		}
 
 		public override bool HasRewardedVideo()
@@ -51,6 +51,7 @@ namespace GarnoNo.Framework.Ads.Mopub
 			interstitialAdUnit = adUnitDetails.InterstitialAdUnit;
 
 
+			MoPubManager.OnSdkInitializedEvent -= OnMopubInitialized;
 			MoPubManager.OnSdkInitializedEvent += OnMopubInitialized;
 			// The SDK is initialized with the banner unit; the other units are set up in
 			// OnInitialized.
@@ -91,20 +92,19 @@ namespace GarnoNo.Framework.Ads.Mopub
 			if (!string.IsNullOrEmpty (rewardedVideoAdUnit))
 			{
 				rewardedVideoAd = new MopubRewarded(rewardedVideoAdUnit, true);
+				rewardedVideoAd.OnAvailabilityChanged += OnRewardedAvailabilityChanged;
 			}
 			if(!string.IsNullOrEmpty(bannerAdUnit))
 			{
 				bannerAd = new MopubBanner(bannerAdUnit);
+				bannerAd.OnAdShown += OnBannerLoaded;
 			}
 			
 			if(!string.IsNullOrEmpty(interstitialAdUnit))
 			{
 				interstitialAd = new MopubInterstitial(interstitialAdUnit, true);
+				interstitialAd.OnAvailabilityChanged += OnInterstitialAvailabilityChanged;
 			}
-			
-			rewardedVideoAd.OnAvailabilityChanged += OnRewardedAvailabilityChanged;
-			interstitialAd.OnAvailabilityChanged += OnInterstitialAvailabilityChanged;
-			bannerAd.OnAdShown += OnBannerLoaded;
 
 			// Replays a ShowBanner that came before initialization. A HideBanner in the meantime
 			// clears the flag, so no banner is replayed.
