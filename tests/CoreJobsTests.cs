@@ -95,7 +95,11 @@ public class CoreJobsTests : GameTest
     [Fact]
     public void Popups_InputDisablerPointerUp_ShowsBlockerFor035Seconds_HideClosesFirstOfType()
     {
-        PopupManager manager = Make<PopupManager>(m => Set(m, "popupTemplates", new List<PopupBase> { Engine.MakePrefab(new GameObject("Blocker")).AddComponent<PopupInputDisabler>() }));
+        GameObject plain = Engine.MakePrefab(new GameObject("Plain"));
+        Image backdrop = Child(plain.transform, "Backdrop", typeof(Image)).GetComponent<Image>();
+        backdrop.color = new Color(0f, 0f, 0f, 0.8f);
+        PopupBase[] templates = { Engine.MakePrefab(new GameObject("Blocker")).AddComponent<PopupInputDisabler>(), Set(plain.AddComponent<PopupBase>(), "background", backdrop) };
+        PopupManager manager = Make<PopupManager>(m => Set(m, "popupTemplates", templates.ToList()));
         InputDisabler disabler = Make<InputDisabler>();
 
         disabler.OnPointerUp(Pointer);
@@ -118,6 +122,10 @@ public class CoreJobsTests : GameTest
         Assert.Equal(1, manager.ActivePopupCount);
         Assert.True(manager.Hide<PopupInputDisabler>());
         Assert.False(manager.Hide<PopupInputDisabler>());
+        PopupBase instant = manager.Show<PopupBase>(0f, true), delayed = manager.Show<PopupBase>(0.5f);
+        Engine.Tick(1.1f);
+        Assert.Equal(1f, ((Image)Get(instant, "background")).color.a);
+        Assert.Equal(0.8f, ((Image)Get(delayed, "background")).color.a, 3);
         Assert.Equal(0, Debug.ErrorCount);
     }
 
@@ -143,6 +151,10 @@ public class CoreJobsTests : GameTest
 
         blur.gameObject.SetActive(false);
         Assert.True(cameras.All(c => c.enabled));
+        Texture first = image.texture;
+        blur.gameObject.SetActive(true);
+        Engine.Tick(0.15f);
+        Assert.True(first == null && image.texture != null);
         Assert.Equal(0, Debug.ErrorCount);
     }
 
@@ -266,6 +278,8 @@ public class CoreJobsTests : GameTest
         tabs[2].OnTabTap();
         handler.OwnedAmount = 5000;
         Assert.Equal(new[] { true, false, false }, tabs.Select(Glows));
+        handler.OwnedAmount = 5500;
+        Assert.Equal(1, DG.Tweening.DOTween.Kill(tabs[0].image));
         Assert.Equal(("1M", "Level 1"), (Shown("feeText"), Shown("levelText")));
         tabs[1].OnTabTap();
         Assert.Equal(("-", "MAX"), (Shown("feeText"), Shown("levelText")));
@@ -277,6 +291,9 @@ public class CoreJobsTests : GameTest
         detail.OnUpgradeButtonTap();
         detail.OnUpgradeWithAdButtonTap();
         Assert.Equal(new[] { (11, false), (11, true) }, upgrades);
+        tabs[0].OnTabTap();
+        handler.OwnedAmount = 6000;
+        Assert.Equal(1, DG.Tweening.DOTween.Kill(((Button)Get(detail, "upgradeButton")).image));
         Assert.Equal(0, Debug.ErrorCount);
     }
 

@@ -18,6 +18,7 @@ namespace GarnoNo.Popup
         WaitForSeconds waitTime = new WaitForSeconds(0.3f);
         WaitForEndOfFrame frameEnd = new WaitForEndOfFrame();
         private Coroutine screenShotRoutine;
+        private Texture2D tex;
         public  void OnEnable()
         {
             image.enabled = false;
@@ -47,8 +48,10 @@ namespace GarnoNo.Popup
             // leaves it active for ReadPixels below.
             Graphics.Blit(null, rt, material);
 
-            //Convert to normal texture
-            Texture2D tex = new Texture2D(width, height, TextureFormat.RGB24, false);
+            //Convert to normal texture; the still of an earlier enable is released
+            if (tex != null)
+                Destroy(tex);
+            tex = new Texture2D(width, height, TextureFormat.RGB24, false);
             tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
             tex.Apply();
 

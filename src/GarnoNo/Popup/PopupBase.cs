@@ -26,6 +26,11 @@ namespace GarnoNo.Popup
         public UnityAction<PopupBase> OnClose;
         public UnityAction<PopupBase> OnShowComplete;
 
+        // Set by Show and ShowInstantly, which then set the backdrop themselves.
+        private bool isShown;
+        // The backdrop's alpha in the prefab, kept when Start clears it before a delayed Show.
+        private float? backgroundAlpha;
+
         void Start()
         {
             //Check popup content
@@ -33,9 +38,10 @@ namespace GarnoNo.Popup
             {
                 popupContent = gameObject;
             }
-            if (background != null)
+            if (background != null && !isShown)
             {
                 // Starts transparent so the backdrop cannot flash before Show fades it in.
+                backgroundAlpha = background.color.a;
                 OnFadeUpdate(0);
             }
         }
@@ -57,7 +63,11 @@ namespace GarnoNo.Popup
                     OnClose(this);
                 }
                 StopAllCoroutines();
-                DOTween.Kill(gameObject);
+                // Show's tweens target the content's transform and the backdrop.
+                if (popupContent != null)
+                    popupContent.transform.DOKill();
+                if (background != null)
+                    background.DOKill();
                 // Pooled objects are moved back under the pooler before this object is destroyed,
                 // otherwise they would be destroyed with it.
                 PoolableObject[] poolObjList = transform.GetComponentsInChildren<PoolableObject>();
@@ -72,6 +82,7 @@ namespace GarnoNo.Popup
 
         public virtual void Show(float animationDuration = 0.25f)
         {
+            isShown = true;
             if (popupContent == null)
             {
                 popupContent = gameObject;
@@ -93,8 +104,8 @@ namespace GarnoNo.Popup
             if (background)
             {
                 // The alpha set in the prefab is the fade target, so the alpha must be captured
-                // before being reset to 0.
-                float endAlpha = background.color.a;
+                // before being reset to 0 (Start may have done so already).
+                float endAlpha = backgroundAlpha ?? background.color.a;
                 OnFadeUpdate(0);
                 background.DOPause();
                 background.DOFade(endAlpha, 0.2f).SetEase(Ease.OutSine).Play();
@@ -108,6 +119,7 @@ namespace GarnoNo.Popup
 
         public virtual void ShowInstantly()
         {
+            isShown = true;
             if (popupContent == null)
             {
                 popupContent = gameObject;

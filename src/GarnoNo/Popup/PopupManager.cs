@@ -77,8 +77,10 @@ namespace GarnoNo.Popup
             if (delay > 0)
             {
                 // The popup already exists during the delay, so Hide or Close can run before it is
-                // shown.
+                // shown; a closed one is not shown.
                 yield return new WaitForSeconds(delay);
+                if (popup == null)
+                    yield break;
             }
 
             popup.gameObject.SetActive(true);

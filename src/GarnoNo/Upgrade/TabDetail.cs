@@ -151,7 +151,7 @@ namespace GarnoNo.Upgrade
             }
             else
             {
-                // Pauses any running colour tween and resets the colour before a new loop starts
+                // Kills any running colour tween and resets the colour before a new loop starts
                 // on the same image.
                 StopHighlight();
                 upgradeButton.image.color = UpgradeDetails.Setup.ThemeColor;
@@ -195,10 +195,10 @@ namespace GarnoNo.Upgrade
         {
             if (!UpgradeDetails.Setup.HighlightEnabled)
                 return;
-            upgradeButton.image.DOPause();
+            upgradeButton.image.DOKill();
             if (upgradeWithAdButton != null)
             {
-                upgradeWithAdButton.image.DOPause();
+                upgradeWithAdButton.image.DOKill();
             }
             upgradeButton.image.color = UpgradeDetails.Setup.ThemeColor;
         }

@@ -67,8 +67,8 @@ namespace GarnoNo.Upgrade
 
             if (withAnimation)
             {
-                // Pauses an earlier size tween so it does not keep running alongside the new one.
-                rectTransform.DOPause();
+                // Kills an earlier size tween so it does not keep running alongside the new one.
+                rectTransform.DOKill();
                 // Only the height changes: 96 for the active tab, 86 for the others, over 0.1 s.
                 rectTransform
                     .DOSizeDelta(new Vector2(rectTransform.sizeDelta.x, !IsActiveTab ? 86f : 96f), 0.1f)
@@ -139,7 +139,7 @@ namespace GarnoNo.Upgrade
             if (!setupDetails.HighlightEnabled)
                 return;
 
-            image.DOPause();
+            image.DOKill();
             image.color = setupDetails.ThemeColor;
 
             notificationIcon.SetActive(false);
