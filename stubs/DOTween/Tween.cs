@@ -15,8 +15,8 @@ namespace DG.Tweening
         public bool active { get; internal set; } = true;
 
         internal object target;
-        // The object a DOTween.To setter belongs to: once it is destroyed the tween is killed, as
-        // DOTween's safe mode does when a setter fails.
+        // The object a DOTween.To setter belongs to, or the one SetLink names: once it is destroyed
+        // the tween is killed, as DOTween's safe mode does when a setter fails.
         internal UnityEngine.Object owner;
         internal float duration;
         internal float delay;
