@@ -26,9 +26,8 @@ namespace GarnoNo.Popup
         public UnityAction<PopupBase> OnClose;
         public UnityAction<PopupBase> OnShowComplete;
 
-        // Set by Show and ShowInstantly, which then set the backdrop themselves.
-        private bool isShown;
-        // The backdrop's alpha in the prefab, kept when Start clears it before a delayed Show.
+        // The backdrop's alpha in the prefab, kept by whichever of Start, Show and ShowInstantly
+        // runs first; Start clears the backdrop only when it is the first.
         private float? backgroundAlpha;
 
         void Start()
@@ -38,7 +37,7 @@ namespace GarnoNo.Popup
             {
                 popupContent = gameObject;
             }
-            if (background != null && !isShown)
+            if (background != null && backgroundAlpha == null)
             {
                 // Starts transparent so the backdrop cannot flash before Show fades it in.
                 backgroundAlpha = background.color.a;
@@ -82,7 +81,6 @@ namespace GarnoNo.Popup
 
         public virtual void Show(float animationDuration = 0.25f)
         {
-            isShown = true;
             if (popupContent == null)
             {
                 popupContent = gameObject;
@@ -105,7 +103,8 @@ namespace GarnoNo.Popup
             {
                 // The alpha set in the prefab is the fade target, so the alpha must be captured
                 // before being reset to 0 (Start may have done so already).
-                float endAlpha = backgroundAlpha ?? background.color.a;
+                backgroundAlpha ??= background.color.a;
+                float endAlpha = backgroundAlpha.Value;
                 OnFadeUpdate(0);
                 background.DOPause();
                 background.DOFade(endAlpha, 0.2f).SetEase(Ease.OutSine).Play();
@@ -119,7 +118,6 @@ namespace GarnoNo.Popup
 
         public virtual void ShowInstantly()
         {
-            isShown = true;
             if (popupContent == null)
             {
                 popupContent = gameObject;
@@ -127,6 +125,7 @@ namespace GarnoNo.Popup
 
             if (background != null)
             {
+                backgroundAlpha ??= background.color.a;
                 OnFadeUpdate(1);
             }
 
